@@ -1,0 +1,13 @@
+namespace Database.Common
+{
+    #region Using
+
+    using System.Collections.Generic;
+
+    #endregion
+
+    /// <summary>
+    /// A named List of TransactionQuery; it adds no members of its own.
+    /// </summary>
+    public class TransactionQueryList : List<TransactionQuery> { }
+}

@@ -1,0 +1,12 @@
+namespace Masters.BusinessObjects
+{
+    /// <summary>
+    /// Has no members; holds no data yet.
+    /// </summary>
+    public class BORoleAuthority
+    {
+        public BORoleAuthority()
+        {
+        }
+    }
+}

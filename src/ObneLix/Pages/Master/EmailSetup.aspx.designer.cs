@@ -1,0 +1,25 @@
+namespace ObneLix.Pages.Master
+{
+    public partial class EmailSetup
+    {
+        protected global::System.Web.UI.WebControls.HiddenField hdfId;
+
+        protected global::System.Web.UI.WebControls.CheckBox chkShow;
+
+        protected global::System.Web.UI.WebControls.CheckBox chkDefault;
+
+        protected global::System.Web.UI.WebControls.CheckBox chkLock;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputButton btnSave;
+
+        protected global::System.Web.UI.HtmlControls.HtmlInputButton btnDelete;
+
+        public new ObneLix.MasterPages.MasterPageMain Master
+        {
+            get
+            {
+                return ((ObneLix.MasterPages.MasterPageMain)(base.Master));
+            }
+        }
+    }
+}

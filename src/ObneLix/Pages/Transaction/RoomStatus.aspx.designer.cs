@@ -1,0 +1,7 @@
+namespace ObneLix.Pages.Transaction
+{
+    public partial class RoomStatus
+    {
+        protected global::System.Web.UI.WebControls.DropDownList ddlRoomType;
+    }
+}

@@ -1,0 +1,16 @@
+using Daltara.Logger;
+using Security.BusinessObjects;
+
+namespace Security.BusinessLogic
+{
+    public class User
+    {
+        #region Constructors
+
+        public User()
+        {
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,15 @@
+namespace Security.BusinessObjects
+{
+    public class User
+    {
+        #region Constructors
+
+        public User()
+        {
+
+        }
+
+        #endregion
+
+    }
+}
