@@ -9,7 +9,6 @@ using Masters.BusinessLogic;
 using Masters.BusinessObjects;
 using ObneLix.MasterPages;
 using Security.BusinessLogic.UserAccess;
-using Security.BusinessObject.UserAccess;
 using System.Web.Services;
 using System.Data;
 

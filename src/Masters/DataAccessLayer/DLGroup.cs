@@ -3,7 +3,6 @@ using System.Data;
 using Database.Common;
 using Database;
 using Database.DatabaseHelper;
-using Database.DatabaseMapping;
 
 namespace Masters.DataAccessLayer
 {

@@ -6,7 +6,6 @@ using System.Web;
 using System.Globalization;
 using Database;
 using Database.Common;
-using Selectors.BusinessObjects;
 using Masters.BusinessObjects;
 using Masters.BusinessLogic;
 

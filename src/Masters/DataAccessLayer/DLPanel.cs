@@ -4,7 +4,6 @@ using Database;
 using Database.DatabaseHelper;
 using Database.Common;
 using Masters.BusinessObjects;
-using Masters.BusinessLogicLayer;
 
 namespace Masters.DataAccessLayer
 {

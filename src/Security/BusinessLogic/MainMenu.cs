@@ -1,7 +1,6 @@
 using System;
 using Security.BusinessObjects;
 using Daltara;
-using Daltara.Cryptography;
 namespace Security.BusinessLogic
 {
     public class MainMenu

@@ -1,4 +1,3 @@
-using Daltara.Logger;
 using Security.BusinessObjects;
 
 namespace Security.BusinessLogic

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 using Daltara;
 using Database;
 using Database.Common;
-using Daltara.Logger;
 using Security.BusinessObjects;
 using System.Data;
 

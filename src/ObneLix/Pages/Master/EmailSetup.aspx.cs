@@ -36,7 +36,7 @@ namespace ObneLix.Pages.Master
         {
             ScriptManager = Master.MasterScriptManager;
             Master.SetPageTitle("Email Setup");
-            ObneLix.Common.Message.ShowMessage(Master.MasterMessageControl, "", ObneLix.Common.MessageType.Normal);
+            Common.Message.ShowMessage(Master.MasterMessageControl, "", Common.MessageType.Normal);
             LoginID = GlobalProperties.UserLogin.UserID;
 
             if (Request.QueryString["ID"].ToString() != null)

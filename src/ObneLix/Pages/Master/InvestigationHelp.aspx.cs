@@ -8,31 +8,11 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using System.Web.UI.WebControls.Expressions;
 using Common;
-using Masters.Coding.Screen;
 using Masters.BusinessLogic;
 using Masters.BusinessObjects;
-using Masters.BusinessObjects.Coding.Screen;
-using Masters.BusinessLogic.Coding.Screen;
-using Session;
 using ObneLix.MasterPages;
-using UDFLib;
-using Reception.Coding.Screen;
-using Reception.BusinessLogic;
-using Reception.BusinessObjects;
-using Reception.BusinessObjects.Coding.Screen;
-using Reception.BusinessLogic.Coding.Screen;
-using Laboratory.BusinessLogic;
-using Laboratory.BusinessObjects;
-using System.Data.Linq;
-using MyTable = Masters.BusinessLogic.Coding.Screen.ScreenTable;
-using MyBo = Masters.BusinessObjects.Coding.Screen.ScreenTable;
-using ObneLix.DataSetManagement;
 using System.Web.Services;
-using ObneLix.Security.BusinessLogic;
-using ObneLix.Security.BusinessObjects;
 using System.Web.UI.HtmlControls;
-using ObneLix.Pages.Transactions;
-using Training.BusinessLogic;
 
 namespace ObneLix.Pages.Master
 {

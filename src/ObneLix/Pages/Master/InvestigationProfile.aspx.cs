@@ -5,7 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Common;
-using ProBase.Core;
 using Masters.BusinessLogic;
 using Masters.BusinessObjects;
 using System.Data;

@@ -4,7 +4,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using ObneLix.Security;
 using Common;
 using Masters.BusinessLogic;
 using Masters.BusinessObjects;

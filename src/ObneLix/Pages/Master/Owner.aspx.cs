@@ -6,8 +6,6 @@ using System.Web.UI.WebControls;
 using Masters.BusinessLogic;
 using Masters.BusinessObjects;
 using ObneLix.MasterPages;
-using ObneLix.Security;
-using ObneLix.Security.BusinessLogic.UserAccess;
 using Common;
 using System.Web.Services;
 using Security.BusinessLogic.UserAccess;

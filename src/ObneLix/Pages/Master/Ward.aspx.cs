@@ -7,9 +7,9 @@ using System.Web.UI.WebControls;
 using Common;
 using System.Web.Services;
 using System.Web.Configuration;
-using Masters.ValueObjects;
 using Masters.BusinessLogic;
 using Masters.BusinessObjects;
+using Security.BusinessLogic.UserAccess;
 
 namespace ObneLix.Pages.Master
 {

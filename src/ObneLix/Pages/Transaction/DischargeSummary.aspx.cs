@@ -2,9 +2,6 @@ using System;
 using System.Data.SqlClient;
 using System.Resources;
 using System.Web.UI.WebControls;
-using ProCurssor;
-using CrystalDecisions.CrystalReports.Engine;
-using CrystalDecisions.Shared;
 using System.Web.UI;
 using System.Web;
 

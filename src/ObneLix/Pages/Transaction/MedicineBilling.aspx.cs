@@ -6,7 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using Security.BusinessLogic.UserAccess;
-using ObneLix.Common;
+using Common;
 using ObneLix.MasterPages;
 using Masters.BusinessObjects;
 using Masters.BusinessLogic;

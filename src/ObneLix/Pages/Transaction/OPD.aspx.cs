@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Common;
 using System.Web.Services;
-using Common.Message;
 using Masters.BusinessLogic;
 using Masters.BusinessObjects;
 using System.Globalization;
@@ -114,7 +113,7 @@ namespace ObneLix.Pages.Transaction
         {
             ScriptManager = Master.MasterScriptManager;
             this.Master.SetPageTitle("OPD");
-            MessageControlBinder.ShowMessage(this.Master.MasterMessageControl, "", MessageType.Normal);
+            Message.ShowMessage(this.Master.MasterMessageControl, "", MessageType.Normal);
             
             LoginID = GlobalProperties.UserLogin.UserID;
             FormID = Convert.ToInt16(Request.QueryString["ID"].ToString());

@@ -11,7 +11,6 @@ using System.Linq;
 using System.Globalization;
 using Masters.BusinessLogic;
 using Masters.BusinessObjects;
-using CrystalDecisions.Shared;
 using Common;
 
 namespace ObneLix.Pages.Transaction

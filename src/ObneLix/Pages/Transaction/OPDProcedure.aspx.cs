@@ -1,5 +1,4 @@
 using Common;
-using CommonUI;
 using Masters.BusinessObjects;
 using Masters.BusinessLogic;
 using System;

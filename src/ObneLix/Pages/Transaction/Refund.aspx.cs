@@ -163,7 +163,7 @@ namespace ObneLix.Pages.Transaction
 
             List<string> t = new List<string>();
 
-            int AI = GlobalMethods.GetMaxSNo("RefundNO", Date, GlobalProperties.UserLogin.SessionID);
+            string AI = GlobalMethods.GetMaxSNo("RefundNO", Date, GlobalProperties.UserLogin.SessionID);
 
             t.Add(AI.ToString());
             return t;

@@ -64,11 +64,11 @@ namespace ObneLix.Pages.Transaction
             { return null; }
             if (BindFor == "ddlCustomer")
             {
-                ObneLix.Masters.BusinessObjects.BOPatient objfirst = new ObneLix.Masters.BusinessObjects.BOPatient();
+                Masters.BusinessObjects.BOPatient objfirst = new Masters.BusinessObjects.BOPatient();
                 objfirst.PID = 0;
                 objfirst.PatientName = "--Select--";
-                ObneLix.Masters.BusinessLogic.BLPatient objReg = new ObneLix.Masters.BusinessLogic.BLPatient();
-                ObneLix.Masters.BusinessObjects.BOPatientList objList = objReg.GetObjectList();
+                Masters.BusinessLogic.BLPatient objReg = new Masters.BusinessLogic.BLPatient();
+                Masters.BusinessObjects.BOPatientList objList = objReg.GetObjectList();
                 objList.Insert(0, objfirst);
                 return objList;
 
@@ -76,11 +76,11 @@ namespace ObneLix.Pages.Transaction
             }
             else if (BindFor == "ddlCompany")
             {
-                ObneLix.Masters.BusinessObjects.BOCompanyMaster objfirst = new ObneLix.Masters.BusinessObjects.BOCompanyMaster();
+                Masters.BusinessObjects.BOCompanyMaster objfirst = new Masters.BusinessObjects.BOCompanyMaster();
                 objfirst.CompanyID = 0;
                 objfirst.CompanyType = "--Select--";
-                ObneLix.Masters.BusinessLogic.BLCompanyMaster objReg = new ObneLix.Masters.BusinessLogic.BLCompanyMaster();
-                ObneLix.Masters.BusinessObjects.BOCompanyMasterList objList = objReg.GetObjectList(0);
+                Masters.BusinessLogic.BLCompanyMaster objReg = new Masters.BusinessLogic.BLCompanyMaster();
+                Masters.BusinessObjects.BOCompanyMasterList objList = objReg.GetObjectList(0);
                 return objList;
             }
             else if (BindFor == "ddlPayMode")
@@ -88,7 +88,7 @@ namespace ObneLix.Pages.Transaction
                 Masters.BusinessObjects.BOComboDetails objfirst = new Masters.BusinessObjects.BOComboDetails();
                 objfirst.ComboItem = "0";
                 objfirst.ComboItem = "--Select--";
-                ObneLix.Masters.BusinessObjects.BOComboDetailsList objList = Common.GlobalMethods.GetComboItemList("Paymode");
+                Masters.BusinessObjects.BOComboDetailsList objList = Common.GlobalMethods.GetComboItemList("Paymode");
                 objList.Insert(0, objfirst);
                 return objList;
 
@@ -97,16 +97,16 @@ namespace ObneLix.Pages.Transaction
         }
 
         [System.Web.Services.WebMethod()]
-        public static ObneLix.Masters.BusinessObjects.BOResultMsg GetOrderNumber(int ID)
+        public static Masters.BusinessObjects.BOResultMsg GetOrderNumber(int ID)
         {
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession())
             { return null; }
 
             HttpContext.Current.Session["CompanyState"] = Common.GlobalMethods.GetColumnValue("tbOwner", "State", "");
-            ObneLix.Masters.BusinessObjects.BOResultMsg TObj = new ObneLix.Masters.BusinessObjects.BOResultMsg();
+            Masters.BusinessObjects.BOResultMsg TObj = new Masters.BusinessObjects.BOResultMsg();
             try
             {
-                ObneLix.Masters.DataAccessLayer.DLSales objDl = new ObneLix.Masters.DataAccessLayer.DLSales();
+                Masters.DataAccessLayer.DLSales objDl = new Masters.DataAccessLayer.DLSales();
 
                 string sNumber = objDl.getSalesNo(ID, "SR");
 
@@ -131,11 +131,11 @@ namespace ObneLix.Pages.Transaction
             }
         }
         [System.Web.Services.WebMethod()]
-        public static ObneLix.Masters.BusinessObjects.BOResultMsg Getvendorstate(int ID)
+        public static Masters.BusinessObjects.BOResultMsg Getvendorstate(int ID)
         {
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession())
             { return null; }
-            ObneLix.Masters.BusinessObjects.BOResultMsg TObj = new ObneLix.Masters.BusinessObjects.BOResultMsg();
+            Masters.BusinessObjects.BOResultMsg TObj = new Masters.BusinessObjects.BOResultMsg();
 
             try
             {
@@ -172,10 +172,10 @@ namespace ObneLix.Pages.Transaction
             { return null; }
             try
             {
-                ObneLix.Masters.BusinessObjects.BOStockINList objSalesitemlist = (ObneLix.Masters.BusinessObjects.BOStockINList)HttpContext.Current.Session["BOSalesReturnItemList"];
+                Masters.BusinessObjects.BOStockINList objSalesitemlist = (Masters.BusinessObjects.BOStockINList)HttpContext.Current.Session["BOSalesReturnItemList"];
                 if (objSalesitemlist == null)
                 {
-                    objSalesitemlist = new ObneLix.Masters.BusinessObjects.BOStockINList();
+                    objSalesitemlist = new Masters.BusinessObjects.BOStockINList();
                 }
                 Masters.BusinessObjects.BOStockIN objpurchaseitem = new Masters.BusinessObjects.BOStockIN();
                 objSalesitemlist.Insert(RowIndex + 1, objpurchaseitem);
@@ -539,14 +539,14 @@ namespace ObneLix.Pages.Transaction
 
         }
         [System.Web.Services.WebMethod()]
-        public static ObneLix.Masters.BusinessObjects.BOResultMsg SaveSales(ObneLix.Masters.BusinessObjects.BOSalesReturn bobj)
+        public static Masters.BusinessObjects.BOResultMsg SaveSales(Masters.BusinessObjects.BOSalesReturn bobj)
         {
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession())
             { return null; }
-            ObneLix.Masters.BusinessObjects.BOResultMsg resultObj = new Masters.BusinessObjects.BOResultMsg();
+            Masters.BusinessObjects.BOResultMsg resultObj = new Masters.BusinessObjects.BOResultMsg();
             try
             {
-                ObneLix.Masters.BusinessObjects.BOSalesReturn objBillingBO = new Masters.BusinessObjects.BOSalesReturn();
+                Masters.BusinessObjects.BOSalesReturn objBillingBO = new Masters.BusinessObjects.BOSalesReturn();
                 Masters.BusinessObjects.BOStockINList objBOSalesitemlist = (Masters.BusinessObjects.BOStockINList)HttpContext.Current.Session["BOSalesReturnItemList"];
              
                 objBillingBO = bobj;
@@ -673,18 +673,18 @@ namespace ObneLix.Pages.Transaction
 
         }
         [System.Web.Services.WebMethod()]
-        public static ObneLix.Masters.BusinessObjects.BOPatient GetPatientByUHID(string UHID)
+        public static Masters.BusinessObjects.BOPatient GetPatientByUHID(string UHID)
         {
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession())
             { return null; }
-            Masters.BusinessObjects.BOPatient objPatient = new ObneLix.Masters.BusinessObjects.BOPatient();
+            Masters.BusinessObjects.BOPatient objPatient = new Masters.BusinessObjects.BOPatient();
 
             try
             {
                 string PatientID = Common.GlobalMethods.GetColumnValue("tbPatient", "PID", " PRN='" + UHID.Trim().Replace("'", "''") + "'");
                 if (PatientID != "")
                 {
-                    Masters.BusinessLogic.BLPatient objBL = new ObneLix.Masters.BusinessLogic.BLPatient();
+                    Masters.BusinessLogic.BLPatient objBL = new Masters.BusinessLogic.BLPatient();
                     objPatient = objBL.GetObject(Convert.ToInt32(PatientID));
 
                 }

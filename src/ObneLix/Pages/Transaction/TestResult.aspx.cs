@@ -4,7 +4,6 @@ using System.Data;
 using System.Linq;
 using System.Web.UI;
 using Common;
-using XGrids;
 using Masters;
 using System.Web.Services;
 using System.Globalization;

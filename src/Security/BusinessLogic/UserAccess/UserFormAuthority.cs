@@ -1,6 +1,5 @@
 using System;
 using System.Web;
-using Daltara.Logger;
 using Security.BusinessObjects;
 
 namespace Security.BusinessLogic.UserAccess

@@ -1,5 +1,4 @@
 using System;
-using Daltara.Logger;
 using Common;
 
 namespace Security.BusinessLogic.UserAccess
