@@ -9,6 +9,10 @@ namespace ObneLix.Pages
     {
         protected void Page_Load(object sender, EventArgs e)
         {
+            gvDashboard.DataSource = Daltara.Common.GlobalMethod.GetDashboardData(Common.GlobalProperties.UserLogin.UserID, Common.GlobalProperties.UserLogin.RoleID);
+            gvDashboard.DataBind();
+            gvDoughnut.DataSource = Daltara.Common.GlobalMethod.GetDashboardDoughnutData(Common.GlobalProperties.UserLogin.UserID);
+            gvDoughnut.DataBind();
         }
     }
 }
