@@ -343,6 +343,30 @@ BEGIN
      ORDER BY c.CityName;
 END $$
 
+-- ---------------------------------------------------------------- dashboard
+-- Today's figures of the hospital (the tables come with the OPD, IPD and diagnostics areas).
+DROP PROCEDURE IF EXISTS usp_DASHBOARD_GetDetails $$
+CREATE PROCEDURE usp_DASHBOARD_GetDetails(IN LoginID INT, IN RoleID INT)
+BEGIN
+    SELECT 'Patients registered today' AS Title, CAST(COUNT(*) AS CHAR) AS Figure FROM tbPatient p WHERE DATE(p.Dated) = CURDATE()
+    UNION ALL
+    SELECT 'OPD visits today', CAST(COUNT(*) AS CHAR) FROM tbOPD o WHERE DATE(o.OPDDate) = CURDATE()
+    UNION ALL
+    SELECT 'Patients admitted', CAST(COUNT(*) AS CHAR) FROM tbIPD i WHERE i.IsActive = 1
+    UNION ALL
+    SELECT 'Collection today', CAST(IFNULL(SUM(r.Paid), 0) AS CHAR) FROM tbReceipt r WHERE DATE(r.ReceiptDate) = CURDATE() AND r.IsCancel = 0;
+END $$
+
+DROP PROCEDURE IF EXISTS usp_DASHBOARD_DoughnutData $$
+CREATE PROCEDURE usp_DASHBOARD_DoughnutData(IN LoginID INT)
+BEGIN
+    SELECT IFNULL(d.DeptName, 'Other') AS Department, SUM(r.Paid) AS Amount
+      FROM tbReceipt r
+      LEFT JOIN tbDepartment d ON d.DeptID = r.DeptID
+     WHERE DATE(r.ReceiptDate) = CURDATE() AND r.IsCancel = 0
+     GROUP BY IFNULL(d.DeptName, 'Other');
+END $$
+
 DELIMITER ;
 
 -- ---------------------------------------------------------------- seed

@@ -40,8 +40,18 @@ start_web "$RUN" "$RUN/www" "$PORT" || { stop_all "$RUN"; echo "0 passed, 1 fail
 export OBNELIX_URL="http://127.0.0.1:$PORT/"
 export OBNELIX_DB="Server=127.0.0.1;Port=$DBPORT;Database=obnelix;User ID=obnelix;Password=obnelix;Allow User Variables=true;Convert Zero Datetime=true"
 export OBNELIX_WWW="$RUN/www"
-dotnet test "$ROOT/tests/ObneLix.Tests.csproj" -nologo -o "$RUN/tests-bin" -p:IntermediateOutputPath="$RUN/obj-tests/" \
-    -p:ObneLixBin="$RUN/bin/" --logger "console;verbosity=normal" "$@" 2>&1 | tee "$RUN/test.log" | grep -vE "^\s*$|^\s+Passed [A-Za-z]"
+echo "building the tests"
+dotnet build "$ROOT/tests/ObneLix.Tests.csproj" -nologo -o "$RUN/tests-bin" -p:IntermediateOutputPath="$RUN/obj-tests/" \
+    -p:ObneLixBin="$RUN/bin/" >"$RUN/test.log" 2>&1 || grep -E " error " "$RUN/test.log" | sed -E 's/ \[.*//' | sort -u
+# The in-process tests (the data-access helper) read the same connection string the site reads.
+cat > "$RUN/tests-bin/ObneLix.Tests.dll.config" <<XML
+<?xml version="1.0" encoding="utf-8"?>
+<configuration>
+  <connectionStrings><add name="ConStrSaralSystem" connectionString="$OBNELIX_DB" /></connectionStrings>
+</configuration>
+XML
+dotnet test "$RUN/tests-bin/ObneLix.Tests.dll" --logger "console;verbosity=normal" "$@" 2>&1 | tee -a "$RUN/test.log" \
+    | grep -vE "^\s*$|^\s+Passed [A-Za-z]"
 [ -z "$OBNELIX_KEEP" ] && stop_all "$RUN"
 
 passed=$(grep -E "^\s+Passed: +[0-9]+$" "$RUN/test.log" | grep -oE "[0-9]+" | tail -1); passed=${passed:-0}

@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using Newtonsoft.Json.Linq;
 using NUnit.Framework;
 
 namespace ObneLix.Tests.Foundation
@@ -12,6 +15,75 @@ namespace ObneLix.Tests.Foundation
             StringAssert.Contains("location.hash='#Unauthorized'", html);
             StringAssert.DoesNotContain("btnLogin", html);
             StringAssert.Contains("id=\"Unauthorized\"", html);
+        }
+
+        [Test]
+        public void AuthenticateUserFindsTheSeededUserAndRefusesAWrongPassword()
+        {
+            Security.BusinessLogic.UserAccess.User users = new Security.BusinessLogic.UserAccess.User();
+            Security.BusinessObjects.UserLogin user = users.AuthenticateUser(Site.User, Site.Password);
+            Assert.AreEqual("Administrator", user.RoleName);
+            Assert.AreEqual(1, user.SessionID);
+            Assert.AreEqual(0, user.IsLock);
+            Assert.IsNull(users.AuthenticateUser(Site.User, Site.Password + "x"));
+            Assert.IsNull(users.AuthenticateUser(Site.User, Site.Password.ToUpper()));
+        }
+
+        [Test]
+        public void TheMenuLinksEverySeededScreenWithItsFormID()
+        {
+            string html = new Site().Open("Pages/Dashboard.aspx");
+            StringAssert.Contains("WELCOME ADMIN", html);
+            foreach (System.Data.DataRow form in Site.Sql("SELECT FormID, FormLocation FROM mForms WHERE ParentFormID IS NOT NULL").Rows)
+                StringAssert.Contains("/" + form["FormLocation"] + "?ID=" + form["FormID"] + "'", html);
+        }
+
+        [Test]
+        public void TheDashboardShowsTheUsersFigures()
+        {
+            string html = new Site().Open("Pages/Dashboard.aspx");
+            StringAssert.Contains("id=\"ContentPlaceHolder1_gvDashboard\"", html);
+            StringAssert.Contains("Patients registered today", html);
+        }
+
+        [Test]
+        public void LogoutEndsTheSessionAndRecordsIt()
+        {
+            Site site = new Site();
+            Form dashboard = site.Form("Pages/Dashboard.aspx");
+            DateTime before = DateTime.Now.AddSeconds(-2);
+            dashboard.PostBack("lnklogout");
+            StringAssert.Contains("Default.aspx?logout=true", site.LastUri.ToString());
+            DateTime logout = (DateTime)Site.Sql("SELECT LastLogout FROM mLogin WHERE LoginName = 'admin'").Rows[0][0];
+            Assert.GreaterOrEqual(logout, before);
+        }
+    }
+
+    public class HelperTests
+    {
+        [Test]
+        public void HelperPageMethodsAnswerForALoggedInUser()
+        {
+            Site site = new Site();
+            JArray states = (JArray)site.Call("Helper.aspx", "BindStates");
+            Assert.IsTrue(states.Any(s => (string)s["StateName"] == "Uttar Pradesh"));
+            JArray cities = (JArray)site.Call("Helper.aspx", "BindCities", new { stateid = 1 });
+            CollectionAssert.Contains(cities.Select(c => (string)c["CityName"]).ToList(), "Lucknow");
+            CollectionAssert.DoesNotContain(cities.Select(c => (string)c["CityName"]).ToList(), "Mumbai");
+            JToken rights = site.Call("Helper.aspx", "CheckRoleAuthority", new { FormID = 101 });
+            Assert.IsTrue((bool)rights["CanAdd"] && (bool)rights["CanPrint"]);
+            Assert.AreEqual(JTokenType.Null, site.Call("Helper.aspx", "CheckRoleAuthority", new { FormID = 9999 }).Type);
+            DateTime server = DateTime.Parse((string)site.Call("Helper.aspx", "GetServerDateTime"), System.Globalization.CultureInfo.GetCultureInfo("en-US"));
+            Assert.Less(Math.Abs((server - DateTime.Now).TotalMinutes), 5);
+        }
+
+        [Test]
+        public void PageMethodsRefuseASessionWithoutAUser()
+        {
+            Site site = new Site(loggedIn: false);
+            site.Get("Default.aspx");
+            Assert.Throws<AssertionException>(() => site.Call("Helper.aspx", "BindStates"));
+            Assert.AreEqual(System.Net.HttpStatusCode.Forbidden, site.LastStatus);
         }
     }
 }

@@ -122,9 +122,13 @@ namespace ObneLix.Tests
             }
         }
 
-        private static string Shorten(string s)
+        /// <summary>The text of an error page, without its markup.</summary>
+        internal static string Shorten(string s)
         {
-            return s == null || s.Length < 3000 ? s : s.Substring(0, 3000);
+            if (s == null) return s;
+            s = Regex.Replace(s, @"<(style|script)\b.*?</\1>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
+            s = Regex.Replace(Regex.Replace(s, "<[^>]*>", ""), @"\s*\n\s*", "\n").Trim();
+            return s.Length < 2000 ? s : s.Substring(0, 2000);
         }
     }
 
@@ -275,7 +279,7 @@ namespace ObneLix.Tests
             fields.AddRange(extra);
             int errors = Site.ErrorLog().Length;
             string html = _site.Post(_path, fields);
-            Assert.AreEqual(HttpStatusCode.OK, _site.LastStatus, _path + " post back:\n" + (html.Length > 3000 ? html.Substring(0, 3000) : html));
+            Assert.AreEqual(HttpStatusCode.OK, _site.LastStatus, _path + " post back:\n" + Site.Shorten(html));
             string logged = Site.ErrorLog();
             Assert.AreEqual("", logged.Substring(Math.Min(errors, logged.Length)), _path + " logged an error");
             _path = _site.LastUri.PathAndQuery.TrimStart('/');
