@@ -177,8 +177,7 @@ namespace Masters.DataAccessLayer
                 oSQLParams.Add(new SQLParameter("@GST", oBItem.GST));
                 oSQLParams.Add(new SQLParameter("@TypeID", oBItem.TypeID));
                 oSQLParams.Add(new SQLParameter("@Location", oBItem.Location));
-                // Here IsDecimal and Negative are sent exactly as held, whereas Update sends "0"
-                // when the value is null and "1" for any other value, including "0".
+                // IsDecimal and Negative are sent exactly as held, as Update sends them ("0" when null).
                 oSQLParams.Add(new SQLParameter("@IsDecimal", oBItem.IsDecimal));
                 oSQLParams.Add(new SQLParameter("@Negative", oBItem.Negative));
                 oSQLParams.Add(new SQLParameter("@Unit", oBItem.Unit));
@@ -235,11 +234,9 @@ namespace Masters.DataAccessLayer
                 oSQLParams.Add(new SQLParameter("GST", oBItem.GST));
                 oSQLParams.Add(new SQLParameter("TypeID", oBItem.TypeID));
                 oSQLParams.Add(new SQLParameter("Location", oBItem.Location));
-                // Any non-null IsDecimal is sent as "1", so a value of "0" becomes "1". Example:
-                // "0" gives "1", and null gives "0".
-                oSQLParams.Add(new SQLParameter("IsDecimal", oBItem.IsDecimal == null ? "0" : "1"));
-                // Same mapping as IsDecimal: null gives "0", and any string, even "0", gives "1".
-                oSQLParams.Add(new SQLParameter("Negative", oBItem.Negative == null ? "0" : "1"));
+                // IsDecimal and Negative are sent as held; null gives "0".
+                oSQLParams.Add(new SQLParameter("IsDecimal", oBItem.IsDecimal == null ? "0" : oBItem.IsDecimal));
+                oSQLParams.Add(new SQLParameter("Negative", oBItem.Negative == null ? "0" : oBItem.Negative));
                 oSQLParams.Add(new SQLParameter("Unit", oBItem.Unit));
                 oSQLParams.Add(new SQLParameter("Deal", oBItem.Deal));
                 oSQLParams.Add(new SQLParameter("Free", oBItem.Free));

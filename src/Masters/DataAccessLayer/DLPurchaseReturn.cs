@@ -44,7 +44,7 @@ namespace Masters.DataAccessLayer
                     Obj = new BOPurchaseReturn();
                     Obj.PRID = Convert.ToInt32(dtr["PRID"]);
                     Obj.VoucherNo = dtr["VoucherNo"].ToString();
-                    Obj.BillNo = dtr["BillNo"].ToString()==""? "0":"0";
+                    Obj.BillNo = dtr["BillNo"].ToString()==""? "0":dtr["BillNo"].ToString();
                     Obj.SubTotal = Convert.ToDecimal(dtr["SubTotal"].ToString());
                     Obj.NetAmount = Convert.ToDecimal(dtr["NetAmount"].ToString());
                     Obj.Total = Convert.ToDecimal(dtr["Total"].ToString());

@@ -470,6 +470,7 @@ namespace Masters.DataAccessLayer
                 if (oBOTest.TestItemList != null && oBOTest.TestItemList.Count > 0)
                 {
                     int ItemID = 0;
+                    HttpContext.Current.Session["Comment"] = null;
                     for (var i = 0; i < oBOTest.TestItemList.Count; i++)
                     {
                         // An item whose DefaultResult is exactly "{Comment}" has its RTF stashed
@@ -478,9 +479,8 @@ namespace Masters.DataAccessLayer
                         // be null here, or ToString() throws NullReferenceException.
                         if (oBOTest.TestItemList[i].DefaultResult == "{Comment}")
                         {
-                            // Session["Comment"] is written only when such an item is present.
-                            // This method never resets it, so a value stored by an earlier call in
-                            // the same session is still seen by the check further down.
+                            // Session["Comment"] is written only when such an item is present;
+                            // it is cleared before the loop, so another test's comment is not reused.
                             HttpContext.Current.Session["Comment"] = oBOTest.TestItemList[i].DefaultResultRtf.ToString();
                             oBOTest.TestItemList[i].DefaultResult = "";
                             oBOTest.TestItemList[i].DefaultResultRtf = "";

@@ -49,11 +49,9 @@ namespace Masters.DataAccessLayer
                     // "1500.50" in the column throws FormatException rather than being truncated.
                     TheBOVendor.CrLimit = Convert.ToInt32(TheResult["CrLimit"].ToString());
                     TheBOVendor.Opening = Convert.ToInt32(TheResult["Opening"].ToString());
-                    // Discount and Type are read from the Opening column here, unlike GetObject,
-                    // so list entries carry the opening figure in both; GetObjectList also never
-                    // sets Category.
-                    TheBOVendor.Discount = Convert.ToDecimal(TheResult["Opening"].ToString());
-                    TheBOVendor.Type = TheResult["Opening"].ToString();
+                    // GetObjectList never sets Category.
+                    TheBOVendor.Discount = Convert.ToDecimal(TheResult["Discount"].ToString());
+                    TheBOVendor.Type = TheResult["Type"].ToString();
                     TheBOVendor.PayMode = TheResult["PayMode"].ToString();
                     // IsLock is parsed as Int16, so the column must hold a numeric value; a
                     // "True"/"False" bit text throws FormatException.

@@ -78,6 +78,7 @@ namespace ObneLix.Pages.Admin
                 return false;
             }
         }
+        [System.Web.Services.WebMethod()]
         public static bool MakeFY()
         {
             if (Security.BusinessLogic.UserAccess.UserSession.CheckSession() == false) return false;

@@ -487,7 +487,7 @@ namespace ObneLix.Pages.Transaction
                     {
                         oBOOPDRegistration.Receipt.DeptID = Convert.ToInt32(GlobalMethods.GetColumnValue("tbDepartment", "DeptID", "DeptCode='OPD'"));
                         oBOOPDRegistration.Receipt.BillTypeID = OPDBillType;
-                        DataTable dt = objBLOPD.GetReceiptNo_Key(oBOOPDRegistration.Receipt.BillTypeID, GlobalProperties.UserLogin.SessionID, Convert.ToDateTime(oBOOPDRegistration.OPD.OPDDate));
+                        DataTable dt = objBLOPD.GetReceiptNo_Key(oBOOPDRegistration.Receipt.BillTypeID, GlobalProperties.UserLogin.SessionID, DateTime.ParseExact(oBOOPDRegistration.OPD.OPDDate, "dd/MM/yyyy", CultureInfo.InvariantCulture));
                         if (dt.Rows.Count > 0)
                         {
                             if (dt.Rows[0][0].ToString() != "")

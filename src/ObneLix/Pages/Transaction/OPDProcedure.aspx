@@ -1,0 +1,127 @@
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/MasterPageMain.master" AutoEventWireup="true" CodeBehind="OPDProcedure.aspx.cs" Inherits="ObneLix.Pages.Transaction.OPDProcedure" Title="OPDProcedure" %>
+<%@ Register Src="~/UC/Payment.ascx" TagPrefix="uc" TagName="Payment" %>
+<asp:Content ContentPlaceHolderID="head" runat="server">
+<script>
+    function el(id) { return document.getElementById(id); }
+    function int(id) { return parseInt(el(id).value || '0', 10) || 0; }
+    function num(id) { return parseFloat(el(id).value || '0') || 0; }
+    function grid(d) { ObneLix.table('tblItems', d, ['TestCode', 'TestName', 'TestRate', 'Qty', 'TestAmount']); var t = 0; (d || []).forEach(function (x) { t += x.TestAmount; }); el('txtAmount').value = t; }
+    function addTest() {
+        ObneLix.call('GetTestDetail', { ColName: 'TestCode', ColValue: el('txtTestCode').value, RowIndex: 0, DeptID: int('ddlDepartment'), BillTypeID: int('ddlBillType'), OPDProcedureID: int('hdfOPDProcedureID') }, grid);
+    }
+    function btnSave_click() {
+        var b = { OPDProcedureID: int('hdfOPDProcedureID'), OPDProcedureDate: el('txtDate').value, BillTypeID: int('ddlBillType'), RegNo: int('txtRegNo'),
+            Barcode: int('txtBarcode'), OPDProcedureAgeY: int('txtYear'), OPDProcedureAgeM: int('txtMonth'), OPDProcedureAgeD: int('txtDay'),
+            OPDProcedureType: el('ddlOPDProcedure').value, DoctorID: int('ddlDoctor'), ProID: int('ddlPro'), PatientType: el('ddlPType').value,
+            SampleID: int('ddlSample'), SampleFrom: el('txtSampleFrom').value, PanelID: int('ddlPanel'), FileNo: el('txtFileNo').value,
+            OPDProcedureAmount: num('txtAmount'), DisByID: int('ddlDiscBy'), DisPer: num('txtDisPer'), DisAmt: num('txtDisAmt'), ExtraByID: int('ddlExtraBy'),
+            ExtraAmt: num('txtExtraAmt'), IsPaid: num('txtPaid') > 0, Paymode: el('ddlPayMode').value, RegType: int('ddlEntryType'), RegID: int('hdfRegID'),
+            IsSMS: el('chkIsSMS').checked, IsEmail: el('chkIsEmail').checked, IsPost: el('chkIsPost').checked, IsInsta: el('chkIsInsta').checked, IsPrint: el('chkIsPrint').checked, TestList: '', Remark: '', RecordNo: '' };
+        var p = { PID: int('hdfPID'), PRN: el('txtUHID').value, Dated: el('txtDate').value, PInitial: el('ddlPInitial').value, PatientName: el('txtPatientName').value,
+            Sex: el('ddlSex').value, RegType: 'OPD', AgeY: el('txtYear').value, AgeM: el('txtMonth').value, AgeD: el('txtDay').value, DOB: el('hdfDOB').value || el('txtDate').value,
+            Mobile1: el('txtMobile').value, Mobile2: '', Address: el('txtAddress').value, AreaID: el('ddlArea').value, EmailID: el('txtEmail').value, PanelID: el('ddlPanel').value, FileNo: el('txtFileNo').value };
+        var r = { ReceiptID: int('hdfReceiptID'), Payable: num('txtNet'), Paid: num('txtPaid'), Balance: num('txtBalance'), PayMode: el('ddlPayMode').value,
+            RefNo: el('txtRefNo').value, RefDate: el('txtRefDate').value, RefAmount: num('txtRefAmount'), BankId: int('ddlBank'), Branch: el('txtBranch').value };
+        ObneLix.call('SaveOPDProcedure', { bobj: b, pobj: p, robj: r }, function (m) {
+            if (m.MsgID > 0) { alertify.success(m.Msg); if (el('chkReceipt').checked) ObneLix.call('PrintOPDProcedureReceipt', { ID: m.MsgID }, ObneLix.print); }
+            else alertify.error(m.Msg);
+        });
+    }
+    function load(id) {
+        if (!id) return;
+        ObneLix.call('GetOPDProcedureByID', { OPDProcedureID: id }, function (o) {
+            el('hdfOPDProcedureID').value = o.OPDProcedure.OPDProcedureID; el('hdfPID').value = o.Patient.PID; el('txtUHID').value = o.Patient.PRN;
+            el('txtPatientName').value = o.Patient.PatientName; el('txtRegNo').value = o.OPDProcedure.RegNo; el('txtBarcode').value = o.OPDProcedure.Barcode;
+            el('hdfReceiptID').value = o.Receipt ? o.Receipt.ReceiptID : 0; grid(o.OPDProcedureItem);
+        });
+    }
+    function search() {
+        var by = el('ddlEntryType').value == 'Barcode' ? 'GetOPDProcedureIDByBarcode' : 'GetOPDProcedureIDByRegNo';
+        var a = by == 'GetOPDProcedureIDByBarcode' ? { Barcode: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value } : { RegNo: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value };
+        ObneLix.call(by, a, load);
+    }
+    function list() {
+        ObneLix.call('GetOPDProcedureListByDate', { FDate: el('txtFrom').value, TDate: el('txtTo').value }, function (d) {
+            ObneLix.table('tblList', d, ['RegNo', 'Barcode', 'Patient', 'Doctor', 'OPDProcedureAmount'], function (item, tr) { tr.onclick = function () { load(item.OPDProcedureID); }; });
+        });
+    }
+    function btnCancelOPDProcedure_click() { ObneLix.call('CancelOPDProcedure', { OPDProcedureID: int('hdfOPDProcedureID'), Remark: el('txtCancelRemark').value }, alertify.log); }
+    function btnDelete_click() { btnCancelOPDProcedure_click(); }
+    function btnPrint_click() { ObneLix.call(el('chkDeptSlip').checked ? 'PrintOPDProcedureDeptSlip' : 'PrintOPDProcedureReceipt', { ID: int('hdfOPDProcedureID') }, ObneLix.print); }
+    window.addEventListener('load', function () { ['txtFDate', 'txtTDate', 'txtFrom', 'txtTo', 'txtUFDate', 'txtUTDate', 'txtIFDate', 'txtITDate'].forEach(function (id) { el(id).value = el('txtDate').value; }); });
+
+</script>
+</asp:Content>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <table>
+        <tr><td>hdfRegID</td><td><asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfOPDProcedureID</td><td><asp:HiddenField ID="hdfOPDProcedureID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfReceiptID</td><td><asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>ddlBillType</td><td><asp:DropDownList ID="ddlBillType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtUHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlEntryType</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtSearchNo</td><td><asp:TextBox ID="txtSearchNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPInitial</td><td><asp:DropDownList ID="ddlPInitial" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlOPDProcedure</td><td><asp:DropDownList ID="ddlOPDProcedure" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtYear</td><td><asp:TextBox ID="txtYear" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>hdfDOB</td><td><asp:HiddenField ID="hdfDOB" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>txtMonth</td><td><asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDay</td><td><asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlSex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlDoctor</td><td><asp:DropDownList ID="ddlDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPro</td><td><asp:DropDownList ID="ddlPro" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPType</td><td><asp:DropDownList ID="ddlPType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtMobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtEmail</td><td><asp:TextBox ID="txtEmail" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlArea</td><td><asp:DropDownList ID="ddlArea" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtAddress</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlSample</td><td><asp:DropDownList ID="ddlSample" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtSampleFrom</td><td><asp:TextBox ID="txtSampleFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPanel</td><td><asp:DropDownList ID="ddlPanel" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtFileNo</td><td><asp:TextBox ID="txtFileNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlDepartment</td><td><asp:DropDownList ID="ddlDepartment" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtBarcode</td><td><asp:TextBox ID="txtBarcode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtAmount</td><td><asp:TextBox ID="txtAmount" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlExtraBy</td><td><asp:DropDownList ID="ddlExtraBy" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtExtraAmt</td><td><asp:TextBox ID="txtExtraAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlDiscBy</td><td><asp:DropDownList ID="ddlDiscBy" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDisPer</td><td><asp:TextBox ID="txtDisPer" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDisAmt</td><td><asp:TextBox ID="txtDisAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtNet</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtBalance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
+        <tr><td>chkMoveAllColumns</td><td><asp:CheckBox ID="chkMoveAllColumns" runat="server" ClientIDMode="Static" Text="MoveAllColumns" /></td></tr>
+        <tr><td>chkReceipt</td><td><asp:CheckBox ID="chkReceipt" runat="server" ClientIDMode="Static" Text="Receipt" /></td></tr>
+        <tr><td>chkDeptSlip</td><td><asp:CheckBox ID="chkDeptSlip" runat="server" ClientIDMode="Static" Text="DeptSlip" /></td></tr>
+        <tr><td>chkIsSMS</td><td><asp:CheckBox ID="chkIsSMS" runat="server" ClientIDMode="Static" Text="IsSMS" /></td></tr>
+        <tr><td>chkIsEmail</td><td><asp:CheckBox ID="chkIsEmail" runat="server" ClientIDMode="Static" Text="IsEmail" /></td></tr>
+        <tr><td>chkIsPost</td><td><asp:CheckBox ID="chkIsPost" runat="server" ClientIDMode="Static" Text="IsPost" /></td></tr>
+        <tr><td>chkIsInsta</td><td><asp:CheckBox ID="chkIsInsta" runat="server" ClientIDMode="Static" Text="IsInsta" /></td></tr>
+        <tr><td>chkIsPrint</td><td><asp:CheckBox ID="chkIsPrint" runat="server" ClientIDMode="Static" Text="IsPrint" /></td></tr>
+        <tr><td>lblBarcode</td><td><span id="lblBarcode" runat="server" clientidmode="Static"></span></td></tr>
+        <tr><td>paymentuc1</td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
+        <tr><td>Button1</td><td><input id="Button1" runat="server" clientidmode="Static" type="button" value="ton1" onclick="Button1_click()" /></td></tr>
+        <tr><td>txtFDate</td><td><asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtTDate</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtFrom</td><td><asp:TextBox ID="txtFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtTo</td><td><asp:TextBox ID="txtTo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtCancelRemark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>btnCancelOPDProcedure</td><td><input id="btnCancelOPDProcedure" runat="server" clientidmode="Static" type="button" value="CancelOPDProcedure" onclick="btnCancelOPDProcedure_click()" /></td></tr>
+        <tr><td>txtUFDate</td><td><asp:TextBox ID="txtUFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtUTDate</td><td><asp:TextBox ID="txtUTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtIFDate</td><td><asp:TextBox ID="txtIFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtITDate</td><td><asp:TextBox ID="txtITDate" runat="server" ClientIDMode="Static" /></td></tr>
+    </table>
+    <p>Test code <input id="txtTestCode" type="text" /> <input type="button" value="Add test" onclick="addTest()" />
+       Search no <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="list()" /></p>
+    <table id="tblItems" border="1"></table>
+    <table id="tblList" border="1"></table>
+</asp:Content>

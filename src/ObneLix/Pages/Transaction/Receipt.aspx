@@ -1,0 +1,92 @@
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/MasterPageMain.master" AutoEventWireup="true" CodeBehind="Receipt.aspx.cs" Inherits="ObneLix.Pages.Transaction.Receipt" Title="Receipt" %>
+<%@ Register Src="~/UC/Payment.ascx" TagPrefix="uc" TagName="Payment" %>
+<asp:Content ContentPlaceHolderID="head" runat="server">
+<script>
+    function el(id) { return document.getElementById(id); }
+    function mode() { return el('ddlEntryMode').value; }
+    function showPatients() {
+        ObneLix.call('GetObjectList', { EntryMode: mode(), FDate: el('txtFDate').value, TDate: el('txtTDate').value, openfor: 'PatientList', DeptID: '0' }, function (d) {
+            ObneLix.table('tblList', d, ['OPDNo', 'PRN', 'PatientName', 'AgeSex', 'Payable', 'Paid', 'Balance'], function (item, tr) {
+                tr.onclick = function () { ObneLix.call('GetPatientById', { EntryMode: mode(), RegID: item.RegID }, showPatient); };
+            });
+        });
+    }
+    function showPatient(p) {
+        if (!p) return;
+        el('hdfRegID').value = p.RegID; el('txtRegNo').value = p.RegNo; el('txtPRN').value = p.PRN; el('txtPatientName').value = p.PatientName;
+        el('txtPAgeSex').value = p.AgeSex; el('txtDoctor').value = p.DoctorName; el('txtDRoom').value = p.RoomNo; el('txtPayable').value = p.Balance;
+    }
+    function readReceipt() {
+        return { ReceiptID: parseInt(el('hdfReceiptID').value || '0', 10), ReceiptDate: el('txtDate').value, EntryMode: mode(),
+            DeptID: parseInt(el('ddlDept').value || '1', 10) || 1, RegID: parseInt(el('hdfRegID').value || '0', 10),
+            ReceiptType: el('ddlReceiptType').options[el('ddlReceiptType').selectedIndex].text,
+            Payable: parseFloat(el('txtPayable').value || '0'), Paid: parseFloat(el('txtPaid').value || '0'), Balance: parseFloat(el('txtBalance').value || '0'),
+            PayMode: el('ddlPayMode').value, RefNo: el('txtRefNo').value, RefDate: el('txtRefDate').value, RefAmount: parseFloat(el('txtRefAmount').value || '0'),
+            BankId: parseInt(el('ddlBank').value || '0', 10), Branch: el('txtBranch').value };
+    }
+    function btnSave_click() {
+        var o = readReceipt();
+        if (!o.RegID) { alertify.log('Select a patient'); return; }
+        ObneLix.call('GetReceiptNo', { EntryMode: o.EntryMode, DeptID: o.DeptID, RDate: o.ReceiptDate }, function (n) {
+            if (n) { o.ReceiptNo = n.ReceiptNo; o.ReceiptKey = n.ReceiptKey; }
+            ObneLix.call('SaveDetails', { obj: o }, function (r) { if (r.MsgID > 0) { alertify.success(r.Msg); el('hdfReceiptID').value = r.MsgID; } else alertify.error(r.Msg); });
+        });
+    }
+    function btnOK_click() {
+        ObneLix.call('GetObjectList', { EntryMode: mode(), FDate: el('txtSFDate').value, TDate: el('txtSTDate').value, openfor: 'ReceiptList', DeptID: '0' }, function (d) {
+            ObneLix.table('tblList', d, ['ReceiptNo', 'ReceiptDate', 'PatientName', 'DoctorName', 'Paid'], function (item, tr) {
+                tr.onclick = function () { ObneLix.call('GetReceiptById', { EntryMode: mode(), ReceiptID: item.ReceiptID }, function (r) {
+                    el('hdfReceiptID').value = r.ReceiptID; el('txtReceiptNo').value = r.ReceiptNo; showPatient(r); el('txtPaid').value = r.Paid; }); };
+            });
+        });
+    }
+    function btnCancelReceipt_click() {
+        ObneLix.call('CancelReceipt', { ReceiptID: parseInt(el('hdfReceiptID').value || '0', 10), RegID: parseInt(el('hdfRegID').value || '0', 10),
+            Remark: el('txtCancelRemark').value, EntryMode: mode() }, alertify.log);
+    }
+    function btnDelete_click() { btnCancelReceipt_click(); }
+    function btnPrint_click() { ObneLix.call('Print', { ID: parseInt(el('hdfReceiptID').value || '0', 10), EntryMode: parseInt(mode(), 10) }, ObneLix.print); }
+    window.addEventListener('load', function () { ['txtFDate', 'txtTDate', 'txtSFDate', 'txtSTDate'].forEach(function (id) { el(id).value = el('txtDate').value; }); });
+
+</script>
+</asp:Content>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <table>
+        <tr><td>hdfRegID</td><td><asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfReceiptID</td><td><asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfReceiptKey</td><td><asp:HiddenField ID="hdfReceiptKey" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>txtReceiptNo</td><td><asp:TextBox ID="txtReceiptNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlEntryMode</td><td><asp:DropDownList ID="ddlEntryMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlDept</td><td><asp:DropDownList ID="ddlDept" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtRegDate</td><td><asp:TextBox ID="txtRegDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlReceiptType</td><td><asp:DropDownList ID="ddlReceiptType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPRN</td><td><asp:TextBox ID="txtPRN" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPAgeSex</td><td><asp:TextBox ID="txtPAgeSex" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDoctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDRoom</td><td><asp:TextBox ID="txtDRoom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPayable</td><td><asp:TextBox ID="txtPayable" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtBalance</td><td><asp:Label ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
+        <tr><td>hdfModal</td><td><asp:HiddenField ID="hdfModal" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>Patients from/to</td><td><input type="button" value="Patients" onclick="showPatients()" /> <asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtTDate</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>hdfSearch</td><td><asp:HiddenField ID="hdfSearch" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfSearchR</td><td><asp:HiddenField ID="hdfSearchR" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>txtSFDate</td><td><asp:TextBox ID="txtSFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtSTDate</td><td><asp:TextBox ID="txtSTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>hdfSearchRID</td><td><asp:HiddenField ID="hdfSearchRID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>paymentuc1</td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
+        <tr><td>btnOK</td><td><input id="btnOK" runat="server" clientidmode="Static" type="button" value="OK" onclick="btnOK_click()" /></td></tr>
+        <tr><td>txtCancelRemark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>btnCancelReceipt</td><td><input id="btnCancelReceipt" runat="server" clientidmode="Static" type="button" value="CancelReceipt" onclick="btnCancelReceipt_click()" /></td></tr>
+    </table>
+    <table id="tblList" border="1"></table>
+</asp:Content>

@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using NUnit.Framework;
+
+namespace ObneLix.Tests.MastersTwo
+{
+    public class RoleAuthorityTests
+    {
+        const string Page = "Pages/Admin/RoleAuthority.aspx";
+
+        [Test]
+        public void RightsSavedDriveMenuAndFormAuthority()
+        {
+            var site = new Site();
+            string roleName = Site.Unique("Role");
+            int role = Convert.ToInt32(Site.Sql("INSERT INTO mRole (RoleName) VALUES ('" + roleName + "'); SELECT LAST_INSERT_ID()").Rows[0][0]);
+            string login = Site.Unique("ra");
+            StringAssert.Contains("Record save successfully", site.Form("Pages/Master/UserProfile.aspx").Set("txtUserName", login).Set("txtLoginName", login)
+                .Set("txtPassword", "pw").Set("txtConfirmPassword", "pw").Select("ddlRole", role.ToString()).Click("btnSave"));
+            int user = Convert.ToInt32(Site.Sql("SELECT UserID FROM mLogin WHERE LoginName='" + login + "'").Rows[0][0]);
+
+            StringAssert.Contains(roleName, site.Open(Page));
+            Assert.AreEqual("Save", (string)site.Call(Page, "SessionEmpty", new { RoleID = role }));
+            var masters = site.Call(Page, "FillModuleGrid").Single(m => (string)m["FormName"] == "Masters");
+            int module = (int)masters["FormID"];
+            var forms = site.Call(Page, "FillFormGrid", new { ParentFormID = module, RoleID = role });
+            Assert.IsTrue(forms.Any(f => (int)f["FormID"] == 118) && forms.All(f => !(bool)f["CanBrowse"]));
+
+            site.Call(Page, "UpdateList", new { ParentFormID = module, FormID = 0, Tag = "CanBrowse", TagVal = true });
+            site.Call(Page, "UpdateList", new { ParentFormID = module, FormID = 118, Tag = "CanAdd", TagVal = true });
+            Assert.AreEqual(1, (int)site.Call(Page, "SaveData", new { RoleID = role }));
+
+            Assert.AreEqual("Update", (string)site.Call(Page, "SessionEmpty", new { RoleID = role }));
+            forms = site.Call(Page, "FillFormGrid", new { ParentFormID = module, RoleID = role });
+            Assert.IsTrue(forms.All(f => (bool)f["CanBrowse"]));
+            Assert.IsTrue((bool)forms.Single(f => (int)f["FormID"] == 118)["CanAdd"]);
+            Assert.IsFalse((bool)forms.Single(f => (int)f["FormID"] == 117)["CanAdd"]);
+
+            // what the role's user gets: the menu and the form authority
+            var menu = Site.Sql("CALL usp_SECURITY_GetMainMenuList(" + user + ")").Rows.Cast<System.Data.DataRow>().Select(r => r["FormName"].ToString()).ToList();
+            CollectionAssert.AreEqual(new[] { "Masters" }, menu);
+            var right = Site.Sql("CALL usp_SECURITY_GetFormAuthorities(" + user + ", 118)").Rows[0];
+            Assert.IsTrue(Convert.ToBoolean(right["CanAdd"]));
+            Assert.IsFalse(Convert.ToBoolean(right["CanDelete"]));
+
+            Assert.AreEqual("Deleted", (string)site.Call(Page, "Delete", new { RoleID = role }));
+            Assert.AreEqual(0, Site.Sql("CALL usp_SECURITY_GetSubMenuList(" + user + ")").Rows.Count);
+            Assert.AreEqual("Save", (string)site.Call(Page, "SessionEmpty", new { RoleID = role }));
+        }
+    }
+}
