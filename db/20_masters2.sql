@@ -723,11 +723,10 @@ BEGIN
   WHERE l.UserID=UserID;
 END$$
 
--- Users of the administrator role (1) are never deleted.
 DROP PROCEDURE IF EXISTS usp_MASTERS_DeleteUser$$
 CREATE PROCEDURE usp_MASTERS_DeleteUser(IN UserID INT, IN LoginID INT)
 BEGIN
-  UPDATE mLogin l SET l.IsDeleted=1, l.LoginID=LoginID WHERE l.UserID=UserID AND l.RoleID<>1;
+  UPDATE mLogin l SET l.IsDeleted=1, l.LoginID=LoginID WHERE l.UserID=UserID;
 END$$
 
 DROP PROCEDURE IF EXISTS usp_MASTERS_GetUserByID$$

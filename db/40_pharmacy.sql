@@ -1043,7 +1043,7 @@ BEGIN
       FROM tbOPDPrescription p
       JOIN tbPatient pt ON pt.PID = p.PID
       LEFT JOIN tbOPD o ON o.OPDID = p.OPDID
-      LEFT JOIN tbDoctor d ON d.DoctorID = o.DoctorID
+      LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
      WHERE DATE(p.Dated) BETWEEN DATE(FDate) AND DATE(TDate)
      ORDER BY p.ID DESC;
 END $$

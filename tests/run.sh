@@ -41,8 +41,13 @@ export OBNELIX_URL="http://127.0.0.1:$PORT/"
 export OBNELIX_DB="Server=127.0.0.1;Port=$DBPORT;Database=obnelix;User ID=obnelix;Password=obnelix;Allow User Variables=true;Convert Zero Datetime=true"
 export OBNELIX_WWW="$RUN/www"
 echo "building the tests"
-dotnet build "$ROOT/tests/ObneLix.Tests.csproj" -nologo -o "$RUN/tests-bin" -p:IntermediateOutputPath="$RUN/obj-tests/" \
-    -p:ObneLixBin="$RUN/bin/" >"$RUN/test.log" 2>&1 || grep -E " error " "$RUN/test.log" | sed -E 's/ \[.*//' | sort -u
+rm -rf "$RUN/tests-bin"
+if ! dotnet build "$ROOT/tests/ObneLix.Tests.csproj" -nologo -o "$RUN/tests-bin" -p:IntermediateOutputPath="$RUN/obj-tests/" \
+    -p:ObneLixBin="$RUN/bin/" >"$RUN/test.log" 2>&1; then
+    grep -E " error " "$RUN/test.log" | sed -E 's/ \[.*//' | sort -u
+    [ -z "$OBNELIX_KEEP" ] && stop_all "$RUN"
+    echo "0 passed, 1 failed"; exit 1
+fi
 # The in-process tests (the data-access helper) read the same connection string the site reads.
 cat > "$RUN/tests-bin/ObneLix.Tests.dll.config" <<XML
 <?xml version="1.0" encoding="utf-8"?>

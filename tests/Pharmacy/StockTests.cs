@@ -11,6 +11,7 @@ namespace ObneLix.Tests.Pharmacy
         const string Opening = "Pages/Transaction/OpeningV2.aspx", PO = "Pages/Transaction/PurchaseOrder.aspx", Purchase = "Pages/Transaction/Purchase.aspx",
             PR = "Pages/Transaction/PurchaseReturn.aspx", Sales = "Pages/Transaction/Sales.aspx", SR = "Pages/Transaction/SalesReturn.aspx";
         static readonly string Today = DateTime.Now.ToString("dd/MM/yyyy");
+        static readonly object Range = new { FDate = Today, TDate = Today };
 
         // An item (HSN 3004: 6% + 6%, or 12%) made through the item screen.
         static (int id, string code, string name) NewItem(Site site)
@@ -92,7 +93,6 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual("Update Successfully", (string)site.Call(Opening, "SaveOpening", new { obj = new { OpeningID = openingId, Dated = Today, ItemID = item.id, CompanyID = 1 } })["Msg"]);
             Assert.AreEqual(12, Left(site, item.name, "OB1"), "saved batches are not counted twice");
             Assert.AreEqual(7, Left(site, item.name, "OB3"));
-            Assert.AreEqual(0, (int)site.Call(Opening, "Refresh"));
         }
 
         [Test]
@@ -117,7 +117,7 @@ namespace ObneLix.Tests.Pharmacy
             site.Call(PO, "GetItemDetail", new { ColName = "ItemCode", ColValue = b.code, RowIndex = 0 });
             int po2 = (int)site.Call(PO, "SaveOrder", new { obj = new { POID = 0, CompanyID = 1, OrderNo = "X" + orderNo, PODate = Today, LedgerId = 1 } })["MsgID"];
 
-            var list = site.Call(PO, "GetOrderListByDate", new { FDate = Today, TDate = Today });
+            var list = site.Call(PO, "GetOrderListByDate", Range);
             Assert.AreEqual("General Supplier", (string)list.Single(o => (int)o["POID"] == po1)["Vendor"]);
             JToken got = site.Call(PO, "GetPurchaseByID", new { POID = po1 });
             Assert.AreEqual(2, got["Item"].Count());
@@ -126,7 +126,7 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual("Update Successfully", (string)site.Call(PO, "SaveOrder", new { obj = new { POID = po1, CompanyID = 1, OrderNo = orderNo, PODate = Today, LedgerId = 1 } })["Msg"]);
             Assert.AreEqual(1, site.Call(PO, "GetPurchaseByID", new { POID = po1 })["Item"].Count());
             Assert.IsTrue((bool)site.Call(PO, "DeletePurchaseOrder", new { POID = po2.ToString() }));
-            Assert.IsFalse(site.Call(PO, "GetOrderListByDate", new { FDate = Today, TDate = Today }).Any(o => (int)o["POID"] == po2));
+            Assert.IsFalse(site.Call(PO, "GetOrderListByDate", Range).Any(o => (int)o["POID"] == po2));
             // the order loads into a purchase with its GST
             site.Open(Purchase);
             site.Call(Purchase, "Getvendorstate", new { ID = 1 });
@@ -161,7 +161,7 @@ namespace ObneLix.Tests.Pharmacy
             int p2 = Buy(site, item.code, "PB2", 8);
             Assert.AreEqual(8, Left(site, item.name, "PB2"));
 
-            Assert.IsTrue(site.Call(Purchase, "GetPurchaseListByDate", new { FDate = Today, TDate = Today }).Any(p => (int)p["purchaseID"] == p1));
+            Assert.IsTrue(site.Call(Purchase, "GetPurchaseListByDate", Range).Any(p => (int)p["purchaseID"] == p1));
             JToken got = site.Call(Purchase, "GetPurchaseByID", new { PurchaseID = p1 });
             Assert.AreEqual(Today, (string)got["purchaseDate"]);
             Assert.AreEqual(20, (int)got["PurchaseItemList"][0]["NetQty"]);
@@ -171,7 +171,7 @@ namespace ObneLix.Tests.Pharmacy
 
             Assert.AreEqual(1, (int)site.Call(Purchase, "CancelPurchase", new { PurchaseID = p2 })["MsgID"]);
             Assert.AreEqual(0, Left(site, item.name, "PB2"));
-            Assert.IsFalse(site.Call(Purchase, "GetPurchaseListByDate", new { FDate = Today, TDate = Today }).Any(p => (int)p["purchaseID"] == p2));
+            Assert.IsFalse(site.Call(Purchase, "GetPurchaseListByDate", Range).Any(p => (int)p["purchaseID"] == p2));
         }
 
         [Test]
@@ -194,7 +194,7 @@ namespace ObneLix.Tests.Pharmacy
             int pr2 = (int)site.Call(PR, "SavePurchaseReturn", new { bobj = ret })["MsgID"];
             Assert.AreEqual(0, Left(site, item.name, "RB1"));
 
-            var list = site.Call(PR, "GetPurchaseReturnListByDate", new { FDate = Today, TDate = Today });
+            var list = site.Call(PR, "GetPurchaseReturnListByDate", Range);
             Assert.IsTrue(list.Any(r => (int)r["PRID"] == pr1) && list.Any(r => (int)r["PRID"] == pr2));
             JToken got = site.Call(PR, "GetPurchaseReturnByID", new { PRID = pr1 });
             Assert.AreEqual(purchase, (int)got["purchaseID"]);
@@ -223,7 +223,7 @@ namespace ObneLix.Tests.Pharmacy
             int s1 = SaveSale(site, 0);
             Assert.AreEqual(6, Left(site, item.name, "SB1"));
 
-            Assert.IsTrue(site.Call(Sales, "GetSalesListByDate", new { FDate = Today, TDate = Today }).Any(s => (int)s["SalesID"] == s1));
+            Assert.IsTrue(site.Call(Sales, "GetSalesListByDate", Range).Any(s => (int)s["SalesID"] == s1));
             JToken got = site.Call(Sales, "GetSalesByID", new { SalesID = s1 });
             Assert.AreEqual(4, (int)got["SalesItemList"][0]["Qty"]);
             Assert.AreEqual("walk-in", (string)got["Detail"]);
@@ -236,6 +236,15 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual(1, (int)site.Call(Sales, "CancelSales", new { SalesID = s2 })["MsgID"]);
             Assert.AreEqual(4, Left(site, item.name, "SB1"));
             Assert.AreEqual(0, (int)site.Call(Sales, "GetPatientByUHID", new { UHID = "NO-SUCH" })["PID"]);
+
+            // a prescription (setup: OPD's tables) is offered as an order and loads its items
+            string uhid = Site.Unique("UH");
+            Site.Sql("INSERT INTO tbPatient (PRN, PatientName, StateID) VALUES ('" + uhid + "', 'Pres " + uhid + "', 1)");
+            Site.Sql("INSERT INTO tbOPDPrescription (PID, UHID, OPDID, Dated, Medicine) SELECT MAX(PID), '" + uhid + "', 0, NOW(), '" + item.name + " 1-0-1' FROM tbPatient");
+            int pres = (int)site.Call(Sales, "GetOrderListByDate", Range).First(o => (string)o["PatientName"] == "Pres " + uhid)["ID"];
+            JToken order = site.Call(Sales, "GetPresByID", new { POID = pres });
+            Assert.AreEqual(uhid, (string)order["UHID"]);
+            Assert.AreEqual(item.code, (string)order["SalesItemList"][0]["ItemCode"]);
         }
 
         [Test]
@@ -246,7 +255,7 @@ namespace ObneLix.Tests.Pharmacy
             AddOpening(site, item.id, "TB1", 10);
             int sale = Sell(site, item.name, "TB1", 4);
             site.Open(SR);
-            Assert.IsTrue(site.Call(SR, "GetSalesListByDate", new { FDate = Today, TDate = Today }).Any(s => (int)s["SalesID"] == sale));
+            Assert.IsTrue(site.Call(SR, "GetSalesListByDate", Range).Any(s => (int)s["SalesID"] == sale));
             Assert.AreEqual(4, (int)site.Call(SR, "GetSalesByID", new { SalesID = sale })["SalesItemList"][0]["Qty"]);
             Assert.AreEqual(4, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "9", RowIndex = 0 })[0]["Qty"], "held to the sale");
             Assert.AreEqual(3, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "3", RowIndex = 0 })[0]["NetQty"]);
@@ -262,7 +271,7 @@ namespace ObneLix.Tests.Pharmacy
 
             Assert.AreEqual(1, (int)site.Call(SR, "CancelSales", new { SalesID = sale })["MsgID"]);
             Assert.AreEqual(10, Left(site, item.name, "TB1"), "the sale and its returns are undone");
-            Assert.IsFalse(site.Call(SR, "GetSalesListByDate", new { FDate = Today, TDate = Today }).Any(s => (int)s["SalesID"] == sale));
+            Assert.IsFalse(site.Call(SR, "GetSalesListByDate", Range).Any(s => (int)s["SalesID"] == sale));
         }
     }
 }

@@ -47,6 +47,7 @@ namespace ObneLix.Tests.Reports
         public void MisShowsTheFormsRegisterByDateAndClickedColumn()
         {
             var site = new Site();
+            StringAssert.Contains("chkPrintName", site.Open("Test.aspx"));
             string a = Site.Unique("MA"), b = Site.Unique("MB");
             AddVisit(a, "2004-02-10", 8001, 100);
             AddVisit(b, "2004-02-11", 8002, 200);

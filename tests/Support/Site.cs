@@ -31,12 +31,12 @@ namespace ObneLix.Tests
         public HttpStatusCode LastStatus { get; private set; }
         public Uri LastUri { get; private set; }
 
-        public Site(bool loggedIn = true)
+        public Site(bool loggedIn = true, string user = User, string password = Password)
         {
             HttpClientHandler handler = new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true };
             _client = new HttpClient(handler) { BaseAddress = new Uri(BaseUrl), Timeout = TimeSpan.FromMinutes(3) };
             if (loggedIn)
-                _client.DefaultRequestHeaders.Add("X-Test-Login", User + ":" + Password);
+                _client.DefaultRequestHeaders.Add("X-Test-Login", user + ":" + password);
         }
 
         /// <summary>A short code that no other test run used.</summary>
@@ -89,6 +89,7 @@ namespace ObneLix.Tests
         {
             HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, path);
             request.Content = new FormUrlEncodedContent(fields);
+            request.Headers.Referrer = new Uri(new Uri(BaseUrl), path);
             return Send(request);
         }
 
