@@ -35,11 +35,11 @@ install_alertify() {
 # start_db RUN PORT: a throwaway MariaDB in RUN/db, the database and user, and every db/*.sql.
 start_db() {
     local run="$1" port="$2" data="$1/db"
-    rm -rf "$data"; mkdir -p "$data"
+    rm -rf "$data" "$run/dbtmp"; mkdir -p "$data" "$run/dbtmp"
     mariadb-install-db --no-defaults --datadir="$data" --user=root --auth-root-authentication-method=normal \
         --skip-test-db --lower-case-table-names=1 >"$run/db-install.log" 2>&1 || { cat "$run/db-install.log"; return 1; }
     mariadbd --no-defaults --datadir="$data" --socket="$data/mysqld.sock" --port="$port" --bind-address=127.0.0.1 \
-        --user=root --lower_case_table_names=1 --log-error="$run/mariadb.log" --pid-file="$data/mariadbd.pid" \
+        --user=root --lower_case_table_names=1 --tmpdir="$run/dbtmp" --log-error="$run/mariadb.log" --pid-file="$data/mariadbd.pid" \
         --sql-mode="NO_ENGINE_SUBSTITUTION" --max-connections=500 2>>"$run/mariadb.log" &
     echo $! > "$run/mariadbd.pid"
     for i in $(seq 1 100); do

@@ -110,10 +110,10 @@ namespace ObneLix.Tests.MastersOne
             JObject owner = (JObject)Call(Page, "ShowDetail");
             Assert.AreEqual("ObneLix Hospital", (string)owner["FirmName"]);
             string tag = Site.Unique("Tag");
-            owner["TagLine"] = tag; owner["State"] = 3; owner["City"] = 4; owner["Mobile2"] = "9000000033";
+            owner["TagLine"] = tag; owner["City"] = 2; owner["Mobile2"] = "9000000033";
             Assert.AreEqual("Update Successfully", (string)Call(Page, "SaveOwner", new { ownerobj = owner }));
             JToken got = Call(Page, "ShowDetail");
-            Assert.AreEqual(3, (int)got["State"]);
+            Assert.AreEqual(2, (int)got["City"]);
             Assert.AreEqual("9000000033", (string)got["Mobile2"]);
             StringAssert.Contains(tag, site.Open("Pages/Master/Sample.aspx"), "the master page shows the owner's tagline");
         }

@@ -1,8 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Http;
-using System.Text;
-using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NUnit.Framework;
 
@@ -51,21 +48,6 @@ namespace ObneLix.Tests.OPD
             Assert.AreNotEqual("Save Successfully", (string)site.Call(Reg, "SaveDetails", new { obj = bad }));
         }
 
-        // Site.Call sends the page without its ?ID= as Referer; GetOPDById reads the FormID from the Referer's query
-        // (as a browser sends it), so this call goes with the full Referer.
-        internal static JToken CallWithFormID(string page, string method, object args)
-        {
-            using (var client = new HttpClient())
-            {
-                var request = new HttpRequestMessage(HttpMethod.Post, new Uri(new Uri(Site.BaseUrl), page + "/" + method));
-                request.Headers.Add("X-Test-Login", Site.User + ":" + Site.Password);
-                request.Headers.Referrer = new Uri(new Uri(Site.BaseUrl), Site.WithFormID(page));
-                request.Content = new StringContent(JsonConvert.SerializeObject(args), Encoding.UTF8, "application/json");
-                string body = client.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
-                return JObject.Parse(body)["d"];
-            }
-        }
-
         static int Doctor()
         {
             string code = Site.Unique("DR");
@@ -100,7 +82,7 @@ namespace ObneLix.Tests.OPD
             JArray list = (JArray)site.Call(Opd, "GetOPDListByDate", new { FDate = Today, TDate = Today });
             JToken va = list.First(o => ((string)o["Patient"]).EndsWith(a)), vb = list.First(o => ((string)o["Patient"]).EndsWith(b));
             Assert.AreEqual("Dr", ((string)va["DoctorName"]).Substring(0, 2));
-            JToken got = CallWithFormID(Opd, "GetOPDById", new { ID = (int)va["OPDID"] });
+            JToken got = site.Call(Opd, "GetOPDById", new { ID = (int)va["OPDID"] });
             Assert.AreEqual(300.0, (double)got["Receipt"]["Paid"]);
             Assert.AreEqual("1", (string)site.Call(Opd, "CheckReceiptExistense", new { opdid = (int)va["OPDID"] }));
             Assert.AreEqual(2, (int)site.Call(Opd, "GetMaxDrCounter", new { ID = doctor, OPDDate = Today, SessionID = 1 }) - 1);
@@ -109,9 +91,9 @@ namespace ObneLix.Tests.OPD
                 (string)site.Call(Opd, "GetPatientValidTill", new { pNo = (int)va["PNo"], OPDDate = Today, SessionID = 1 }));
 
             // the unpaid visit is paid later: the update writes its receipt and links it to the visit
-            JObject change = JObject.FromObject(Visit((int)vb["OPDID"], (int)CallWithFormID(Opd, "GetOPDById", new { ID = (int)vb["OPDID"] })["Patient"]["PID"], doctor, b, 200, "fever 2"));
+            JObject change = JObject.FromObject(Visit((int)vb["OPDID"], (int)site.Call(Opd, "GetOPDById", new { ID = (int)vb["OPDID"] })["Patient"]["PID"], doctor, b, 200, "fever 2"));
             Assert.AreEqual("Update Successfully", (string)site.Call(Opd, "SaveOPD", change)["Msg"]);
-            got = CallWithFormID(Opd, "GetOPDById", new { ID = (int)vb["OPDID"] });
+            got = site.Call(Opd, "GetOPDById", new { ID = (int)vb["OPDID"] });
             Assert.AreEqual("fever 2", (string)got["OPD"]["ChiefComplaint"]);
             Assert.AreEqual(200.0, (double)got["Receipt"]["Paid"]);
 
@@ -119,7 +101,7 @@ namespace ObneLix.Tests.OPD
             list = (JArray)site.Call(Opd, "GetOPDListByDate", new { FDate = Today, TDate = Today });
             Assert.IsFalse(list.Any(o => (int)o["OPDID"] == (int)va["OPDID"]));
             Assert.AreEqual("0", (string)site.Call(Opd, "CheckReceiptExistense", new { opdid = (int)va["OPDID"] }));
-            StringAssert.Contains("procName=usp_REPORT_OPDRegReceipt", (string)CallWithFormID(Opd, "PrintOPDRegReceipt", new { ID = (int)vb["OPDID"] }));
+            StringAssert.Contains("procName=usp_REPORT_OPDRegReceipt", (string)site.Call(Opd, "PrintOPDRegReceipt", new { ID = (int)vb["OPDID"] }));
         }
 
         [Test]

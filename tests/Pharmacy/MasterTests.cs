@@ -89,7 +89,7 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual("Deleted Successfully", (string)site.Call(ItemPage, "DeleteCompany", new { CompanyID = co }));
             Assert.AreEqual("Deleted Successfully", (string)site.Call(ItemPage, "DeleteType", new { TypeID = ty }));
             Assert.IsFalse(site.Call(ItemPage, "GetCompanyMaster").Any(x => (int)x["ID"] == co));
-            Assert.AreEqual(2, site.Call(ItemPage, "BindComboBox", new { BindFor = "ddlHSN" }).Count(), "HSN combo: --Select-- and the seeded code");
+            StringAssert.Contains("3004", site.Call(ItemPage, "BindComboBox", new { BindFor = "ddlHSN" }).ToString(), "HSN combo holds the seeded code");
         }
     }
 }

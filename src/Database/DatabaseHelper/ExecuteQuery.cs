@@ -16,7 +16,7 @@ namespace Database.DatabaseHelper
     /// </summary>
     public static class ExecuteQuery
     {
-        private static readonly ConcurrentDictionary<string, List<string>> _procedureParameters = new ConcurrentDictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+        private static readonly ConcurrentDictionary<string, List<KeyValuePair<string, string>>> _procedureParameters = new ConcurrentDictionary<string, List<KeyValuePair<string, string>>>(StringComparer.OrdinalIgnoreCase);
 
         public static DataTableReader ExecuteReader(string commandText)
         {
@@ -175,11 +175,14 @@ namespace Database.DatabaseHelper
             }
             if (procedureName != null)
             {
-                // A procedure declares the union of what its callers send: the rest go as NULL.
-                foreach (string name in DeclaredParameters(con, tran, procedureName))
+                // A procedure declares the union of what its callers send: the rest go as NULL. A declared
+                // OUT or INOUT parameter is always bound as InputOutput (MySqlConnector needs a variable there).
+                foreach (KeyValuePair<string, string> declared in DeclaredParameters(con, tran, procedureName))
                 {
-                    if (!cmd.Parameters.Contains(name))
-                        cmd.Parameters.Add(new MySqlParameter(name, DBNull.Value));
+                    if (!cmd.Parameters.Contains(declared.Key))
+                        cmd.Parameters.Add(new MySqlParameter(declared.Key, DBNull.Value));
+                    if (declared.Value != "IN")
+                        cmd.Parameters[declared.Key].Direction = ParameterDirection.InputOutput;
                 }
             }
             return cmd;
@@ -196,20 +199,20 @@ namespace Database.DatabaseHelper
             }
         }
 
-        private static List<string> DeclaredParameters(MySqlConnection con, MySqlTransaction tran, string procedureName)
+        private static List<KeyValuePair<string, string>> DeclaredParameters(MySqlConnection con, MySqlTransaction tran, string procedureName)
         {
             return _procedureParameters.GetOrAdd(procedureName, name =>
             {
-                List<string> names = new List<string>();
-                using (MySqlCommand cmd = new MySqlCommand("SELECT PARAMETER_NAME FROM information_schema.PARAMETERS WHERE SPECIFIC_SCHEMA = DATABASE() AND SPECIFIC_NAME = @name AND ROUTINE_TYPE = 'PROCEDURE' AND PARAMETER_NAME IS NOT NULL", con, tran))
+                List<KeyValuePair<string, string>> declared = new List<KeyValuePair<string, string>>();
+                using (MySqlCommand cmd = new MySqlCommand("SELECT PARAMETER_NAME, PARAMETER_MODE FROM information_schema.PARAMETERS WHERE SPECIFIC_SCHEMA = DATABASE() AND SPECIFIC_NAME = @name AND ROUTINE_TYPE = 'PROCEDURE' AND PARAMETER_NAME IS NOT NULL", con, tran))
                 {
                     cmd.Parameters.AddWithValue("@name", name);
                     using (MySqlDataReader dr = cmd.ExecuteReader())
                     {
-                        while (dr.Read()) names.Add(dr.GetString(0));
+                        while (dr.Read()) declared.Add(new KeyValuePair<string, string>(dr.GetString(0), dr.GetString(1)));
                     }
                 }
-                return names;
+                return declared;
             });
         }
 
