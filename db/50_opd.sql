@@ -333,7 +333,7 @@ CREATE PROCEDURE usp_TRANSACTIONS_UpdateReceipt(
 BEGIN
   UPDATE tbReceipt r SET
     r.ReceiptType = IFNULL(ReceiptType, r.ReceiptType), r.EntryMode = IFNULL(EntryMode, r.EntryMode),
-    r.DeptID = IFNULL(DeptID, r.DeptID), r.RegID = IFNULL(RegID, r.RegID), r.Payable = IFNULL(Payable, r.Payable),
+    r.DeptID = IF(IFNULL(DeptID, 0) = 0, r.DeptID, DeptID), r.RegID = IFNULL(RegID, r.RegID), r.Payable = IFNULL(Payable, r.Payable),
     r.Paid = IFNULL(Paid, r.Paid), r.Balance = IFNULL(Balance, r.Balance), r.PayMode = IFNULL(PayMode, r.PayMode),
     r.RefNo = IFNULL(RefNo, r.RefNo), r.RefDate = RefDate, r.RefAmount = IFNULL(RefAmount, r.RefAmount),
     r.BankId = IFNULL(BankId, r.BankId), r.Branch = IFNULL(Branch, r.Branch), r.IsLock = IFNULL(IsLock, r.IsLock),
@@ -764,9 +764,16 @@ DROP PROCEDURE IF EXISTS OPDProcedure_InsertOPDProcItem $$
 CREATE PROCEDURE OPDProcedure_InsertOPDProcItem(IN OPDProcedureID INT, IN PItemOrder INT, IN TestID INT, IN TestRate DECIMAL(18,2),
   IN Qty INT, IN TestAmount DECIMAL(18,2), IN DeliveryDate VARCHAR(40), IN OutsourceLabID INT, IN DeptID INT)
 BEGIN
+  -- DeliveryDate comes as the grid holds it: dd/MMM/yyyy (a test added or loaded) or as DateTime.ToString() writes
+  -- it under en-US, M/d/yyyy h:mm:ss AM (a date changed through ModifyTestDetails)
+  DECLARE vDate DATE;
+  IF DeliveryDate REGEXP '^[0-9]{1,2}/[A-Za-z]{3}/[0-9]{4}' THEN SET vDate = STR_TO_DATE(LEFT(DeliveryDate, 11), '%d/%b/%Y');
+  ELSEIF DeliveryDate REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4} ' THEN SET vDate = STR_TO_DATE(SUBSTRING_INDEX(DeliveryDate, ' ', 1), '%m/%d/%Y');
+  ELSE SET vDate = fn_OPD_Date(DeliveryDate);
+  END IF;
   INSERT INTO tbOPDProcedureItem (OPDProcedureID, PItemOrder, TestID, TestRate, Qty, TestAmount, DeliveryDate, OutsourceLabID, DeptID)
   VALUES (OPDProcedureID, IFNULL(PItemOrder, 0), IFNULL(TestID, 0), IFNULL(TestRate, 0), IFNULL(Qty, 1), IFNULL(TestAmount, 0),
-    IFNULL(fn_OPD_Date(DeliveryDate), CURDATE()), IFNULL(OutsourceLabID, 0), IFNULL(DeptID, 0));
+    IFNULL(vDate, CURDATE()), IFNULL(OutsourceLabID, 0), IFNULL(DeptID, 0));
 END $$
 
 DROP PROCEDURE IF EXISTS OPDProcedure_DeleteOPDProcItem $$
@@ -788,7 +795,7 @@ END $$
 
 -- drops the registrations of departments the bill no longer has tests of
 DROP PROCEDURE IF EXISTS OPDProcedure_UpdateDeptReg $$
-CREATE PROCEDURE OPDProcedure_UpdateDeptReg(IN DeptID INT, IN OPDProcedureID INT, IN SessionID INT)
+CREATE PROCEDURE OPDProcedure_UpdateDeptReg(IN DeptID VARCHAR(500), IN OPDProcedureID INT, IN SessionID INT)
 BEGIN
   UPDATE tbOPDProcedureDeptReg r SET r.IsDeleted = 1
   WHERE r.OPDProcedureID = OPDProcedureID

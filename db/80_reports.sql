@@ -374,6 +374,193 @@ END $$
 
 DELIMITER ;
 
+DELIMITER $$
+
+-- ===== IPD prints (ID = tbIPD.IPDID unless said otherwise)
+-- The admission slip.
+DROP PROCEDURE IF EXISTS usp_REPORT_IPD $$
+CREATE PROCEDURE usp_REPORT_IPD(IN ID INT)
+BEGIN
+    SELECT a.IPDNo, a.IPDDate, a.IPDTime, p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName,
+           CONCAT(a.AgeY, 'Y / ', p.Sex) AS AgeSex, p.Mobile1, p.Address, IFNULL(d.DoctorName, '') AS Doctor,
+           IFNULL(w.WardName, '') AS Ward, a.Room, a.Panel, a.PatientType, a.RegCharges
+      FROM tbIPD a
+      JOIN tbPatient p ON p.PID = a.PID
+      LEFT JOIN tbDoctor d ON d.ID = a.DoctorID
+      LEFT JOIN tbRoom r ON r.RoomId = a.RoomID
+      LEFT JOIN tbWard w ON w.WardID = r.WardID
+     WHERE a.IPDID = ID AND a.IsDeleted = 0;
+END $$
+
+-- The registration form: patient, guardians, caretaker, MLC and insurance details.
+DROP PROCEDURE IF EXISTS usp_REPORT_IPDReg $$
+CREATE PROCEDURE usp_REPORT_IPDReg(IN ID INT)
+BEGIN
+    SELECT a.IPDNo, a.IPDDate, p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName,
+           CONCAT(a.AgeY, 'Y / ', p.Sex) AS AgeSex, TRIM(CONCAT(p.G1Initial, ' ', p.G1Name)) AS Guardian, p.Mobile1,
+           p.Address, p.Occupation, IFNULL(d.DoctorName, '') AS Doctor, a.AdmitRoomNo, IFNULL(ct.FieldValue, '') AS CaseType,
+           a.CareName, a.CareContact, a.CareAddress, IFNULL(rl.FieldValue, '') AS CareRelation, a.MLCType, a.MLCNo,
+           a.Panel, a.InsuranceCompany, a.PolicyNo, a.CardNo
+      FROM tbIPD a
+      JOIN tbPatient p ON p.PID = a.PID
+      LEFT JOIN tbDoctor d ON d.ID = a.DoctorID
+      LEFT JOIN tbMasterDetail ct ON ct.MasterDetailID = a.CaseType
+      LEFT JOIN tbMasterDetail rl ON rl.MasterDetailID = a.CareRelation
+     WHERE a.IPDID = ID AND a.IsDeleted = 0;
+END $$
+
+-- The gate pass: the admission with its discharge (the bill's date of discharge) and the bill's balance.
+DROP PROCEDURE IF EXISTS usp_REPORT_IPDEntry $$
+CREATE PROCEDURE usp_REPORT_IPDEntry(IN ID INT)
+BEGIN
+    SELECT a.IPDNo, a.IPDDate, p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName,
+           CONCAT(a.AgeY, 'Y / ', p.Sex) AS AgeSex, IFNULL(d.DoctorName, '') AS Doctor, a.Room,
+           IFNULL(b.BillNo, '') AS BillNo, b.DOD, IFNULL(b.TOD, '') AS TOD, IFNULL(b.DischargeStatus, '') AS DischargeStatus,
+           IFNULL(b.FinalAmount, 0) AS FinalAmount
+      FROM tbIPD a
+      JOIN tbPatient p ON p.PID = a.PID
+      LEFT JOIN tbDoctor d ON d.ID = a.DoctorID
+      LEFT JOIN tbBill b ON b.BillID = (SELECT MAX(b2.BillID) FROM tbBill b2 WHERE b2.RefID = a.IPDID AND b2.IsCancel = 0)
+     WHERE a.IPDID = ID AND a.IsDeleted = 0;
+END $$
+
+-- The receipts of an admission (ID = tbIPD.IPDID) made in an entry mode (the admission's own receipt is mode 1).
+DROP PROCEDURE IF EXISTS usp_REPORT_IPDReceipt $$
+CREATE PROCEDURE usp_REPORT_IPDReceipt(IN ID INT, IN Entrymode VARCHAR(20))
+BEGIN
+    SELECT r.ReceiptNo, r.ReceiptDate, r.ReceiptType, a.IPDNo, p.PRN AS UHID,
+           TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName, r.Payable, r.Paid, r.Balance, r.PayMode, r.RefNo
+      FROM tbReceipt r
+      JOIN tbIPD a ON a.IPDID = r.RegID
+      JOIN tbPatient p ON p.PID = a.PID
+     WHERE r.RegID = ID AND r.EntryMode = Entrymode AND r.IsCancel = 0 AND r.IsDeleted = 0
+     ORDER BY r.ReceiptID;
+END $$
+
+-- The provisional bill of an admission (ID = tbIPD.IPDID): its charges so far, with the advance received.
+DROP PROCEDURE IF EXISTS usp_REPORT_ProvisionalBill $$
+CREATE PROCEDURE usp_REPORT_ProvisionalBill(IN ID INT)
+BEGIN
+    SELECT a.IPDNo, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName, c.Dated, c.Head, c.HeadDetail, c.Rate,
+           c.Qty, c.Amt, c.DisAmt, c.NetPay,
+           (SELECT IFNULL(SUM(r.Paid), 0) FROM tbReceipt r WHERE r.RegID = a.IPDID AND r.ReceiptType = 'IPD Receipt' AND r.IsCancel = 0) AS Advance
+      FROM tbIPD a
+      JOIN tbPatient p ON p.PID = a.PID
+      JOIN tbPatientCharges c ON c.IPDID = a.IPDID AND c.IsDeleted = 0 AND c.ShowOnBill = 1
+     WHERE a.IPDID = ID
+     ORDER BY c.Dated, c.PCID;
+END $$
+
+-- A final bill (ID = tbBill.BillID): its charges and totals.
+DROP PROCEDURE IF EXISTS usp_REPORT_PatientBill $$
+CREATE PROCEDURE usp_REPORT_PatientBill(IN ID INT)
+BEGIN
+    SELECT b.BillNo, b.BillDate, a.IPDNo, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName, b.DOD,
+           c.Head, c.HeadDetail, c.Rate, c.Qty, c.NetPay, b.TotalAmount, b.DisAmt AS BillDisAmt, b.NetAmount,
+           b.AdvAmount, b.RefundedAmount, b.FinalAmount
+      FROM tbBill b
+      JOIN tbIPD a ON a.IPDID = b.RefID
+      JOIN tbPatient p ON p.PID = a.PID
+      LEFT JOIN tbPatientCharges c ON c.IPDID = a.IPDID AND c.IsDeleted = 0 AND c.ShowOnBill = 1
+     WHERE b.BillID = ID
+     ORDER BY c.Dated, c.PCID;
+END $$
+
+-- The rooms with their patients (ID = the page's All: 1 every room, otherwise only the occupied ones).
+DROP PROCEDURE IF EXISTS usp_REPORT_RoomStatus $$
+CREATE PROCEDURE usp_REPORT_RoomStatus(IN ID INT)
+BEGIN
+    SELECT w.WardName, r.RoomNo, IF(a.IPDID IS NULL, 'Vacant', 'Occupied') AS Status, IFNULL(a.IPDNo, '') AS IPDNo,
+           IFNULL(TRIM(CONCAT(p.PInitial, ' ', p.PatientName)), '') AS PatientName, a.IPDDate
+      FROM tbRoom r
+      JOIN tbWard w ON w.WardID = r.WardID AND w.IsDeleted = 0
+      LEFT JOIN tbIPD a ON a.RoomID = r.RoomId AND a.IsActive = 1 AND a.IsCancel = 0 AND a.IsDeleted = 0
+      LEFT JOIN tbPatient p ON p.PID = a.PID
+     WHERE r.IsDeleted = 0 AND (ID = 1 OR a.IPDID IS NOT NULL)
+     ORDER BY w.WardName, r.RoomNo;
+END $$
+
+DELIMITER ;
+
+DELIMITER $$
+
+-- ===== diagnostics prints
+-- A booking's bill (ID = tbBooking.BookingID), one row per test.
+DROP PROCEDURE IF EXISTS usp_REPORT_DiagnosticReceipt $$
+CREATE PROCEDURE usp_REPORT_DiagnosticReceipt(IN ID INT)
+BEGIN
+    SELECT b.RecordNo, b.RegNo, b.BookingDate, p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName,
+           CONCAT(b.BookingAgeY, 'Y / ', p.Sex) AS AgeSex, IFNULL(d.DoctorName, '') AS Doctor, IFNULL(t.TestName, '') AS TestName,
+           i.TestRate, i.DeliveryDate, b.BookingAmount, b.DisAmt, b.ExtraAmt, (b.BookingAmount - b.DisAmt + b.ExtraAmt) AS NetAmount,
+           b.Paymode
+      FROM tbBooking b
+      JOIN tbPatient p ON p.PID = b.PatientID
+      LEFT JOIN tbDoctor d ON d.ID = b.DoctorID
+      LEFT JOIN tbBookingItem i ON i.BookingID = b.BookingID
+      LEFT JOIN tbTest t ON t.TestID = i.TestID
+     WHERE b.BookingID = ID
+     ORDER BY i.BItemOrder, i.BookingItemID;
+END $$
+
+-- A booking's department slips: one row per test with its department's registration number.
+DROP PROCEDURE IF EXISTS usp_REPORT_DiagnosticDeptSlip $$
+CREATE PROCEDURE usp_REPORT_DiagnosticDeptSlip(IN ID INT)
+BEGIN
+    SELECT IFNULL(dp.DeptName, '') AS Department, IFNULL(dr.DeptRegNo, 0) AS DeptRegNo, b.RecordNo, b.BookingDate,
+           p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName, IFNULL(t.TestName, '') AS TestName,
+           IFNULL(s.SampleName, '') AS Sample
+      FROM tbBooking b
+      JOIN tbPatient p ON p.PID = b.PatientID
+      JOIN tbBookingItem i ON i.BookingID = b.BookingID
+      LEFT JOIN tbTest t ON t.TestID = i.TestID
+      LEFT JOIN tbSample s ON s.SampleId = t.SampleID
+      LEFT JOIN tbDepartment dp ON dp.DeptID = i.DeptID
+      LEFT JOIN tbBookingDeptReg dr ON dr.BookingID = b.BookingID AND dr.DeptID = i.DeptID AND dr.IsDeleted = 0
+     WHERE b.BookingID = ID
+     ORDER BY dp.DeptName, i.BItemOrder;
+END $$
+
+-- A medicine bill (ID = tbMedicineBilling.MedicineBillingID), one row per item (both of MedicineBilling's prints).
+DROP PROCEDURE IF EXISTS usp_REPORT_MedicineBilling $$
+CREATE PROCEDURE usp_REPORT_MedicineBilling(IN ID INT)
+BEGIN
+    SELECT m.RecordNo, m.MedicineBillingDate, p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName,
+           IFNULL(d.DoctorName, '') AS Doctor, IFNULL(t.TestName, '') AS ItemName, i.BatchNo, i.ExpiryDate, i.Qty,
+           i.TestRate AS Rate, i.TestAmount AS Amount, m.MedicineBillingAmount, m.DisAmt, m.ExtraAmt,
+           (m.MedicineBillingAmount - m.DisAmt + m.ExtraAmt) AS NetAmount, m.Paymode
+      FROM tbMedicineBilling m
+      JOIN tbPatient p ON p.PID = m.PatientID
+      LEFT JOIN tbDoctor d ON d.ID = m.DoctorID
+      LEFT JOIN tbMedicineBillingItem i ON i.MedicineBillingID = m.MedicineBillingID
+      LEFT JOIN tbTest t ON t.TestID = i.TestID
+     WHERE m.MedicineBillingID = ID
+     ORDER BY i.PItemOrder, i.MedicineBillingItemID;
+END $$
+
+-- A booking's results (ID = tbBooking.BookingID): of the test groups listed in TestGroupID (comma-separated; all when
+-- empty), and by Type: 'wr' the word-report groups, 'sa' the others, empty both.
+DROP PROCEDURE IF EXISTS usp_REPORT_TestResult $$
+CREATE PROCEDURE usp_REPORT_TestResult(IN ID INT, IN TestGroupID VARCHAR(500), IN `Type` VARCHAR(10))
+BEGIN
+    SELECT b.RecordNo, b.BookingDate, p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName,
+           CONCAT(b.BookingAgeY, 'Y / ', p.Sex) AS AgeSex, IFNULL(d.DoctorName, '') AS Doctor, IFNULL(g.GroupName, '') AS GroupName,
+           t.TestName, IFNULL(ti.ItemName, '') AS ItemName, IFNULL(r.TestResult, '') AS Result, IFNULL(ti.Unit, '') AS Unit,
+           IFNULL(NULLIF(r.NormalRange, ''), IFNULL(ti.NormalRange, '')) AS NormalRange, r.Flag, r.ResultDate
+      FROM tbBooking b
+      JOIN tbPatient p ON p.PID = b.PatientID
+      LEFT JOIN tbDoctor d ON d.ID = b.DoctorID
+      JOIN tbTestResult r ON r.BookingID = b.BookingID AND r.IsPrint <> 0
+      JOIN tbTest t ON t.TestID = r.TestID
+      LEFT JOIN tbTestGroup g ON g.GroupID = t.TestGroupID
+      LEFT JOIN tbTestItem ti ON ti.TestID = r.TestID AND ti.ItemID = r.ItemID AND ti.IsDeleted = 0
+     WHERE b.BookingID = ID
+       AND (IFNULL(TestGroupID, '') = '' OR FIND_IN_SET(t.TestGroupID, REPLACE(TestGroupID, ' ', '')) > 0)
+       AND (IFNULL(`Type`, '') = '' OR (`Type` = 'wr') = (IFNULL(g.ResultType, '') = 'wr'))
+     ORDER BY g.GroupSNo, t.PrintSNo, t.TestID, ti.ItemOrder;
+END $$
+
+DELIMITER ;
+
 -- ---------------------------------------------------------------- seed
 -- The report list: registers by form (MIS.aspx?ID=<FormID>; the menu's MIS entry, FormID 801, shows the OPD register).
 INSERT INTO mReports (ReportID, ReportName, ParentReportID, ReportLocation, ReportSQL, IsProcedure, FormID, DateColumn, ReportRank) VALUES
@@ -381,7 +568,10 @@ INSERT INTO mReports (ReportID, ReportName, ParentReportID, ReportLocation, Repo
  (11, 'OPD Register', 1, 'Report/MIS.aspx', 'SELECT o.OPDNo, o.OPDDate, p.PRN AS UHID, p.PatientName, IFNULL(d.DoctorName, '''') AS Doctor, o.OPDType, o.FeeType, o.Amount, o.DisAmt, o.PayMode FROM tbOPD o JOIN tbPatient p ON p.PID = o.PID LEFT JOIN tbDoctor d ON d.ID = o.DoctorID WHERE o.IsDeleted = 0 AND o.IsCancel = 0', 0, 801, 'OPDDate', 1),
  (12, 'Receipt Register', 1, 'Report/MIS.aspx', 'SELECT r.ReceiptNo, r.ReceiptDate, r.ReceiptType, r.RegID, r.Payable, r.Paid, r.Balance, r.PayMode FROM tbReceipt r WHERE r.IsDeleted = 0 AND r.IsCancel = 0', 0, 505, 'ReceiptDate', 2),
  (13, 'Sales Register', 1, 'Report/MIS.aspx', 'SELECT s.VoucherNo, s.SalesDate, s.SubTotal, s.DisAmt, s.GST, s.NetAmount, s.Detail FROM tbSales s WHERE s.IsDeleted = 0', 0, 407, 'SalesDate', 3),
- (14, 'Purchase Register', 1, 'Report/MIS.aspx', 'SELECT p.VoucherNo, p.PurchaseDate, p.BillNo, IFNULL(v.VendorName, '''') AS Vendor, p.SubTotal, p.DisAmt, p.GST, p.NetAmount FROM tbPurchase p LEFT JOIN tbVendor v ON v.VendorID = p.LedgerID WHERE p.IsDeleted = 0', 0, 405, 'PurchaseDate', 4);
+ (14, 'Purchase Register', 1, 'Report/MIS.aspx', 'SELECT p.VoucherNo, p.PurchaseDate, p.BillNo, IFNULL(v.VendorName, '''') AS Vendor, p.SubTotal, p.DisAmt, p.GST, p.NetAmount FROM tbPurchase p LEFT JOIN tbVendor v ON v.VendorID = p.LedgerID WHERE p.IsDeleted = 0', 0, 405, 'PurchaseDate', 4),
+ (15, 'IPD Register', 1, 'Report/MIS.aspx', 'SELECT a.IPDNo, a.IPDDate, p.PRN AS UHID, p.PatientName, IFNULL(d.DoctorName, '''') AS Doctor, a.Room, a.Panel, a.PatientType FROM tbIPD a JOIN tbPatient p ON p.PID = a.PID LEFT JOIN tbDoctor d ON d.ID = a.DoctorID WHERE a.IsDeleted = 0 AND a.IsCancel = 0', 0, 701, 'IPDDate', 5),
+ (17, 'Diagnostic Register', 1, 'Report/MIS.aspx', 'SELECT b.RecordNo, b.BookingDate, p.PRN AS UHID, p.PatientName, IFNULL(d.DoctorName, '''') AS Doctor, b.TestList, b.BookingAmount, b.DisAmt, b.Paymode FROM tbBooking b JOIN tbPatient p ON p.PID = b.PatientID LEFT JOIN tbDoctor d ON d.ID = b.DoctorID WHERE b.IsCancel = 0', 0, 601, 'BookingDate', 7),
+ (16, 'IPD Bill Register', 1, 'Report/MIS.aspx', 'SELECT b.BillNo, b.BillDate, a.IPDNo, p.PatientName, b.TotalAmount, b.DisAmt, b.NetAmount, b.AdvAmount, b.FinalAmount FROM tbBill b JOIN tbIPD a ON a.IPDID = b.RefID JOIN tbPatient p ON p.PID = a.PID WHERE b.IsCancel = 0', 0, 702, 'BillDate', 6);
 
 INSERT INTO mRoleReportAuthority (RoleID, ReportID, CanViewReport, CanPrintReport, CanExportReport)
 SELECT 1, r.ReportID, 1, 1, 1 FROM mReports r WHERE r.ParentReportID IS NOT NULL;

@@ -52,3 +52,5 @@ var ObneLix = {
         if (url) window.open(url.replace(/^~\//, '/'), '_blank');
     }
 };
+// alertify.js keeps the document.body it saw when it loaded (null when loaded in <head>): let it take the body when it shows a message.
+if (window.alertify && alertify._$$alertify) Object.defineProperty(alertify._$$alertify, 'parent', { get: function () { return document.body; }, set: function () { } });

@@ -14,7 +14,11 @@
                 tr.onclick = function () { el('hdfParentFormID').value = m.FormID; loadForms(); };
                 rights.forEach(function (t) {
                     var b = document.createElement('input'); b.type = 'checkbox'; b.title = t + ' (all forms of the module)';
-                    b.onclick = function (e) { e.stopPropagation(); ObneLix.call('UpdateList', { ParentFormID: m.FormID, FormID: 0, Tag: t, TagVal: b.checked }, loadForms); };
+                    b.onclick = function (e) {
+                        e.stopPropagation(); el('hdfParentFormID').value = m.FormID; // the rights list must be loaded before UpdateList can change it
+                        ObneLix.call('FillFormGrid', { ParentFormID: m.FormID, RoleID: roleId() }, function () {
+                            ObneLix.call('UpdateList', { ParentFormID: m.FormID, FormID: 0, Tag: t, TagVal: b.checked }, loadForms); });
+                    };
                     tr.insertCell(-1).appendChild(b);
                 });
             });

@@ -64,7 +64,7 @@
     function printGroup() {
         ObneLix.call('Print', { ID: parseInt(ObneLix.val('hdfGroupID') || '0', 10) }, function (u) { if (u !== 'Error') ObneLix.print(u); });
     }
-    window.addEventListener('load', function () { ObneLix.call('GetMaxSno', {}, function (d) { ObneLix.val('txtSNo', d[0]); }); });
+    window.addEventListener('load', function () { ObneLix.call('GetMaxSno', {}, function (d) { ObneLix.val('txtSNo', d[0]); }); loadGroups(); });
 </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
