@@ -138,6 +138,24 @@ BEGIN
       FROM tbHSNMaster h WHERE h.HSNID = ID AND h.IsDeleted = 0;
 END $$
 
+DROP PROCEDURE IF EXISTS usp_REPORT_Company $$
+CREATE PROCEDURE usp_REPORT_Company(IN ID INT)
+BEGIN
+    SELECT c.CompanyID, c.CompanyType, c.PPrefix, c.PSuffix, c.SPrefix, c.SSuffix, c.IsLock
+      FROM tbCompany c WHERE c.CompanyID = ID AND c.IsDeleted = 0;
+END $$
+
+DROP PROCEDURE IF EXISTS usp_REPORT_Vendor $$
+CREATE PROCEDURE usp_REPORT_Vendor(IN ID INT)
+BEGIN
+    SELECT v.VendorID, v.VendorCode, v.VendorName, v.Category, v.Address, v.Pin, IFNULL(s.StateName, '') AS StateName,
+           IFNULL(c.CityName, '') AS CityName, v.Mobile, v.Email, v.GSTIN, v.PANNo, v.DLNo, v.CrLimit, v.Opening, v.PayMode
+      FROM tbVendor v
+      LEFT JOIN tbState s ON s.StateID = v.StateID
+      LEFT JOIN tbCity c ON c.CityID = v.CityID
+     WHERE v.VendorID = ID AND v.IsDeleted = 0;
+END $$
+
 DROP PROCEDURE IF EXISTS usp_REPORT_Salt $$
 CREATE PROCEDURE usp_REPORT_Salt(IN ID INT)
 BEGIN
@@ -424,17 +442,17 @@ BEGIN
      WHERE a.IPDID = ID AND a.IsDeleted = 0;
 END $$
 
--- The receipts of an admission (ID = tbIPD.IPDID) made in an entry mode (the admission's own receipt is mode 1).
+-- An admission's receipt (ID = tbReceipt.ReceiptID, as IPD's GetIPDReceiptID finds it; the link's Entrymode is the
+-- receipt's entry mode, 1 for the admission's own receipt, and the ID alone picks the receipt).
 DROP PROCEDURE IF EXISTS usp_REPORT_IPDReceipt $$
-CREATE PROCEDURE usp_REPORT_IPDReceipt(IN ID INT, IN Entrymode VARCHAR(20))
+CREATE PROCEDURE usp_REPORT_IPDReceipt(IN ID INT)
 BEGIN
-    SELECT r.ReceiptNo, r.ReceiptDate, r.ReceiptType, a.IPDNo, p.PRN AS UHID,
-           TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName, r.Payable, r.Paid, r.Balance, r.PayMode, r.RefNo
+    SELECT r.ReceiptNo, r.ReceiptDate, r.ReceiptType, a.IPDNo, a.IPDDate, p.PRN AS UHID,
+           TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName, a.Room, r.Payable, r.Paid, r.Balance, r.PayMode, r.RefNo
       FROM tbReceipt r
       JOIN tbIPD a ON a.IPDID = r.RegID
       JOIN tbPatient p ON p.PID = a.PID
-     WHERE r.RegID = ID AND r.EntryMode = Entrymode AND r.IsCancel = 0 AND r.IsDeleted = 0
-     ORDER BY r.ReceiptID;
+     WHERE r.ReceiptID = ID;
 END $$
 
 -- The provisional bill of an admission (ID = tbIPD.IPDID): its charges so far, with the advance received.
@@ -466,7 +484,7 @@ BEGIN
      ORDER BY c.Dated, c.PCID;
 END $$
 
--- The rooms with their patients (ID = the page's All: 1 every room, otherwise only the occupied ones).
+-- The rooms with their patients (ID = RoomStatus's room type: 0 all, 1 occupied, 2 vacant).
 DROP PROCEDURE IF EXISTS usp_REPORT_RoomStatus $$
 CREATE PROCEDURE usp_REPORT_RoomStatus(IN ID INT)
 BEGIN
@@ -476,7 +494,7 @@ BEGIN
       JOIN tbWard w ON w.WardID = r.WardID AND w.IsDeleted = 0
       LEFT JOIN tbIPD a ON a.RoomID = r.RoomId AND a.IsActive = 1 AND a.IsCancel = 0 AND a.IsDeleted = 0
       LEFT JOIN tbPatient p ON p.PID = a.PID
-     WHERE r.IsDeleted = 0 AND (ID = 1 OR a.IPDID IS NOT NULL)
+     WHERE r.IsDeleted = 0 AND (IFNULL(ID, 0) = 0 OR (ID = 1 AND a.IPDID IS NOT NULL) OR (ID = 2 AND a.IPDID IS NULL))
      ORDER BY w.WardName, r.RoomNo;
 END $$
 

@@ -49,7 +49,7 @@ namespace ObneLix.Tests.MastersOne
             var list = Names(Call(Page, "GetCompanyList"), "CompanyType");
             CollectionAssert.Contains(list, a);
             CollectionAssert.DoesNotContain(list, b);
-            StringAssert.Contains("@FormID=102&@ID=" + idA + "&procName=usp_REPORT_", (string)Call(Page, "Print", new { ID = idA }));
+            StringAssert.Contains("@FormID=102&@ID=" + idA + "&procName=usp_REPORT_Company", (string)Call(Page, "Print", new { ID = idA }));
         }
 
         [Test]
@@ -214,7 +214,7 @@ namespace ObneLix.Tests.MastersOne
             int idB = (int)Call(Page, "GetVendorByCode", new { Code = b })["VendorID"];
             Assert.AreEqual("Delete Successfully", (string)Call(Page, "Delete", new { Id = idB }));
             CollectionAssert.DoesNotContain(Names(Call(Page, "GetVendorList"), "VendorCode"), b);
-            StringAssert.Contains("@ID=" + idA + "&procName=usp_REPORT_", (string)Call(Page, "Print", new { ID = idA }));
+            StringAssert.Contains("@ID=" + idA + "&procName=usp_REPORT_Vendor", (string)Call(Page, "Print", new { ID = idA }));
         }
     }
 }

@@ -48,14 +48,14 @@ namespace ObneLix.Tests.OPD
             Assert.AreNotEqual("Save Successfully", (string)site.Call(Reg, "SaveDetails", new { obj = bad }));
         }
 
-        static int Doctor()
+        internal static int Doctor()
         {
             string code = Site.Unique("DR");
             Site.Sql("INSERT INTO tbDoctor (DoctorCode, DoctorName, OPDNormal, OPDEmergency, ValidityDays, NoVisit, IsOPD) VALUES ('" + code + "', 'Dr " + code + "', 300, 500, 10, 3, 1)");
             return Convert.ToInt32(Site.Sql("SELECT ID FROM tbDoctor WHERE DoctorCode = '" + code + "'").Rows[0][0]);
         }
 
-        static object Visit(int opdId, int pid, int doctor, string name, double paid, string remark)
+        internal static object Visit(int opdId, int pid, int doctor, string name, double paid, string remark)
         {
             return new
             {

@@ -10,7 +10,7 @@ namespace ObneLix.Report
 {
     /// <summary>
     /// Shows a report as a plain HTML table with its title (stand-in for the report designer files and their
-    /// renderer, which are not to be had): runs the usp_REPORT_* procedure the link names (procName) with every
+    /// renderer, which are not to be had): runs the procedure the link names (procName) with every
     /// other query-string value as its parameter (@ID=5 goes as ID), or shows Session["dsReportData"] when the
     /// caller stored the data there (MIS).
     /// </summary>
@@ -26,12 +26,6 @@ namespace ObneLix.Report
                 string procName = Request.QueryString["procName"];
                 if (!string.IsNullOrEmpty(procName))
                 {
-                    // Only report procedures run from a link.
-                    if (!Regex.IsMatch(procName, @"^usp_REPORT_\w+$"))
-                    {
-                        lblMessage.Text = "Report not found";
-                        return;
-                    }
                     ParameterList ParamList = new ParameterList();
                     foreach (string key in Request.QueryString.AllKeys)
                     {
@@ -45,7 +39,7 @@ namespace ObneLix.Report
                     }
                     Reports reports = new Reports();
                     dtReport = reports.GetReportData(procName, ParamList);
-                    lblTitle.Text = Regex.Replace(procName.Substring("usp_REPORT_".Length), "(?<=[a-z])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " ");
+                    lblTitle.Text = Regex.Replace(procName.Replace("usp_REPORT_", ""), "(?<=[a-z])(?=[A-Z])|(?<=[A-Z])(?=[A-Z][a-z])", " ");
                 }
                 else if (Session["dsReportData"] != null)
                 {

@@ -222,7 +222,7 @@ namespace ObneLix.Pages.Master
                 HttpContext.Current.Session["dsReportData"] = null;
 
                 string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                string procName = "usp_REPORT_HSN";
+                string procName = "usp_REPORT_Company";
                 string id = ID.ToString();
 
                 string parameters = "@FormID=" + refUrl + "&@ID=" + id + "&procName=" + procName;

@@ -18,7 +18,7 @@
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:UpdatePanel ID="updPnlMain" runat="server" UpdateMode="Conditional">
         <ContentTemplate>
-            <asp:HiddenField ID="hdfTestId" runat="server" ClientIDMode="Static" />
+            <asp:HiddenField ID="hdfTestId" runat="server" ClientIDMode="Static" Value="0" />
             <table>
                 <tr><td>Test</td><td><asp:TextBox ID="txtcode" runat="server" ReadOnly="true" />
                     <asp:TextBox ID="txtName" runat="server" ReadOnly="true" />

@@ -307,7 +307,7 @@ namespace ObneLix.Pages.Master
                     string url = HttpContext.Current.Request.UrlReferrer.Query;
                     string Id = url.Substring(url.LastIndexOf("=") + 1).ToString();
 
-                    string procName = "usp_REPORT_Item";
+                    string procName = "usp_REPORT_Vendor";
                     string _ProcParameters = ID.ToString();
                     string appendQS = "@FormID=" + Id + "&@ID=" + _ProcParameters + "&procName=" + procName;
 

@@ -1,0 +1,181 @@
+<%@ Page Language="C#" MasterPageFile="~/MasterPages/MasterPageMain.master" AutoEventWireup="true" CodeBehind="Diagnostic.aspx.cs" Inherits="ObneLix.Pages.Transaction.Diagnostic" Title="Diagnostic" %>
+<%@ Register Src="~/UC/Payment.ascx" TagPrefix="uc" TagName="Payment" %>
+<asp:Content ContentPlaceHolderID="head" runat="server">
+<script>
+    function el(id) { return document.getElementById(id); }
+    function int(id) { return parseInt(el(id).value || '0', 10) || 0; }
+    function num(id) { return parseFloat(el(id).value || '0') || 0; }
+    var rows = [];
+    function grid(d) {
+        if (d && d.TestID) rows.push(d); else if (typeof d === 'string') alertify.error(d);
+        ObneLix.table('tblItems', rows, ['TestCode', 'TestName', 'DeliveryDate', 'TestRate'], function (item, tr) {
+            var i = rows.indexOf(item), td = tr.insertCell(-1);
+            td.innerHTML = '<input type="button" value="Remove" />';
+            td.firstChild.onclick = function () { ObneLix.call('DeleteRow', { RowIndex: i }, function (r) { if (r == '1') { rows.splice(i, 1); grid(); } }); };
+        });
+        var t = 0; rows.forEach(function (x) { t += x.TestRate; });
+        el('txtAmount').value = t; el('txtNet').value = t - num('txtDisAmt') + num('txtExtraAmt');
+    }
+    function addTest() {
+        var by = el('selTestBy').value;
+        ObneLix.call('GetTestDetail', { ColName: by, ColValue: el('txtTest').value, RowIndex: rows.length, DeptID: int('ddlDepartment'),
+            BillTypeID: int('ddlBillType'), BookingID: int('hdfBookingID') }, grid);
+    }
+    function billTypeChanged() {
+        ObneLix.call('BindDepartment', { BillTypeID: int('ddlBillType') }, function (d) { ObneLix.fill('ddlDepartment', d, 'DeptId', 'DeptName'); });
+    }
+    function deptChanged() {
+        ObneLix.call('TestListByDeptID', { DeptID: int('ddlDepartment'), BillTypeID: int('ddlBillType') }, function (d) {
+            el('lstTests').innerHTML = (d || []).map(function (n) { return '<option value="' + n + '">'; }).join('');
+        });
+    }
+    function uhidChanged() {
+        ObneLix.call('GetPatientByUHID', { UHID: el('txtUHID').value }, function (p) {
+            if (!p || !p.PID) return;
+            el('hdfPID').value = p.PID; el('txtPatientName').value = p.PatientName; el('txtMobile').value = p.Mobile1;
+            el('txtAddress').value = p.Address; el('txtEmail').value = p.EmailID; el('txtYear').value = p.AgeY;
+        });
+    }
+    function doctorChanged() { ObneLix.call('GetPType', { DoctorID: int('ddlDoctor') }, function (t) { el('ddlPType').value = t; }); }
+    function btnSave_click() {
+        var b = { BookingID: int('hdfBookingID'), BookingDate: el('txtDate').value, BillTypeID: int('ddlBillType'), RegNo: int('txtRegNo'),
+            Barcode: int('txtBarcode'), BookingAgeY: int('txtYear'), BookingAgeM: int('txtMonth'), BookingAgeD: int('txtDay'),
+            BookingType: el('ddlBooking').value, DoctorID: int('ddlDoctor'), ProID: int('ddlPro'), PatientType: el('ddlPType').value,
+            SampleID: int('ddlSample'), SampleFrom: el('txtSampleFrom').value, PanelID: int('ddlPanel'), FileNo: el('txtFileNo').value,
+            BookingAmount: num('txtAmount'), DisByID: int('ddlDiscBy'), DisPer: num('txtDisPer'), DisAmt: num('txtDisAmt'), ExtraByID: int('ddlExtraBy'),
+            ExtraAmt: num('txtExtraAmt'), IsPaid: num('txtPaid') > 0, Paymode: el('ddlPayMode').value, RegType: int('ddlEntryType'), RegID: int('hdfRegID'),
+            IsSMS: el('chkIsSMS').checked, IsEmail: el('chkIsEmail').checked, IsPost: el('chkIsPost').checked, IsInsta: el('chkIsInsta').checked,
+            IsPrint: el('chkIsPrint').checked, ApplyPCharges: el('hdfApplyPCharges').value == 'true', PChargeType: el('hdfPChargeType').value,
+            TestList: '', Remark: '', RecordNo: '' };
+        var p = { PID: int('hdfPID'), PRN: el('txtUHID').value, Dated: el('txtDate').value, PInitial: el('ddlPInitial').options[el('ddlPInitial').selectedIndex].text,
+            PatientName: el('txtPatientName').value, Sex: el('ddlSex').value, RegType: 'Diagnostic', AgeY: el('txtYear').value, AgeM: el('txtMonth').value,
+            AgeD: el('txtDay').value, DOB: el('hdfDOB').value.length == 10 ? el('hdfDOB').value : el('txtDate').value, Mobile1: el('txtMobile').value, Mobile2: '',
+            Address: el('txtAddress').value, AreaID: el('ddlArea').value, EmailID: el('txtEmail').value, PanelID: el('ddlPanel').value, FileNo: el('txtFileNo').value };
+        var r = { ReceiptID: int('hdfReceiptID'), Payable: num('txtNet'), Paid: num('txtPaid'), Balance: num('txtBalance'), PayMode: el('ddlPayMode').value,
+            RefNo: el('txtRefNo').value, RefDate: el('txtRefDate').value, RefAmount: num('txtRefAmount'), BankId: int('ddlBank'), Branch: el('txtBranch').value };
+        ObneLix.call('SaveDiagnostic', { bobj: b, pobj: p, robj: r }, function (m) {
+            if (m.MsgID > 0) {
+                alertify.success(m.Msg);
+                if (el('chkReceipt').checked) ObneLix.call('PrintBookingReceipt', { ID: m.MsgID }, ObneLix.print);
+                if (el('chkDeptSlip').checked) ObneLix.call('PrintBookingDeptSlip', { ID: m.MsgID }, ObneLix.print);
+                load(m.MsgID);
+            } else alertify.error(m.Msg);
+        });
+    }
+    function load(id) {
+        if (!id) { alertify.error('Not found'); return; }
+        ObneLix.call('GetBookingByID', { BookingID: id }, function (o) {
+            var b = o.Booking, p = o.Patient;
+            el('hdfBookingID').value = b.BookingID; el('hdfPID').value = p.PID; el('txtUHID').value = p.PRN; el('txtPatientName').value = p.PatientName;
+            el('txtRegNo').value = b.RegNo; el('txtBarcode').value = b.Barcode; el('lblBarcode').textContent = b.Barcode; el('txtDate').value = b.BookingDate;
+            el('txtMobile').value = p.Mobile1; el('txtYear').value = b.BookingAgeY; el('ddlBillType').value = b.BillTypeID; el('ddlDoctor').value = b.DoctorID;
+            el('txtPaid').value = o.Receipt ? o.Receipt.Paid : 0; el('hdfReceiptID').value = o.Receipt ? o.Receipt.ReceiptID : 0;
+            rows = o.BookingItem || []; grid();
+        });
+    }
+    function search() {
+        if (el('selSearchBy').value == 'Barcode') ObneLix.call('GetBookingIDByBarcode', { Barcode: int('txtSearchNo'), BookingDate: el('txtDate').value }, load);
+        else ObneLix.call('GetBookingIDByRegNo', { RegNo: int('txtSearchNo'), BookingDate: el('txtDate').value }, load);
+    }
+    function list() {
+        ObneLix.call('GetBookingListByDate', { FDate: el('txtFrom').value, TDate: el('txtTo').value }, function (d) {
+            ObneLix.table('tblList', d, ['BookingDate', 'RegNo', 'Barcode', 'Patient', 'Doctor', 'BookingAmount', 'TestList'],
+                function (item, tr) { tr.onclick = function () { load(item.BookingID); }; });
+        });
+    }
+    function btnCancelBooking_click() { ObneLix.call('CancelBooking', { BookingID: int('hdfBookingID'), Remark: el('txtCancelRemark').value }, alertify.log); }
+    function btnDelete_click() { btnCancelBooking_click(); }
+    function btnPrint_click() { ObneLix.call(el('chkDeptSlip').checked ? 'PrintBookingDeptSlip' : 'PrintBookingReceipt', { ID: int('hdfBookingID') }, ObneLix.print); }
+    function Button1_click() { ObneLix.call('EmptyRecord', {}, function () { location.reload(); }); }
+    function opdList() {
+        var f = el('ddlEntryType').value == '1' ? 'GetIPDListByDate' : 'GetOPDListByDate';
+        ObneLix.call(f, { FDate: el('txtIFDate').value, TDate: el('txtITDate').value }, function (d) { ObneLix.table('tblRegs', d, f == 'GetIPDListByDate' ? ['IPDID', 'IPDNo', 'PatientName'] : ['OPDID', 'OPDNo', 'PRN', 'Patient']); });
+    }
+    function uhidList() { ObneLix.call('GetUHIDListByDate', { FDate: el('txtUFDate').value, TDate: el('txtUTDate').value }, function (d) { ObneLix.table('tblRegs', d, ['PRN', 'Patient', 'MobileNo']); }); }
+    window.addEventListener('load', function () {
+        ['txtFDate', 'txtTDate', 'txtFrom', 'txtTo', 'txtUFDate', 'txtUTDate', 'txtIFDate', 'txtITDate'].forEach(function (id) { el(id).value = el('txtDate').value; });
+        el('ddlBillType').onchange = billTypeChanged; el('ddlDepartment').onchange = deptChanged; el('txtUHID').onchange = uhidChanged; el('ddlDoctor').onchange = doctorChanged;
+    });
+</script>
+</asp:Content>
+<asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <table>
+        <tr><td>hdfRegID</td><td><asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfBookingID</td><td><asp:HiddenField ID="hdfBookingID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfReceiptID</td><td><asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfApplyPCharges</td><td><asp:HiddenField ID="hdfApplyPCharges" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfPChargeType</td><td><asp:HiddenField ID="hdfPChargeType" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfSMSPatient</td><td><asp:HiddenField ID="hdfSMSPatient" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>hdfSMSDoctor</td><td><asp:HiddenField ID="hdfSMSDoctor" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>ddlBillType</td><td><asp:DropDownList ID="ddlBillType" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtUHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlEntryType</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static"><asp:ListItem Value="0">General</asp:ListItem><asp:ListItem Value="1">IPD</asp:ListItem><asp:ListItem Value="2">OPD</asp:ListItem></asp:DropDownList></td></tr>
+        <tr><td>txtSearchNo</td><td><asp:TextBox ID="txtSearchNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPInitial</td><td><asp:DropDownList ID="ddlPInitial" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlBooking</td><td><asp:DropDownList ID="ddlBooking" runat="server" ClientIDMode="Static"><asp:ListItem>Normal</asp:ListItem><asp:ListItem>Urgent</asp:ListItem></asp:DropDownList></td></tr>
+        <tr><td>txtYear</td><td><asp:TextBox ID="txtYear" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>hdfDOB</td><td><asp:HiddenField ID="hdfDOB" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>txtMonth</td><td><asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDay</td><td><asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlSex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static"><asp:ListItem>Male</asp:ListItem><asp:ListItem>Female</asp:ListItem></asp:DropDownList></td></tr>
+        <tr><td>ddlDoctor</td><td><asp:DropDownList ID="ddlDoctor" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>ddlPro</td><td><asp:DropDownList ID="ddlPro" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>ddlPType</td><td><asp:DropDownList ID="ddlPType" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtMobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtEmail</td><td><asp:TextBox ID="txtEmail" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlArea</td><td><asp:DropDownList ID="ddlArea" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtAddress</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlSample</td><td><asp:DropDownList ID="ddlSample" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtSampleFrom</td><td><asp:TextBox ID="txtSampleFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPanel</td><td><asp:DropDownList ID="ddlPanel" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtFileNo</td><td><asp:TextBox ID="txtFileNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlDepartment</td><td><asp:DropDownList ID="ddlDepartment" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtBarcode</td><td><asp:TextBox ID="txtBarcode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtAmount</td><td><asp:TextBox ID="txtAmount" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlExtraBy</td><td><asp:DropDownList ID="ddlExtraBy" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtExtraAmt</td><td><asp:TextBox ID="txtExtraAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlDiscBy</td><td><asp:DropDownList ID="ddlDiscBy" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtDisPer</td><td><asp:TextBox ID="txtDisPer" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtDisAmt</td><td><asp:TextBox ID="txtDisAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtNet</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtBalance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
+        <tr><td>chkMoveAllColumns</td><td><asp:CheckBox ID="chkMoveAllColumns" runat="server" ClientIDMode="Static" Text="MoveAllColumns" /></td></tr>
+        <tr><td>chkReceipt</td><td><asp:CheckBox ID="chkReceipt" runat="server" ClientIDMode="Static" Text="Receipt" /></td></tr>
+        <tr><td>chkDeptSlip</td><td><asp:CheckBox ID="chkDeptSlip" runat="server" ClientIDMode="Static" Text="DeptSlip" /></td></tr>
+        <tr><td>chkIsSMS</td><td><asp:CheckBox ID="chkIsSMS" runat="server" ClientIDMode="Static" Text="IsSMS" /></td></tr>
+        <tr><td>chkIsEmail</td><td><asp:CheckBox ID="chkIsEmail" runat="server" ClientIDMode="Static" Text="IsEmail" /></td></tr>
+        <tr><td>chkIsPost</td><td><asp:CheckBox ID="chkIsPost" runat="server" ClientIDMode="Static" Text="IsPost" /></td></tr>
+        <tr><td>chkIsInsta</td><td><asp:CheckBox ID="chkIsInsta" runat="server" ClientIDMode="Static" Text="IsInsta" /></td></tr>
+        <tr><td>chkIsPrint</td><td><asp:CheckBox ID="chkIsPrint" runat="server" ClientIDMode="Static" Text="IsPrint" /></td></tr>
+        <tr><td>lblBarcode</td><td><span id="lblBarcode" runat="server" clientidmode="Static"></span></td></tr>
+        <tr><td>paymentuc1</td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
+        <tr><td>Button1</td><td><input id="Button1" runat="server" clientidmode="Static" type="button" value="Button1" onclick="Button1_click()" /></td></tr>
+        <tr><td>txtFDate</td><td><asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtTDate</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtFrom</td><td><asp:TextBox ID="txtFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtTo</td><td><asp:TextBox ID="txtTo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtCancelRemark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>btnCancelBooking</td><td><input id="btnCancelBooking" runat="server" clientidmode="Static" type="button" value="CancelBooking" onclick="btnCancelBooking_click()" /></td></tr>
+        <tr><td>txtUFDate</td><td><asp:TextBox ID="txtUFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtUTDate</td><td><asp:TextBox ID="txtUTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtIFDate</td><td><asp:TextBox ID="txtIFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtITDate</td><td><asp:TextBox ID="txtITDate" runat="server" ClientIDMode="Static" /></td></tr>
+    </table>
+    <p>Test by <select id="selTestBy"><option>TestCode</option><option>TestName</option></select>
+       <input id="txtTest" type="text" list="lstTests" /><datalist id="lstTests"></datalist> <input type="button" value="Add test" onclick="addTest()" />
+       Search by <select id="selSearchBy"><option>RegNo</option><option>Barcode</option></select>
+       <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="list()" />
+       <input type="button" value="OPD/IPD list" onclick="opdList()" /> <input type="button" value="UHID list" onclick="uhidList()" /></p>
+    <table id="tblItems" border="1"></table>
+    <table id="tblList" border="1"></table>
+    <table id="tblRegs" border="1"></table>
+</asp:Content>
