@@ -866,77 +866,143 @@ BEGIN
   ORDER BY t.TestName;
 END $$
 
--- ---------------------------------------------------------------- receipts (Receipt); entry mode '1' = OPD visits
+-- ---------------------------------------------------------------- receipts (Receipt)
+-- Entry modes of Receipt and Refund (tbComboList 'RegType' SortId): '1' OPD visit, '3' OPD follow-up (tbOPD rows);
+-- '2' admission, '4' IPD follow-up (tbIPD rows of the IPD area). A receipt belongs to a visit ('O') or an admission ('I'):
+-- the screens that save their own receipts name them by ReceiptType (and write their own EntryMode codes), the Receipt
+-- screen writes 'Advance' / 'Settlement' with its entry mode.
+DROP FUNCTION IF EXISTS fn_OPD_ReceiptOf $$
+CREATE FUNCTION fn_OPD_ReceiptOf(pType VARCHAR(50), pMode VARCHAR(20)) RETURNS CHAR(1) DETERMINISTIC
+BEGIN
+  IF pType = 'OPD Receipt' THEN RETURN 'O'; END IF;
+  IF pType = 'IPD Receipt' THEN RETURN 'I'; END IF;
+  IF pType IN ('Diagnostic Receipt', 'OPDProcedure Receipt', 'Medicine Receipt') THEN RETURN ''; END IF;
+  IF pMode IN ('1', '3') THEN RETURN 'O'; END IF;
+  IF pMode IN ('2', '4') THEN RETURN 'I'; END IF;
+  RETURN '';
+END $$
+
+-- 'I' for the admission modes, 'O' otherwise
+DROP FUNCTION IF EXISTS fn_OPD_ModeKind $$
+CREATE FUNCTION fn_OPD_ModeKind(pMode VARCHAR(20)) RETURNS CHAR(1) DETERMINISTIC
+BEGIN
+  RETURN IF(IFNULL(pMode, '1') IN ('2', '4'), 'I', 'O');
+END $$
+
+-- what a visit or an admission was paid (receipts not cancelled) and paid back (refunds not cancelled)
+DROP FUNCTION IF EXISTS fn_OPD_Paid $$
+CREATE FUNCTION fn_OPD_Paid(pKind CHAR(1), pRegID INT) RETURNS DECIMAL(18,2) READS SQL DATA
+BEGIN
+  RETURN IFNULL((SELECT SUM(r.Paid) FROM tbReceipt r
+    WHERE r.RegID = pRegID AND r.IsCancel = 0 AND fn_OPD_ReceiptOf(r.ReceiptType, r.EntryMode) = pKind), 0);
+END $$
+
+DROP FUNCTION IF EXISTS fn_OPD_Refunded $$
+CREATE FUNCTION fn_OPD_Refunded(pKind CHAR(1), pRegID INT) RETURNS DECIMAL(18,2) READS SQL DATA
+BEGIN
+  RETURN IFNULL((SELECT SUM(f.RefundAmt) FROM tbRefund f
+    WHERE f.RegID = pRegID AND f.IsCancel = 0 AND fn_OPD_ModeKind(f.EntryMode) = pKind), 0);
+END $$
+
+-- what a visit or an admission costs: the visit's fee; the admission's charges (tbPatientCharges, IPD area)
+DROP FUNCTION IF EXISTS fn_OPD_Net $$
+CREATE FUNCTION fn_OPD_Net(pKind CHAR(1), pRegID INT) RETURNS DECIMAL(18,2) READS SQL DATA
+BEGIN
+  IF pKind = 'I' THEN
+    RETURN IFNULL((SELECT SUM(c.NetPay) FROM tbPatientCharges c WHERE c.IPDID = pRegID AND c.IsDeleted = 0 AND c.IsActive = 1), 0);
+  END IF;
+  RETURN IFNULL((SELECT o.Amount - o.DisAmt + o.ExtraAmt FROM tbOPD o WHERE o.OPDID = pRegID), 0);
+END $$
+
+-- the visits (modes 1, 3) or admissions (modes 2, 4) of a date range, with the columns Receipt and Refund read
+DROP PROCEDURE IF EXISTS usp_OPD_RegistrationList $$
+CREATE PROCEDURE usp_OPD_RegistrationList(IN pKind CHAR(1), IN pRegID INT, IN pFDate DATETIME, IN pTDate DATETIME)
+BEGIN
+  SELECT v.RegID, v.Dated, v.Dated AS RegDate, v.RegNo, p.PRN, CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName,
+         CONCAT(v.AgeY, 'Y / ', p.Sex) AS AgeSex, v.Room, v.Room AS RoomNo, IFNULL(d.DoctorName, '') AS DoctorName,
+         fn_OPD_Net(pKind, v.RegID) AS Net, fn_OPD_Net(pKind, v.RegID) AS Payable, fn_OPD_Paid(pKind, v.RegID) AS Paid,
+         fn_OPD_Net(pKind, v.RegID) - fn_OPD_Paid(pKind, v.RegID) + fn_OPD_Refunded(pKind, v.RegID) AS Balance,
+         fn_OPD_Paid(pKind, v.RegID) - fn_OPD_Refunded(pKind, v.RegID) AS NetRefundable
+  FROM (
+    SELECT o.OPDID AS RegID, o.OPDDate AS Dated, CAST(o.OPDNo AS CHAR) AS RegNo, o.PID, o.AgeY, o.DoctorID,
+           IFNULL((SELECT rm.RoomNo FROM tbDoctor dd INNER JOIN tbRoom rm ON rm.RoomId = dd.OPDRoomID WHERE dd.ID = o.DoctorID LIMIT 1), '') AS Room
+    FROM tbOPD o
+    WHERE pKind = 'O' AND o.IsDeleted = 0 AND o.IsCancel = 0
+      AND (IFNULL(pRegID, 0) = 0 OR o.OPDID = pRegID)
+      AND (IFNULL(pRegID, 0) > 0 OR DATE(o.OPDDate) BETWEEN DATE(pFDate) AND DATE(pTDate))
+    UNION ALL
+    SELECT i.IPDID, i.IPDDate, i.IPDNo, i.PID, i.AgeY, i.DoctorID, IFNULL(i.Room, '')
+    FROM tbIPD i
+    WHERE pKind = 'I' AND i.IsDeleted = 0 AND i.IsCancel = 0
+      AND (IFNULL(pRegID, 0) = 0 OR i.IPDID = pRegID)
+      AND (IFNULL(pRegID, 0) > 0 OR DATE(i.IPDDate) BETWEEN DATE(pFDate) AND DATE(pTDate))
+  ) v INNER JOIN tbPatient p ON p.PID = v.PID LEFT JOIN tbDoctor d ON d.ID = v.DoctorID
+  ORDER BY v.RegID DESC;
+END $$
+
 DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_ReceiptGetDepartmentList $$
 CREATE PROCEDURE usp_TRANSACTIONS_ReceiptGetDepartmentList(IN EntryMode VARCHAR(20))
 BEGIN
   SELECT dp.DeptID, dp.DeptCode FROM tbDepartment dp
-  WHERE dp.IsDeleted = 0 AND (IFNULL(EntryMode, '') NOT IN ('1', '3') OR dp.DeptCode = 'OPD')
+  WHERE dp.IsDeleted = 0 AND (IFNULL(EntryMode, '') NOT IN ('1', '2', '3', '4')
+    OR dp.DeptCode = IF(fn_OPD_ModeKind(EntryMode) = 'I', 'IPD', 'OPD'))
   ORDER BY dp.DeptSNo;
 END $$
 
 DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_ReceiptGetPatientList $$
 CREATE PROCEDURE usp_TRANSACTIONS_ReceiptGetPatientList(IN FDate DATETIME, IN TDate DATETIME, IN EntryMode VARCHAR(20))
 BEGIN
-  -- OPD visits with what they owe; the admission modes (2, 4) need the IPD tables
-  SELECT o.OPDID AS RegID, o.OPDDate AS Dated, CAST(o.OPDNo AS CHAR) AS RegNo, p.PRN,
-         CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName, CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex,
-         IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS Room,
-         (o.Amount - o.DisAmt + o.ExtraAmt) AS Net,
-         IFNULL((SELECT SUM(r.Paid) FROM tbReceipt r WHERE r.RegID = o.OPDID AND r.ReceiptType = 'OPD Receipt' AND r.IsCancel = 0), 0) AS Paid,
-         (o.Amount - o.DisAmt + o.ExtraAmt)
-           - IFNULL((SELECT SUM(r.Paid) FROM tbReceipt r WHERE r.RegID = o.OPDID AND r.ReceiptType = 'OPD Receipt' AND r.IsCancel = 0), 0) AS Balance
-  FROM tbOPD o INNER JOIN tbPatient p ON p.PID = o.PID LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
-  WHERE IFNULL(EntryMode, '1') IN ('1', '3') AND o.IsDeleted = 0 AND o.IsCancel = 0
-    AND DATE(o.OPDDate) BETWEEN DATE(FDate) AND DATE(TDate)
-  ORDER BY o.OPDID DESC;
+  CALL usp_OPD_RegistrationList(fn_OPD_ModeKind(EntryMode), 0, FDate, TDate);
 END $$
 
 DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_ReceiptGetPatientListByID $$
 CREATE PROCEDURE usp_TRANSACTIONS_ReceiptGetPatientListByID(IN RegID INT, IN EntryMode VARCHAR(20))
 BEGIN
-  SELECT o.OPDID AS RegID, CAST(o.OPDNo AS CHAR) AS RegNo, p.PRN, CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName,
-         CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex,
-         IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS Room,
-         IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS RoomNo,
-         IFNULL(d.DoctorName, '') AS DoctorName, (o.Amount - o.DisAmt + o.ExtraAmt) AS Payable,
-         (o.Amount - o.DisAmt + o.ExtraAmt)
-           - IFNULL((SELECT SUM(r.Paid) FROM tbReceipt r WHERE r.RegID = o.OPDID AND r.ReceiptType = 'OPD Receipt' AND r.IsCancel = 0), 0) AS Balance
-  FROM tbOPD o INNER JOIN tbPatient p ON p.PID = o.PID LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
-  WHERE o.OPDID = RegID AND IFNULL(EntryMode, '1') IN ('1', '3');
+  CALL usp_OPD_RegistrationList(fn_OPD_ModeKind(EntryMode), IFNULL(RegID, -1), NULL, NULL);
+END $$
+
+-- the receipts of a date range whose registration is a visit (modes 1, 3) or an admission (modes 2, 4);
+-- pReceiptID > 0: that receipt, whatever its mode
+DROP PROCEDURE IF EXISTS usp_OPD_ReceiptRows $$
+CREATE PROCEDURE usp_OPD_ReceiptRows(IN pKind CHAR(1), IN pReceiptID INT, IN pFDate DATETIME, IN pTDate DATETIME, IN pDeptID VARCHAR(20))
+BEGIN
+  SELECT r.ReceiptID, r.ReceiptNo, r.ReceiptDate, r.EntryMode, r.DeptID, r.Paid, r.Balance, r.PayMode, r.RefNo,
+         IFNULL(DATE_FORMAT(r.RefDate, '%d/%m/%Y'), '') AS RefDate, r.RefAmount, r.BankId, r.Branch, r.Payable, r.RegID,
+         CONCAT(IFNULL(o.AgeY, i.AgeY), 'Y / ', p.Sex) AS AgeSex, CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS Patient,
+         CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName, p.PRN, IFNULL(d.DoctorName, '') AS DoctorName,
+         IFNULL(dp.DeptCode, '') AS DeptCode, IFNULL(o.OPDDate, i.IPDDate) AS RegDate,
+         IFNULL(CAST(o.OPDNo AS CHAR), i.IPDNo) AS RegNo,
+         IF(i.IPDID IS NULL, IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID LIMIT 1), ''), IFNULL(i.Room, '')) AS RoomNo
+  FROM tbReceipt r
+  LEFT JOIN tbOPD o ON fn_OPD_ReceiptOf(r.ReceiptType, r.EntryMode) = 'O' AND o.OPDID = r.RegID
+  LEFT JOIN tbIPD i ON fn_OPD_ReceiptOf(r.ReceiptType, r.EntryMode) = 'I' AND i.IPDID = r.RegID
+  INNER JOIN tbPatient p ON p.PID = IFNULL(o.PID, i.PID)
+  LEFT JOIN tbDoctor d ON d.ID = IFNULL(o.DoctorID, i.DoctorID)
+  LEFT JOIN tbDepartment dp ON dp.DeptID = r.DeptID
+  WHERE (IFNULL(pReceiptID, 0) > 0 AND r.ReceiptID = pReceiptID)
+     OR (IFNULL(pReceiptID, 0) = 0 AND r.IsCancel = 0 AND fn_OPD_ReceiptOf(r.ReceiptType, r.EntryMode) = pKind
+         AND DATE(r.ReceiptDate) BETWEEN DATE(pFDate) AND DATE(pTDate)
+         AND (IFNULL(pDeptID, '') IN ('', '0') OR r.DeptID = CAST(pDeptID AS SIGNED)))
+  ORDER BY r.ReceiptID DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_ReceiptGetListByDate $$
 CREATE PROCEDURE usp_TRANSACTIONS_ReceiptGetListByDate(IN FDate DATETIME, IN TDate DATETIME, IN EntryMode VARCHAR(20), IN DeptID VARCHAR(20))
 BEGIN
-  SELECT r.ReceiptID, r.ReceiptNo, r.ReceiptDate, CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex,
-         CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS Patient, IFNULL(d.DoctorName, '') AS DoctorName,
-         IFNULL(dp.DeptCode, '') AS DeptCode, IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS RoomNo, r.Paid
-  FROM tbReceipt r INNER JOIN tbOPD o ON o.OPDID = r.RegID INNER JOIN tbPatient p ON p.PID = o.PID
-  LEFT JOIN tbDoctor d ON d.ID = o.DoctorID LEFT JOIN tbDepartment dp ON dp.DeptID = r.DeptID
-  WHERE r.ReceiptType = 'OPD Receipt' AND r.IsCancel = 0 AND IFNULL(EntryMode, '1') IN ('1', '3')
-    AND DATE(r.ReceiptDate) BETWEEN DATE(FDate) AND DATE(TDate)
-    AND (IFNULL(DeptID, '') IN ('', '0') OR r.DeptID = CAST(DeptID AS SIGNED))
-  ORDER BY r.ReceiptID DESC;
+  CALL usp_OPD_ReceiptRows(fn_OPD_ModeKind(EntryMode), 0, FDate, TDate, DeptID);
 END $$
 
 DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_ReceiptGetReceiptListByID $$
 CREATE PROCEDURE usp_TRANSACTIONS_ReceiptGetReceiptListByID(IN ReceiptID INT, IN EntryMode VARCHAR(20))
 BEGIN
-  SELECT CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex, r.ReceiptID, r.ReceiptNo, r.ReceiptDate, r.EntryMode, r.DeptID, r.Paid, r.Balance,
-         r.PayMode, r.RefNo, IFNULL(DATE_FORMAT(r.RefDate, '%d/%m/%Y'), '') AS RefDate, r.RefAmount, r.BankId, r.Branch,
-         IFNULL(d.DoctorName, '') AS DoctorName, IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS RoomNo,
-         r.Payable, o.OPDDate AS RegDate, CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName, p.PRN,
-         CAST(o.OPDNo AS CHAR) AS RegNo, r.RegID
-  FROM tbReceipt r INNER JOIN tbOPD o ON o.OPDID = r.RegID INNER JOIN tbPatient p ON p.PID = o.PID
-  LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
-  WHERE r.ReceiptID = ReceiptID;
+  CALL usp_OPD_ReceiptRows(fn_OPD_ModeKind(EntryMode), IFNULL(ReceiptID, -1), NULL, NULL, NULL);
 END $$
-
 DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_GetSlipNo_OPD $$
 CREATE PROCEDURE usp_TRANSACTIONS_GetSlipNo_OPD(IN EntryMode INT, IN RegID INT, IN SessionID INT)
 BEGIN
-  SELECT IFNULL(MAX(r.SlipNo), 0) + 1 AS SlipNo FROM tbReceipt r WHERE r.RegID = RegID AND r.EntryMode = CAST(EntryMode AS CHAR);
+  -- the slips of the visit (modes 1, 3) or the admission (modes 2, 4)
+  SELECT IFNULL(MAX(r.SlipNo), 0) + 1 AS SlipNo FROM tbReceipt r
+  WHERE r.RegID = RegID AND fn_OPD_ReceiptOf(r.ReceiptType, r.EntryMode) = fn_OPD_ModeKind(CAST(EntryMode AS CHAR));
 END $$
 
 -- a cancelled receipt no longer stands as the visit's receipt
@@ -947,7 +1013,7 @@ BEGIN
   UPDATE tbOPD o SET o.ReceiptID = 0, o.ModifiedBy = LoginID WHERE o.OPDID = RegID AND o.ReceiptID = ReceiptID;
 END $$
 
--- ---------------------------------------------------------------- refunds (Refund); entry mode '1' = OPD visits
+-- ---------------------------------------------------------------- refunds (Refund); entry modes as for receipts above
 DROP PROCEDURE IF EXISTS Refund_InsertRefund $$
 CREATE PROCEDURE Refund_InsertRefund(IN RefundTime DATETIME, IN RefundDate DATETIME, IN BillTypeID INT, IN EntryMode VARCHAR(20),
   IN RegNo VARCHAR(30), IN DeptID INT, IN RegID INT, IN RefundAmt DECIMAL(18,2), IN NetRefundable DECIMAL(18,2), IN Paymode VARCHAR(30),
@@ -966,52 +1032,45 @@ END $$
 DROP PROCEDURE IF EXISTS Refund_GetPatientList $$
 CREATE PROCEDURE Refund_GetPatientList(IN FDate DATETIME, IN TDate DATETIME, IN EntryMode VARCHAR(20))
 BEGIN
-  SELECT o.OPDID AS RegID, CAST(o.OPDNo AS CHAR) AS RegNo, p.PRN, CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName,
-         CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex, IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS Room,
-         IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS RoomNo, IFNULL(d.DoctorName, '') AS DoctorName,
-         IFNULL((SELECT SUM(r.Paid) FROM tbReceipt r WHERE r.RegID = o.OPDID AND r.ReceiptType = 'OPD Receipt' AND r.IsCancel = 0), 0)
-           - IFNULL((SELECT SUM(f.RefundAmt) FROM tbRefund f WHERE f.RegID = o.OPDID AND f.EntryMode = '1' AND f.IsCancel = 0), 0) AS NetRefundable,
-         o.OPDDate AS RegDate
-  FROM tbOPD o INNER JOIN tbPatient p ON p.PID = o.PID LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
-  WHERE IFNULL(EntryMode, '1') = '1' AND o.IsDeleted = 0 AND DATE(o.OPDDate) BETWEEN DATE(FDate) AND DATE(TDate)
-  ORDER BY o.OPDID DESC;
+  CALL usp_OPD_RegistrationList(fn_OPD_ModeKind(EntryMode), 0, FDate, TDate);
 END $$
 
 DROP PROCEDURE IF EXISTS Refund_GetPatientListByID $$
 CREATE PROCEDURE Refund_GetPatientListByID(IN RegID INT, IN EntryMode VARCHAR(20))
 BEGIN
-  SELECT o.OPDID AS RegID, CAST(o.OPDNo AS CHAR) AS RegNo, p.PRN, CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName,
-         CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex, IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS Room,
-         IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS RoomNo, IFNULL(d.DoctorName, '') AS DoctorName,
-         IFNULL((SELECT SUM(r.Paid) FROM tbReceipt r WHERE r.RegID = o.OPDID AND r.ReceiptType = 'OPD Receipt' AND r.IsCancel = 0), 0)
-           - IFNULL((SELECT SUM(f.RefundAmt) FROM tbRefund f WHERE f.RegID = o.OPDID AND f.EntryMode = '1' AND f.IsCancel = 0), 0) AS NetRefundable,
-         o.OPDDate AS RegDate
-  FROM tbOPD o INNER JOIN tbPatient p ON p.PID = o.PID LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
-  WHERE o.OPDID = RegID AND IFNULL(EntryMode, '1') = '1';
+  CALL usp_OPD_RegistrationList(fn_OPD_ModeKind(EntryMode), IFNULL(RegID, -1), NULL, NULL);
+END $$
+
+-- refunds of a date range of the entry mode's kind (visits: 1, 3; admissions: 2, 4); pRefundID > 0: that refund
+DROP PROCEDURE IF EXISTS usp_OPD_RefundRows $$
+CREATE PROCEDURE usp_OPD_RefundRows(IN pKind CHAR(1), IN pRefundID INT, IN pFDate DATETIME, IN pTDate DATETIME, IN pDeptID INT)
+BEGIN
+  SELECT f.RefundID, f.RefundDate, CAST(f.RefundNo AS CHAR) AS RefundNo, f.RegID, f.RegNo, p.PRN,
+         CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName, CONCAT(IFNULL(o.AgeY, i.AgeY), 'Y / ', p.Sex) AS AgeSex,
+         IF(i.IPDID IS NULL, IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID LIMIT 1), ''), IFNULL(i.Room, '')) AS RoomNo,
+         IFNULL(d.DoctorName, '') AS DoctorName, f.NetRefundable, IFNULL(o.OPDDate, i.IPDDate) AS RegDate, f.Remark, f.Reason, f.RefundBy,
+         f.ApprovedBy, f.RefundAmt, f.Detail, f.PayMode, f.RefNo, f.Branch, f.RefID, IFNULL(f.RefDate, f.RefundDate) AS RefDate
+  FROM tbRefund f
+  LEFT JOIN tbOPD o ON fn_OPD_ModeKind(f.EntryMode) = 'O' AND o.OPDID = f.RegID
+  LEFT JOIN tbIPD i ON fn_OPD_ModeKind(f.EntryMode) = 'I' AND i.IPDID = f.RegID
+  INNER JOIN tbPatient p ON p.PID = IFNULL(o.PID, i.PID)
+  LEFT JOIN tbDoctor d ON d.ID = IFNULL(o.DoctorID, i.DoctorID)
+  WHERE (IFNULL(pRefundID, 0) > 0 AND f.RefundID = pRefundID)
+     OR (IFNULL(pRefundID, 0) = 0 AND f.IsCancel = 0 AND fn_OPD_ModeKind(f.EntryMode) = pKind
+         AND DATE(f.RefundDate) BETWEEN DATE(pFDate) AND DATE(pTDate) AND (IFNULL(pDeptID, 0) = 0 OR f.DeptID = pDeptID))
+  ORDER BY f.RefundID DESC;
 END $$
 
 DROP PROCEDURE IF EXISTS Refund_GetRefundList $$
 CREATE PROCEDURE Refund_GetRefundList(IN FDate DATETIME, IN TDate DATETIME, IN EntryMode VARCHAR(20), IN DeptID INT)
 BEGIN
-  SELECT f.RefundID, f.RefundDate, CAST(f.RefundNo AS CHAR) AS RefundNo, f.Remark, f.Reason, f.RefundBy, f.ApprovedBy, f.RegNo, p.PRN,
-         CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName, CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex, f.NetRefundable,
-         f.Detail, IFNULL(d.DoctorName, '') AS DoctorName, f.RefundAmt
-  FROM tbRefund f INNER JOIN tbOPD o ON o.OPDID = f.RegID INNER JOIN tbPatient p ON p.PID = o.PID LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
-  WHERE f.IsCancel = 0 AND f.EntryMode = IFNULL(EntryMode, '1') AND DATE(f.RefundDate) BETWEEN DATE(FDate) AND DATE(TDate)
-    AND (IFNULL(DeptID, 0) = 0 OR f.DeptID = DeptID)
-  ORDER BY f.RefundID DESC;
+  CALL usp_OPD_RefundRows(fn_OPD_ModeKind(EntryMode), 0, FDate, TDate, DeptID);
 END $$
 
 DROP PROCEDURE IF EXISTS Refund_GetRefundListByID $$
 CREATE PROCEDURE Refund_GetRefundListByID(IN RefundID INT, IN EntryMode VARCHAR(20))
 BEGIN
-  SELECT f.RefundID, f.RefundDate, CAST(f.RefundNo AS CHAR) AS RefundNo, f.RegID, f.RegNo, p.PRN,
-         CONCAT(IFNULL(p.PInitial, ''), ' ', p.PatientName) AS PatientName, CONCAT(o.AgeY, 'Y / ', p.Sex) AS AgeSex,
-         IFNULL((SELECT rm.RoomNo FROM tbRoom rm WHERE rm.RoomId = d.OPDRoomID), '') AS RoomNo, IFNULL(d.DoctorName, '') AS DoctorName,
-         f.NetRefundable, o.OPDDate AS RegDate, f.Remark, f.Reason, f.RefundBy, f.ApprovedBy, f.RefundAmt, f.Detail, f.PayMode, f.RefNo,
-         f.Branch, f.RefID, IFNULL(f.RefDate, f.RefundDate) AS RefDate
-  FROM tbRefund f INNER JOIN tbOPD o ON o.OPDID = f.RegID INNER JOIN tbPatient p ON p.PID = o.PID LEFT JOIN tbDoctor d ON d.ID = o.DoctorID
-  WHERE f.RefundID = RefundID;
+  CALL usp_OPD_RefundRows(fn_OPD_ModeKind(EntryMode), IFNULL(RefundID, -1), NULL, NULL, NULL);
 END $$
 
 DROP PROCEDURE IF EXISTS Refund_CancelRefund $$

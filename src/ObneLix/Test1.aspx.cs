@@ -44,10 +44,9 @@ namespace ObneLix
                 totalCount = boListAll.Where(s => s.WardID == wardID).Count();
                 boList = boListAll.Where(s => s.WardID == wardID).ToList();
 
-                // Lays out 4 room cells per row, but the rowspan count divides by 5, e.g. 12 rooms
-                // give rows 2 and rowspan 2 while 3 rows are written.
-                rows = totalCount / 5;
-                totRow = rows + ((rows % 5) > 0 ? 1 : 0);
+                // Lays out 4 room cells per row, so the ward cell spans one row per 4 rooms.
+                rows = totalCount / 4;
+                totRow = rows + ((totalCount % 4) > 0 ? 1 : 0);
                 // count points at the first room of the current ward, which works only if each
                 // ward's rooms sit together in the list.
                 ward = ward + "<tr><td rowspan=" + (totRow == 0 ? 1 : totRow) + " class='designgrd' >" + HttpUtility.HtmlEncode(boListAll[count].WardName) + "</td>";

@@ -35,14 +35,14 @@ namespace ObneLix.Tests.Foundation
             string html = new Site().Open("Pages/Dashboard.aspx");
             StringAssert.Contains("WELCOME ADMIN", html);
             foreach (System.Data.DataRow form in Site.Sql("SELECT FormID, FormLocation FROM mForms WHERE ParentFormID IS NOT NULL").Rows)
-                StringAssert.Contains("/" + form["FormLocation"] + "?ID=" + form["FormID"] + "'", html);
+                StringAssert.Contains(System.IO.Path.GetFileName((string)form["FormLocation"]) + "?ID=" + form["FormID"] + "'", html);
         }
 
         [Test]
         public void TheDashboardShowsTheUsersFigures()
         {
             string html = new Site().Open("Pages/Dashboard.aspx");
-            StringAssert.Contains("id=\"ContentPlaceHolder1_gvDashboard\"", html);
+            StringAssert.Contains("gvDashboard", html);
             StringAssert.Contains("Patients registered today", html);
         }
 

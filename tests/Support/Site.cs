@@ -175,6 +175,8 @@ namespace ObneLix.Tests
                 Match chosen = options.Cast<Match>().FirstOrDefault(o => Regex.IsMatch(o.Value, @"\bselected\b")) ?? options.Cast<Match>().FirstOrDefault();
                 if (chosen != null) _fields.Add(new KeyValuePair<string, string>(name, WebUtility.HtmlDecode(Attr(chosen.Value, "value") ?? "")));
             }
+            foreach (Match m in Regex.Matches(html, @"__doPostBack\((?:&#39;|')([^&']+)(?:&#39;|')"))
+                _names.Add(m.Groups[1].Value);
             foreach (Match m in Regex.Matches(html, @"<textarea\b([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
             {
                 string name = Attr(m.Groups[1].Value, "name");

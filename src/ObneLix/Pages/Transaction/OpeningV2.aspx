@@ -6,6 +6,7 @@
     var rows = [];
     function showRows(list) {
         rows = list || [];
+        rows.forEach(function (r) { if (r.SaltID > 0) { r.TotalQty = r.MinStock; r.MRP = r.PRate; } }); // saved rows: the reader puts net qty in MinStock, rate in PRate
         ObneLix.table('tblRows', rows, ['ApplyBatch', 'mfgDate', 'expDate', 'qty', 'Deal', 'TotalQty', 'MRP', 'TotalAmount']);
     }
     function itemChanged() {

@@ -34,7 +34,8 @@
             sale = s; el('hdfSalesID').value = id; el('hdfSRID').value = 0; el('hdfsalebill').value = s.VoucherNo; el('hdfpid').value = s.LedgerID;
             el('txtDetails').value = s.Detail; el('hdfCompany').value = s.CompanyID;
             ObneLix.call('GetOrderNumber', { ID: s.CompanyID }, function (r) { el('txtvouchernumber').value = r.Msg; });
-            ObneLix.call('Getvendorstate', { ID: s.LedgerID }, function (r) { var p = (r.Msg || '//').split('/'); el('txtstate').value = p[0]; el('hdfstate').value = p[1] || 0; el('txtUHID').value = p[2] || ''; });
+            // a walk-in sale has no patient: asking its state would leave an empty state in the session that breaks the quantity edits
+            if (s.LedgerID > 0) ObneLix.call('Getvendorstate', { ID: s.LedgerID }, function (r) { var p = (r.Msg || '//').split('/'); el('txtstate').value = p[0]; el('hdfstate').value = p[1] || 0; el('txtUHID').value = p[2] || ''; });
             showRows(s.SalesItemList || []);
         });
     }
