@@ -231,9 +231,9 @@ DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_InsertPatientCharges $$
 CREATE PROCEDURE usp_TRANSACTIONS_InsertPatientCharges(IN IPDID INT, IN BookingID INT, IN ChargeType VARCHAR(20))
 BEGIN
   IF IFNULL(IPDID, 0) > 0 THEN
-    INSERT INTO tbPatientCharges (IPDID, HeadTable, HeadDetailID, HeadDetail, Dated, Timed, BillTypeID, Rate, Qty, Amt, NetPay,
+    INSERT INTO tbPatientCharges (IPDID, Head, HeadTable, HeadDetailID, HeadDetail, Dated, Timed, BillTypeID, Rate, Qty, Amt, NetPay,
       ModeType, AutoEntry, LoginID)
-    SELECT IPDID, 'tbTest', i.TestID, IFNULL(t.TestName, ''), b.BookingDate, b.BookingTime, b.BillTypeID, i.TestRate, 1,
+    SELECT IPDID, 'Diagnostic', 'tbTest', i.TestID, IFNULL(t.TestName, ''), b.BookingDate, b.BookingTime, b.BillTypeID, i.TestRate, 1,
       i.TestRate, i.TestRate, IFNULL(ChargeType, 'S'), 1, b.LoginID
       FROM tbBookingItem i INNER JOIN tbBooking b ON b.BookingID = i.BookingID LEFT JOIN tbTest t ON t.TestID = i.TestID
      WHERE i.BookingID = BookingID;

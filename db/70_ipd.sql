@@ -166,6 +166,15 @@ BEGIN
   RETURN NULL;
 END $$
 
+-- An admission's receipt: the one IPD saves with the admission ('IPD Receipt', entry mode 1), or one the Receipt
+-- screen made for entry mode 2 / 4 (OPD's RegType combo); receipts the other registrations make carry their own type.
+DROP FUNCTION IF EXISTS fn_IPD_IsReceipt $$
+CREATE FUNCTION fn_IPD_IsReceipt(t VARCHAR(50), m VARCHAR(20)) RETURNS INT DETERMINISTIC
+BEGIN
+  RETURN IF(t = 'IPD Receipt' OR (m IN ('2', '4')
+    AND IFNULL(t, '') NOT IN ('OPD Receipt', 'Diagnostic Receipt', 'OPDProcedure Receipt', 'Medicine Receipt')), 1, 0);
+END $$
+
 -- the head that room charges (and room shifts) are booked under
 DROP FUNCTION IF EXISTS fn_IPD_RoomHeadID $$
 CREATE FUNCTION fn_IPD_RoomHeadID() RETURNS INT READS SQL DATA
@@ -470,7 +479,7 @@ BEGIN
   DECLARE vRef DECIMAL(18,2) DEFAULT 0;
   SELECT IFNULL(SUM(c.NetPay), 0) INTO vTotal FROM tbPatientCharges c WHERE c.IPDID = IPDID AND c.IsDeleted = 0 AND c.IsActive = 1;
   SELECT IFNULL(SUM(r.Paid), 0) INTO vAdv FROM tbReceipt r
-   WHERE r.RegID = IPDID AND (r.ReceiptType = 'IPD Receipt' OR r.EntryMode IN ('2', '4')) AND r.IsCancel = 0;
+   WHERE r.RegID = IPDID AND fn_IPD_IsReceipt(r.ReceiptType, r.EntryMode) = 1 AND r.IsCancel = 0;
   SELECT IFNULL(SUM(f.RefundAmt), 0) INTO vRef FROM tbRefund f WHERE f.RegID = IPDID AND f.EntryMode IN ('2', '4') AND f.IsCancel = 0;
   SELECT vTotal AS TotalAmount, vAdv AS AdvAmount, vRef AS RefundedAmount, vTotal - vAdv + vRef AS FinalAmount;
 END $$
@@ -480,7 +489,7 @@ DROP PROCEDURE IF EXISTS IPDBILL_GetReceiptandRefundList $$
 CREATE PROCEDURE IPDBILL_GetReceiptandRefundList(IN IPDID INT)
 BEGIN
   SELECT r.ReceiptID, r.ReceiptNo AS RefNo, DATE_FORMAT(r.ReceiptDate, '%d/%m/%Y') AS Dated, r.PayMode, r.Paid AS Amount
-  FROM tbReceipt r WHERE r.RegID = IPDID AND (r.ReceiptType = 'IPD Receipt' OR r.EntryMode IN ('2', '4')) AND r.IsCancel = 0
+  FROM tbReceipt r WHERE r.RegID = IPDID AND fn_IPD_IsReceipt(r.ReceiptType, r.EntryMode) = 1 AND r.IsCancel = 0
   ORDER BY r.ReceiptID;
   SELECT f.RefundID, CAST(f.RefundNo AS CHAR) AS RefNo, DATE_FORMAT(f.RefundDate, '%d/%m/%Y') AS Dated, f.PayMode, f.RefundAmt AS Amount
   FROM tbRefund f WHERE f.RegID = IPDID AND f.EntryMode IN ('2', '4') AND f.IsCancel = 0

@@ -47,7 +47,7 @@ namespace ObneLix.Tests.Diagnostics
         }
 
         // books the tests (by code) for a new patient through the Diagnostic screen; returns the booking's ID
-        static int Book(Site site, int dept, string name, double paid, params string[] codes)
+        static int Book(Site site, int dept, string name, double paid, int ipdId, params string[] codes)
         {
             site.Call(Diag, "EmptyRecord");
             double amount = 0;
@@ -55,7 +55,7 @@ namespace ObneLix.Tests.Diagnostics
                 amount += (double)site.Call(Diag, "GetTestDetail", new { ColName = "TestCode", ColValue = codes[i], RowIndex = i, DeptID = dept, BillTypeID = 1, BookingID = 0 })["TestRate"];
             JArray nos = (JArray)site.Call(Diag, "GetMaxRegNo_Barcode_UHID", new { Date = Today });
             var b = new { BookingID = 0, BookingDate = Today, BillTypeID = 1, RegNo = (long)nos[0], Barcode = (long)nos[1], BookingAgeY = 30, BookingType = "Normal",
-                BookingAmount = amount, IsPaid = paid > 0, Paymode = "Cash", TestList = "", Remark = "", RecordNo = "", PatientType = "", SampleFrom = "", FileNo = "" };
+                BookingAmount = amount, IsPaid = paid > 0, Paymode = "Cash", ApplyPCharges = ipdId > 0, PChargeType = "S", RegID = ipdId, RegType = ipdId > 0 ? 1 : 0, TestList = "", Remark = "", RecordNo = "", PatientType = "", SampleFrom = "", FileNo = "" };
             JToken m = site.Call(Diag, "SaveDiagnostic", new { bobj = b, pobj = Patient(name), robj = Receipt(amount, paid) });
             Assert.AreEqual("Save Successfully", (string)m["Msg"], m.ToString());
             return (int)m["MsgID"];
@@ -76,8 +76,8 @@ namespace ObneLix.Tests.Diagnostics
             site.Call(Diag, "GetTestDetail", new { ColName = "TestCode", ColValue = t[0], RowIndex = 0, DeptID = dept, BillTypeID = 1, BookingID = 0 });
             Assert.AreEqual("Already Exist !", (string)site.Call(Diag, "GetTestDetail", new { ColName = "TestName", ColValue = "Test " + t[0], RowIndex = 1, DeptID = 0, BillTypeID = 1, BookingID = 0 }));
 
-            int ida = Book(site, dept, a, 350, t[0], t[1]);
-            int idb = Book(site, dept, b, 0, t[1]);
+            int ida = Book(site, dept, a, 350, 0, t[0], t[1]);
+            int idb = Book(site, dept, b, 0, 0, t[1]);
             JArray list = (JArray)site.Call(Diag, "GetBookingListByDate", new { FDate = Today, TDate = Today });
             JToken la = list.First(x => (int)x["BookingID"] == ida);
             StringAssert.Contains(a, (string)la["Patient"]);
@@ -182,8 +182,8 @@ namespace ObneLix.Tests.Diagnostics
             var site = new Site();
             string[] t;
             int dept = Dept("sa", out t, 100);
-            int first = Book(site, dept, Site.Unique("RA"), 0, t[0]);
-            int id = Book(site, dept, Site.Unique("RB"), 0, t[0]);
+            int first = Book(site, dept, Site.Unique("RA"), 0, 0, t[0]);
+            int id = Book(site, dept, Site.Unique("RB"), 0, 0, t[0]);
             StringAssert.Contains("TestResult.aspx?id=603", SelectInWorkload(site, id));
             StringAssert.Contains("value=\"" + id + "\"", site.Open(Result));
 
@@ -204,6 +204,9 @@ namespace ObneLix.Tests.Diagnostics
             Assert.AreEqual(first, (int)site.Call(Result, "nextbooking", new { symbolNext = "<", symboltext = "DESC", bookingid = id.ToString(), BookingDate = Today, CenterID = "0" })["MsgID"]);
             Assert.AreEqual("Booking not found !", (string)site.Call(Result, "nextbooking", new { symbolNext = "<>", symboltext = "ASC", bookingid = id.ToString(), BookingDate = Today, CenterID = "0" })["Msg"]);
             StringAssert.Contains("usp_REPORT_TestResult", site.Form(Work).Command("gvList", "Print$0"));
+            Form w = site.Form(Work).Set("txtRegNo", "999");
+            w.Click("btnRefresh");
+            Assert.AreEqual("", w.Value("txtRegNo"));
 
             Assert.AreEqual("Delete Successfully", (string)site.Call(Result, "DeleteDetail", new { ID = id.ToString(), TestGroupID = "0", LoginID = "1" })["Msg"]);
             s = (JArray)site.Call(Result, "GetStructure", new { ID = id, GroupID = 0 });
@@ -216,7 +219,7 @@ namespace ObneLix.Tests.Diagnostics
             var site = new Site();
             string[] t;
             int dept = Dept("wr", out t, 500);
-            int id = Book(site, dept, Site.Unique("RE"), 0, t[0]);
+            int id = Book(site, dept, Site.Unique("RE"), 0, 0, t[0]);
             int test = Id("SELECT TestID FROM tbTest WHERE TestCode = '" + t[0] + "'");
             Site.Sql("INSERT INTO tbTestHelp (TestID, ItemID, SNo, HelpText, HelpDetail) VALUES (" + test + ", 2, 1, 'Normal study', 'No abnormality seen.')");
             StringAssert.Contains("ReportEntry.aspx?id=603", SelectInWorkload(site, id));
@@ -234,6 +237,26 @@ namespace ObneLix.Tests.Diagnostics
             Assert.AreEqual("Report is not valid for Print !", (string)site.Call(Entry, "PrintReport", new { ID = id, vID = 0, formID = "604", TestGroupID = "0" })["Msg"]);
             Assert.AreEqual("Delete Successfully", (string)site.Call(Entry, "DeleteDetail", new { ID = id.ToString(), TestGroupID = "0", LoginID = "1" })["Msg"]);
             Assert.AreEqual("", (string)((JArray)site.Call(Entry, "GetStructure", new { ID = id, GroupID = 0 }))[1]["DefaultResultRtf"]);
+        }
+
+        // one save: the new patient's key reaches the booking, the booking's key its items, receipt, department
+        // registrations (numbered per department and day) and, for an admitted patient, the IPD charges
+        [Test]
+        public void BookingKeyReachesEveryRowOfTheSave()
+        {
+            var site = new Site();
+            site.Open(Diag);
+            string[] t;
+            int dept = Dept("sa", out t, 70, 30);
+            int ipd = 900000 + new Random().Next(99999);
+            int id = Book(site, dept, Site.Unique("KA"), 100, ipd, t[0], t[1]);
+            int id2 = Book(site, dept, Site.Unique("KB"), 0, 0, t[1]);
+            Assert.AreEqual(2, Id("SELECT COUNT(*) FROM tbBookingItem WHERE BookingID = " + id));
+            Assert.AreEqual(100, Id("SELECT Paid FROM tbReceipt WHERE ReceiptType = 'Diagnostic Receipt' AND RegID = " + id));
+            Assert.AreEqual(1, Id("SELECT DeptRegNo FROM tbBookingDeptReg WHERE IsDeleted = 0 AND BookingID = " + id));
+            Assert.AreEqual(2, Id("SELECT DeptRegNo FROM tbBookingDeptReg WHERE IsDeleted = 0 AND BookingID = " + id2));
+            Assert.AreEqual(100, Id("SELECT SUM(NetPay) FROM tbPatientCharges WHERE IPDID = " + ipd));
+            Assert.AreEqual(Id("SELECT PatientID FROM tbBooking WHERE BookingID = " + id), Id("SELECT PID FROM tbPatient WHERE PatientName LIKE 'KA%' ORDER BY PID DESC LIMIT 1"));
         }
     }
 }

@@ -4,10 +4,23 @@
 <script>
     function el(id) { return document.getElementById(id); }
     function int(id) { return parseInt(el(id).value || '0', 10) || 0; }
+    function text(id) { var s = el(id); return s.selectedIndex > 0 ? s.options[s.selectedIndex].text : ''; }
+    function Button1_click() { list(); }
     function num(id) { return parseFloat(el(id).value || '0') || 0; }
-    function grid(d) { ObneLix.table('tblItems', d, ['TestCode', 'TestName', 'TestRate', 'Qty', 'TestAmount']); var t = 0; (d || []).forEach(function (x) { t += x.TestAmount; }); el('txtAmount').value = t; }
+    var items = [];   // the test grid as the session holds it (BOOPDProcItemList)
+    function grid(d) {
+        if (d) items = d;
+        var t = 0; items.forEach(function (x) { t += x.TestAmount; }); el('txtAmount').value = t;
+        ObneLix.table('tblItems', items, ['TestCode', 'TestName', 'TestRate', 'Qty', 'TestAmount'], function (item, tr) {
+            var i = items.indexOf(item), q = document.createElement('input'), b = document.createElement('input');
+            q.size = 3; q.value = item.Qty; q.onchange = function () { ObneLix.call('ModifyTestDetails', { ColName: 'Qty', ColValue: q.value, RowIndex: i }, function () { item.Qty = +q.value; item.TestAmount = item.Qty * item.TestRate; grid(); }); };
+            b.type = 'button'; b.value = 'Delete'; b.onclick = function () { ObneLix.call('DeleteRow', { RowIndex: i }, function (r) { if (r == '1') { items.splice(i, 1); grid(); } else alertify.log('The last row stays'); }); };
+            tr.insertCell(-1).appendChild(q); tr.insertCell(-1).appendChild(b);
+        });
+    }
     function addTest() {
-        ObneLix.call('GetTestDetail', { ColName: 'TestCode', ColValue: el('txtTestCode').value, RowIndex: 0, DeptID: int('ddlDepartment'), BillTypeID: int('ddlBillType'), OPDProcedureID: int('hdfOPDProcedureID') }, grid);
+        ObneLix.call('GetTestDetail', { ColName: 'TestCode', ColValue: el('txtTestCode').value, RowIndex: items.length, DeptID: int('ddlDepartment'), BillTypeID: int('ddlBillType'), OPDProcedureID: int('hdfOPDProcedureID') },
+            function (x) { if (typeof x == 'string') alertify.log(x); else if (x && x.TestID) { items.push(x); grid(); } else alertify.log('No such test'); });
     }
     function btnSave_click() {
         var b = { OPDProcedureID: int('hdfOPDProcedureID'), OPDProcedureDate: el('txtDate').value, BillTypeID: int('ddlBillType'), RegNo: int('txtRegNo'),
@@ -17,13 +30,13 @@
             OPDProcedureAmount: num('txtAmount'), DisByID: int('ddlDiscBy'), DisPer: num('txtDisPer'), DisAmt: num('txtDisAmt'), ExtraByID: int('ddlExtraBy'),
             ExtraAmt: num('txtExtraAmt'), IsPaid: num('txtPaid') > 0, Paymode: el('ddlPayMode').value, RegType: int('ddlEntryType'), RegID: int('hdfRegID'),
             IsSMS: el('chkIsSMS').checked, IsEmail: el('chkIsEmail').checked, IsPost: el('chkIsPost').checked, IsInsta: el('chkIsInsta').checked, IsPrint: el('chkIsPrint').checked, TestList: '', Remark: '', RecordNo: '' };
-        var p = { PID: int('hdfPID'), PRN: el('txtUHID').value, Dated: el('txtDate').value, PInitial: el('ddlPInitial').value, PatientName: el('txtPatientName').value,
-            Sex: el('ddlSex').value, RegType: 'OPD', AgeY: el('txtYear').value, AgeM: el('txtMonth').value, AgeD: el('txtDay').value, DOB: el('hdfDOB').value || el('txtDate').value,
+        var p = { PID: int('hdfPID'), PRN: el('txtUHID').value, Dated: el('txtDate').value, PInitial: text('ddlPInitial'), PatientName: el('txtPatientName').value,
+            Sex: el('ddlSex').value || el('ddlPInitial').value, RegType: 'OPD', AgeY: el('txtYear').value, AgeM: el('txtMonth').value, AgeD: el('txtDay').value, DOB: el('hdfDOB').value || el('txtDate').value,
             Mobile1: el('txtMobile').value, Mobile2: '', Address: el('txtAddress').value, AreaID: el('ddlArea').value, EmailID: el('txtEmail').value, PanelID: el('ddlPanel').value, FileNo: el('txtFileNo').value };
         var r = { ReceiptID: int('hdfReceiptID'), Payable: num('txtNet'), Paid: num('txtPaid'), Balance: num('txtBalance'), PayMode: el('ddlPayMode').value,
             RefNo: el('txtRefNo').value, RefDate: el('txtRefDate').value, RefAmount: num('txtRefAmount'), BankId: int('ddlBank'), Branch: el('txtBranch').value };
         ObneLix.call('SaveOPDProcedure', { bobj: b, pobj: p, robj: r }, function (m) {
-            if (m.MsgID > 0) { alertify.success(m.Msg); if (el('chkReceipt').checked) ObneLix.call('PrintOPDProcedureReceipt', { ID: m.MsgID }, ObneLix.print); }
+            if (m.MsgID > 0) { alertify.success(m.Msg); if (el('chkReceipt').checked) ObneLix.call('PrintOPDProcedureReceipt', { ID: m.MsgID }, ObneLix.print); if (el('chkDeptSlip').checked) ObneLix.call('PrintOPDProcedureDeptSlip', { ID: m.MsgID }, ObneLix.print); el('hdfOPDProcedureID').value = 0; ObneLix.call('EmptyRecord', {}, function () { grid([]); }); }
             else alertify.error(m.Msg);
         });
     }
@@ -36,7 +49,7 @@
         });
     }
     function search() {
-        var by = el('ddlEntryType').value == 'Barcode' ? 'GetOPDProcedureIDByBarcode' : 'GetOPDProcedureIDByRegNo';
+        var by = el('selSearchBy').value == 'Barcode' ? 'GetOPDProcedureIDByBarcode' : 'GetOPDProcedureIDByRegNo';
         var a = by == 'GetOPDProcedureIDByBarcode' ? { Barcode: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value } : { RegNo: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value };
         ObneLix.call(by, a, load);
     }
@@ -62,7 +75,7 @@
         <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>txtUHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlEntryType</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlEntryType</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static"><asp:ListItem Value="0" Text="--Select--" /><asp:ListItem Value="1" Text="IPD" /><asp:ListItem Value="2" Text="OPD" /></asp:DropDownList></td></tr>
         <tr><td>txtSearchNo</td><td><asp:TextBox ID="txtSearchNo" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>ddlPInitial</td><td><asp:DropDownList ID="ddlPInitial" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
@@ -71,7 +84,7 @@
         <tr><td>hdfDOB</td><td><asp:HiddenField ID="hdfDOB" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
         <tr><td>txtMonth</td><td><asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>txtDay</td><td><asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlSex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>ddlSex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static"><asp:ListItem Value="" Text="--Select--" /><asp:ListItem Text="Male" /><asp:ListItem Text="Female" /><asp:ListItem Text="Other" /></asp:DropDownList></td></tr>
         <tr><td>ddlDoctor</td><td><asp:DropDownList ID="ddlDoctor" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>ddlPro</td><td><asp:DropDownList ID="ddlPro" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>ddlPType</td><td><asp:DropDownList ID="ddlPType" runat="server" ClientIDMode="Static" /></td></tr>
@@ -121,7 +134,7 @@
         <tr><td>txtITDate</td><td><asp:TextBox ID="txtITDate" runat="server" ClientIDMode="Static" /></td></tr>
     </table>
     <p>Test code <input id="txtTestCode" type="text" /> <input type="button" value="Add test" onclick="addTest()" />
-       Search no <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="list()" /></p>
+       Search by <select id="selSearchBy"><option>RegNo</option><option>Barcode</option></select> <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="list()" /></p>
     <table id="tblItems" border="1"></table>
     <table id="tblList" border="1"></table>
 </asp:Content>
