@@ -698,7 +698,7 @@ namespace ObneLix.Pages.Transaction
                 //Patient
                 objOP.Patient = new BOPatient();
                 objOP.Patient = pobj;
-                objOP.Patient.RTime = DateTime.Now.ToString("HH:mm");
+                objOP.Patient.RTime = DateTime.Now.ToString("hh:mm");
                 
                 objOP.MedicineBillingItem = (List<BOMedicineBillingItem>)HttpContext.Current.Session["BOMedicineBillingItemList"];
 
