@@ -556,13 +556,13 @@ BEGIN
 END $$
 
 -- A booking's results (ID = tbBooking.BookingID): of the test groups listed in TestGroupID (comma-separated; all when
--- empty), and by Type: 'wr' the word-report groups, 'sa' the others, empty both.
+-- empty or 0), and by Type: 'wr' the word-report groups, 'sa' the others, empty both.
 DROP PROCEDURE IF EXISTS usp_REPORT_TestResult $$
 CREATE PROCEDURE usp_REPORT_TestResult(IN ID INT, IN TestGroupID VARCHAR(500), IN `Type` VARCHAR(10))
 BEGIN
     SELECT b.RecordNo, b.BookingDate, p.PRN AS UHID, TRIM(CONCAT(p.PInitial, ' ', p.PatientName)) AS PatientName,
            CONCAT(b.BookingAgeY, 'Y / ', p.Sex) AS AgeSex, IFNULL(d.DoctorName, '') AS Doctor, IFNULL(g.GroupName, '') AS GroupName,
-           t.TestName, IFNULL(ti.ItemName, '') AS ItemName, IFNULL(r.TestResult, '') AS Result, IFNULL(ti.Unit, '') AS Unit,
+           t.TestName, IFNULL(ti.ItemName, '') AS ItemName, IFNULL(IF(r.TestResult LIKE '{%}', r.TestResultDesc, r.TestResult), '') AS Result, IFNULL(ti.Unit, '') AS Unit,
            IFNULL(NULLIF(r.NormalRange, ''), IFNULL(ti.NormalRange, '')) AS NormalRange, r.Flag, r.ResultDate
       FROM tbBooking b
       JOIN tbPatient p ON p.PID = b.PatientID
@@ -572,7 +572,7 @@ BEGIN
       LEFT JOIN tbTestGroup g ON g.GroupID = t.TestGroupID
       LEFT JOIN tbTestItem ti ON ti.TestID = r.TestID AND ti.ItemID = r.ItemID AND ti.IsDeleted = 0
      WHERE b.BookingID = ID
-       AND (IFNULL(TestGroupID, '') = '' OR FIND_IN_SET(t.TestGroupID, REPLACE(TestGroupID, ' ', '')) > 0)
+       AND (IFNULL(TestGroupID, '') IN ('', '0') OR FIND_IN_SET(t.TestGroupID, REPLACE(TestGroupID, ' ', '')) > 0)
        AND (IFNULL(`Type`, '') = '' OR (`Type` = 'wr') = (IFNULL(g.ResultType, '') = 'wr'))
      ORDER BY g.GroupSNo, t.PrintSNo, t.TestID, ti.ItemOrder;
 END $$

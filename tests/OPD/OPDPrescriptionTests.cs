@@ -37,10 +37,7 @@ namespace ObneLix.Tests.OPD
         {
             var site = new Site();
             site.Open(Page);
-            string name = Site.Unique("RX");
-            site.Call("Pages/Transaction/OPD.aspx", "SaveOPD", PatientAndOPDTests.Visit(0, 0, PatientAndOPDTests.Doctor(), name, 300, "headache"));
-            string prn = (string)((JArray)site.Call("Pages/Transaction/OPD.aspx", "GetOPDListByDate", new { FDate = Today, TDate = Today }))
-                .First(o => ((string)o["Patient"]).EndsWith(name))["PRN"];
+            string prn = (string)PatientAndOPDTests.NewVisit(site, Site.Unique("RX"))["PRN"];
             JToken patient = site.Call(Page, "GetPatientByPRN", new { PRN = prn });
             Assert.Greater((int)patient["OPDID"], 0);
 

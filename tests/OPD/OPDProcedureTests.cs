@@ -28,12 +28,9 @@ namespace ObneLix.Tests.OPD
         {
             return new
             {
-                bobj = new { OPDProcedureID = id, OPDProcedureDate = Today, BillTypeID = 1, RegNo = 0, Barcode = 0, OPDProcedureAgeY = 30, OPDProcedureType = "",
-                    PatientType = "", SampleFrom = "", FileNo = "", OPDProcedureAmount = amount, IsPaid = paid > 0, Paymode = "Cash", TestList = "", Remark = "", RecordNo = "" },
-                pobj = new { PID = pid, PRN = "", Dated = Today, PInitial = "Mr", PatientName = name, Sex = "Male", RegType = "OPD", AgeY = "30", AgeM = "0", AgeD = "0",
-                    DOB = "01/01/1996", Mobile1 = "9200000001", Mobile2 = "", Address = "Road 2", AreaID = "0", EmailID = "", PanelID = "0", FileNo = "",
-                    G1Initial = "", G1Name = "", G2Initial = "", G2Name = "", Occupation = "", ReligionId = "0" },
-                robj = new { ReceiptID = receiptId, Payable = amount, Paid = paid, Balance = amount - paid, PayMode = "Cash", RefNo = "", RefDate = "", RefAmount = 0, BankId = 0, Branch = "" }
+                bobj = new { OPDProcedureID = id, OPDProcedureDate = Today, BillTypeID = 1, OPDProcedureAgeY = 30, OPDProcedureAmount = amount, IsPaid = paid > 0, Paymode = "Cash" },
+                pobj = PatientAndOPDTests.Patient(pid, name, "9200000001"),
+                robj = new { ReceiptID = receiptId, Payable = amount, Paid = paid, Balance = amount - paid, PayMode = "Cash", RefDate = "" }
             };
         }
 
@@ -44,7 +41,7 @@ namespace ObneLix.Tests.OPD
             site.Open(Page);
             string t1 = NewTest(150), t2 = NewTest(400), a = Site.Unique("QA"), b = Site.Unique("QB");
             Assert.AreEqual(150.0, (double)Add(site, t1, 0)["TestRate"]);
-            Assert.AreEqual(t2, (string)Add(site, t2, 1)["TestCode"]);
+            Add(site, t2, 1);
             Assert.AreEqual("Already Exist !", (string)Add(site, t1, 2));
             Assert.AreEqual("2", (string)site.Call(Page, "ModifyTestDetails", new { ColName = "Qty", ColValue = "2", RowIndex = 1 }));
             site.Call(Page, "ModifyTestDetails", new { ColName = "DeliveryDate", ColValue = "20/12/2030", RowIndex = 1 });

@@ -11,7 +11,7 @@ namespace ObneLix.Tests.OPD
         const string Opd = "Pages/Transaction/OPD.aspx";
         static string Today { get { return DateTime.Today.ToString("dd/MM/yyyy"); } }
 
-        static object Patient(int pid, string name, string mobile)
+        internal static object Patient(int pid, string name, string mobile)
         {
             return new { PID = pid, Dated = Today, RTime = "10:30", PRN = "", PInitial = "Mr", PatientName = name, Sex = "Male", RegType = "General",
                 AgeY = "30", AgeM = "0", AgeD = "0", DOB = "01/02/1994", Mobile1 = mobile, Mobile2 = "", Address = "Street 1", StateID = 0, CityID = 0,
@@ -66,6 +66,13 @@ namespace ObneLix.Tests.OPD
             };
         }
 
+        // a paid visit of a new patient, as OPD's list shows it
+        internal static JToken NewVisit(Site site, string name)
+        {
+            site.Call(Opd, "SaveOPD", Visit(0, 0, Doctor(), name, 300, "cold"));
+            return ((JArray)site.Call(Opd, "GetOPDListByDate", new { FDate = Today, TDate = Today })).First(o => ((string)o["Patient"]).EndsWith(name));
+        }
+
         [Test]
         public void OPDSavesVisitWithPatientAndReceiptListsChangesAndCancels()
         {
@@ -105,11 +112,10 @@ namespace ObneLix.Tests.OPD
         }
 
         [Test]
-        public void TheOtherOPDScreensOpen()
+        public void PatientPaymentOpens()
         {
             var site = new Site();
-            foreach (string page in new[] { "OPDPrescription", "OPDProcedure", "Receipt", "Refund", "PatientPayment" })
-                StringAssert.Contains("btnSave", site.Open("Pages/Transaction/" + page + ".aspx"));
+            StringAssert.Contains("btnSave", site.Open("Pages/Transaction/PatientPayment.aspx"));
         }
     }
 }

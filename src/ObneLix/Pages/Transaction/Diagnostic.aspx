@@ -9,12 +9,14 @@
     function grid(d) {
         if (d && d.TestID) rows.push(d); else if (typeof d === 'string') alertify.error(d);
         ObneLix.table('tblItems', rows, ['TestCode', 'TestName', 'DeliveryDate', 'TestRate'], function (item, tr) {
-            var i = rows.indexOf(item), td = tr.insertCell(-1);
+            var i = rows.indexOf(item), td = tr.insertCell(-1), rc = tr.cells[3];
+            rc.innerHTML = '<input size="6" />'; rc.firstChild.value = item.TestRate;
+            rc.firstChild.onchange = function () { var v = this.value; ObneLix.call('ModifyTestDetails', { ColName: 'TestRate', ColValue: v, RowIndex: i }, function (r) { if (r == '1') { item.TestRate = parseFloat(v) || 0; grid(); } }); };
             td.innerHTML = '<input type="button" value="Remove" />';
             td.firstChild.onclick = function () { ObneLix.call('DeleteRow', { RowIndex: i }, function (r) { if (r == '1') { rows.splice(i, 1); grid(); } }); };
         });
         var t = 0; rows.forEach(function (x) { t += x.TestRate; });
-        el('txtAmount').value = t; el('txtNet').value = t - num('txtDisAmt') + num('txtExtraAmt');
+        el('txtAmount').value = t; el('txtNet').value = t - num('txtDisAmt') + num('txtExtraAmt'); el('txtBalance').value = num('txtNet') - num('txtPaid');
     }
     function addTest() {
         var by = el('selTestBy').value;
@@ -37,7 +39,8 @@
         });
     }
     function doctorChanged() { ObneLix.call('GetPType', { DoctorID: int('ddlDoctor') }, function (t) { el('ddlPType').value = t; }); }
-    function btnSave_click() {
+    function btnSave_click() { ObneLix.call('checkBookingItem', {}, function (ok) { if (ok) saveBooking(); else alertify.error('Add a test first'); }); }
+    function saveBooking() {
         var b = { BookingID: int('hdfBookingID'), BookingDate: el('txtDate').value, BillTypeID: int('ddlBillType'), RegNo: int('txtRegNo'),
             Barcode: int('txtBarcode'), BookingAgeY: int('txtYear'), BookingAgeM: int('txtMonth'), BookingAgeD: int('txtDay'),
             BookingType: el('ddlBooking').value, DoctorID: int('ddlDoctor'), ProID: int('ddlPro'), PatientType: el('ddlPType').value,
@@ -70,6 +73,11 @@
             el('txtRegNo').value = b.RegNo; el('txtBarcode').value = b.Barcode; el('lblBarcode').textContent = b.Barcode; el('txtDate').value = b.BookingDate;
             el('txtMobile').value = p.Mobile1; el('txtYear').value = b.BookingAgeY; el('ddlBillType').value = b.BillTypeID; el('ddlDoctor').value = b.DoctorID;
             el('txtPaid').value = o.Receipt ? o.Receipt.Paid : 0; el('hdfReceiptID').value = o.Receipt ? o.Receipt.ReceiptID : 0;
+            ['BookingType:ddlBooking', 'ProID:ddlPro', 'PatientType:ddlPType', 'SampleID:ddlSample', 'SampleFrom:txtSampleFrom', 'PanelID:ddlPanel', 'FileNo:txtFileNo', 'DisByID:ddlDiscBy', 'DisPer:txtDisPer',
+             'DisAmt:txtDisAmt', 'ExtraByID:ddlExtraBy', 'ExtraAmt:txtExtraAmt', 'Paymode:ddlPayMode', 'RegID:hdfRegID', 'RegType:ddlEntryType', 'BookingAgeM:txtMonth', 'BookingAgeD:txtDay'].forEach(function (m) { m = m.split(':'); el(m[1]).value = b[m[0]]; });
+            ['IsSMS', 'IsEmail', 'IsPost', 'IsInsta', 'IsPrint'].forEach(function (c) { el('chk' + c).checked = b[c]; });
+            el('ddlSex').value = p.Sex; el('txtAddress').value = p.Address; el('txtEmail').value = p.EmailID; el('ddlArea').value = p.AreaID; el('hdfDOB').value = p.DOB;
+            Array.prototype.forEach.call(el('ddlPInitial').options, function (op, k) { if (op.text == p.PInitial) el('ddlPInitial').selectedIndex = k; });
             rows = o.BookingItem || []; grid();
         });
     }
@@ -77,7 +85,7 @@
         if (el('selSearchBy').value == 'Barcode') ObneLix.call('GetBookingIDByBarcode', { Barcode: int('txtSearchNo'), BookingDate: el('txtDate').value }, load);
         else ObneLix.call('GetBookingIDByRegNo', { RegNo: int('txtSearchNo'), BookingDate: el('txtDate').value }, load);
     }
-    function list() {
+    function bookingList() {
         ObneLix.call('GetBookingListByDate', { FDate: el('txtFrom').value, TDate: el('txtTo').value }, function (d) {
             ObneLix.table('tblList', d, ['BookingDate', 'RegNo', 'Barcode', 'Patient', 'Doctor', 'BookingAmount', 'TestList'],
                 function (item, tr) { tr.onclick = function () { load(item.BookingID); }; });
@@ -95,6 +103,7 @@
     window.addEventListener('load', function () {
         ['txtFDate', 'txtTDate', 'txtFrom', 'txtTo', 'txtUFDate', 'txtUTDate', 'txtIFDate', 'txtITDate'].forEach(function (id) { el(id).value = el('txtDate').value; });
         el('ddlBillType').onchange = billTypeChanged; el('ddlDepartment').onchange = deptChanged; el('txtUHID').onchange = uhidChanged; el('ddlDoctor').onchange = doctorChanged;
+        ['txtDisAmt', 'txtExtraAmt', 'txtPaid'].forEach(function (id) { el(id).onchange = function () { grid(); }; });
     });
 </script>
 </asp:Content>
@@ -173,7 +182,7 @@
     <p>Test by <select id="selTestBy"><option>TestCode</option><option>TestName</option></select>
        <input id="txtTest" type="text" list="lstTests" /><datalist id="lstTests"></datalist> <input type="button" value="Add test" onclick="addTest()" />
        Search by <select id="selSearchBy"><option>RegNo</option><option>Barcode</option></select>
-       <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="list()" />
+       <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="bookingList()" />
        <input type="button" value="OPD/IPD list" onclick="opdList()" /> <input type="button" value="UHID list" onclick="uhidList()" /></p>
     <table id="tblItems" border="1"></table>
     <table id="tblList" border="1"></table>

@@ -7,6 +7,7 @@
     function int(id) { return parseInt(el(id).value || '0', 10) || 0; }
     function selText(id) { var s = el(id); return s.selectedIndex >= 0 ? s.options[s.selectedIndex].text : ''; }
     function setSel(id, v) { el(id).value = v == null ? '0' : v; }
+    function setText(id, t) { var s = el(id); for (var k = 0; k < s.options.length; k++) if (s.options[k].text == t) s.selectedIndex = k; }
     function nextNos() {
         ObneLix.call('GetMaxIPDNo_PRN', { Date: el('txtDate').value }, function (d) {
             if (!d) return; el('txtIPDNo').value = d[0]; if (int('hdfPID') == 0) el('txtPRN').value = d[1];
@@ -63,7 +64,7 @@
     }
     function showPatient(p) {
         if (!p) return;
-        el('hdfPID').value = p.PID; el('txtPRN').value = p.PRN; el('txtPatientName').value = p.Patient; el('txtMobile1').value = p.Mobile1;
+        el('hdfPID').value = p.PID; el('txtPRN').value = p.PRN; setText('ddlInitial', p.Initial); el('txtPatientName').value = p.Patient; el('txtMobile1').value = p.Mobile1;
         el('txtMobile2').value = p.Mobile2; setSel('ddlArea', p.AreaID); setSel('ddlState', p.StateID); setSel('ddlCity', p.CityID);
         setSel('ddlOccupation', p.Occupation); el('txtGaurdian').value = p.Guardian; el('txtYear').value = p.AgeY; el('txtMonth').value = p.AgeM;
         el('txtDay').value = p.AgeD; el('txtDOB').value = p.DOB; el('ddlSex').value = p.Sex;
@@ -73,7 +74,7 @@
         var i = d.IPD, p = d.Patient;
         el('hdfIPDID').value = i.IPDID; el('hdfPID').value = p.PID; el('hdfReceiptID').value = d.Receipt ? d.Receipt.ReceiptID : 0;
         el('txtIPDNo').value = i.IPDNo; el('txtDate').value = i.IPDDate; el('txtTime').value = i.IPDTime; el('txtPRN').value = p.PRN;
-        el('txtPatientName').value = p.PatientName; el('ddlSex').value = p.Sex; el('txtYear').value = i.AgeY; el('txtMonth').value = i.AgeM;
+        setText('ddlInitial', p.PInitial); el('txtPatientName').value = p.PatientName; el('ddlSex').value = p.Sex; el('txtYear').value = i.AgeY; el('txtMonth').value = i.AgeM;
         el('txtDay').value = i.AgeD; el('txtDOB').value = p.DOB; el('txtMobile1').value = p.Mobile1; el('txtMobile2').value = p.Mobile2;
         el('txtEmail').value = p.EmailID; el('txtAddress').value = p.Address; setSel('ddlArea', p.AreaID); setSel('ddlState', p.StateID);
         setSel('ddlCity', p.CityID); setSel('ddlOccupation', p.Occupation); el('ddlGaurdian1').value = p.G1Initial; el('txtGaurdian').value = p.G1Name;

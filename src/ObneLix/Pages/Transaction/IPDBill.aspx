@@ -125,6 +125,8 @@
         el('txtTAmount').value = b.TotalAmount; el('txtDiscPer').value = b.DisPer; el('txtDiscAmt').value = b.DisAmt; el('txtExtra').value = b.ExtraAmt;
         el('txtNetAmt').value = b.NetAmount; el('txtAdvanceAmt').value = b.AdvAmount; el('txtRefundAmt').value = b.RefundedAmount; el('txtFinalAmt').value = b.FinalAmount;
         el('txtDischargeDate').value = b.DOD; el('txtDischargeTime').value = b.TOD;
+        el('hdfBillTypeID').value = b.BillTypeID; el('ddlDiscBy').value = b.DisByID; el('ddlExtraBy').value = b.ExtraByID;
+        Array.prototype.forEach.call(el('ddlStatus').options, function (o, k) { if (o.text == b.DischargeStatus) el('ddlStatus').selectedIndex = k; });
         if (o.BOIPD) { el('hdfIPDID').value = o.BOIPD.IPDID; el('txtIPDNo').value = o.BOIPD.IPDNo; el('txtPatient').value = o.BOIPD.Patient; el('txtUHID').value = o.BOIPD.PRN; }
     }
     function loadBills() {
@@ -186,6 +188,7 @@
         loadActive(); loadBills();
     });
 </script>
+<style>#tblPick a.lnkeditlist::after { content: 'Select'; }</style>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
     <asp:HiddenField ID="hdfIPDID" runat="server" ClientIDMode="Static" Value="0" />

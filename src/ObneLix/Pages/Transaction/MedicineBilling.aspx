@@ -75,7 +75,7 @@
         if (el('selSearchBy').value == 'Barcode') ObneLix.call('GetOPDProcedureIDByBarcode', { Barcode: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value }, load);
         else ObneLix.call('GetOPDProcedureIDByRegNo', { RegNo: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value }, load);
     }
-    function list() {
+    function billList() {
         ObneLix.call('GetOPDProcedureListByDate', { FDate: el('txtFrom').value, TDate: el('txtTo').value }, function (d) {
             ObneLix.table('tblList', d, ['MedicineDate', 'RegNo', 'Barcode', 'Patient', 'Doctor', 'MedicineAmount', 'TestList'],
                 function (item, tr) { tr.onclick = function () { load(item.MedicineID); }; });
@@ -166,7 +166,7 @@
     <p>Item by <select id="selTestBy"><option>TestCode</option><option>TestName</option></select>
        <input id="txtTest" type="text" list="lstTests" /><datalist id="lstTests"></datalist> <input type="button" value="Add" onclick="addTest()" />
        Search by <select id="selSearchBy"><option>RegNo</option><option>Barcode</option></select>
-       <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="list()" />
+       <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="billList()" />
        <input type="button" value="OPD/IPD list" onclick="opdList()" /> <input type="button" value="UHID list" onclick="uhidList()" /></p>
     <table id="tblItems" border="1"></table>
     <table id="tblList" border="1"></table>

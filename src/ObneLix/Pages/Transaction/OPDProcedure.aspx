@@ -31,7 +31,7 @@
             ExtraAmt: num('txtExtraAmt'), IsPaid: num('txtPaid') > 0, Paymode: el('ddlPayMode').value, RegType: int('ddlEntryType'), RegID: int('hdfRegID'),
             IsSMS: el('chkIsSMS').checked, IsEmail: el('chkIsEmail').checked, IsPost: el('chkIsPost').checked, IsInsta: el('chkIsInsta').checked, IsPrint: el('chkIsPrint').checked, TestList: '', Remark: '', RecordNo: '' };
         var p = { PID: int('hdfPID'), PRN: el('txtUHID').value, Dated: el('txtDate').value, PInitial: text('ddlPInitial'), PatientName: el('txtPatientName').value,
-            Sex: el('ddlSex').value || el('ddlPInitial').value, RegType: 'OPD', AgeY: el('txtYear').value, AgeM: el('txtMonth').value, AgeD: el('txtDay').value, DOB: el('hdfDOB').value || el('txtDate').value,
+            Sex: el('ddlSex').value || el('ddlPInitial').value, RegType: 'OPD', AgeY: el('txtYear').value, AgeM: el('txtMonth').value, AgeD: el('txtDay').value, DOB: el('hdfDOB').value.length == 10 ? el('hdfDOB').value : el('txtDate').value,
             Mobile1: el('txtMobile').value, Mobile2: '', Address: el('txtAddress').value, AreaID: el('ddlArea').value, EmailID: el('txtEmail').value, PanelID: el('ddlPanel').value, FileNo: el('txtFileNo').value };
         var r = { ReceiptID: int('hdfReceiptID'), Payable: num('txtNet'), Paid: num('txtPaid'), Balance: num('txtBalance'), PayMode: el('ddlPayMode').value,
             RefNo: el('txtRefNo').value, RefDate: el('txtRefDate').value, RefAmount: num('txtRefAmount'), BankId: int('ddlBank'), Branch: el('txtBranch').value };

@@ -46,7 +46,9 @@
     }
     function btnDelete_click() { btnCancelReceipt_click(); }
     function btnPrint_click() { ObneLix.call('Print', { ID: parseInt(el('hdfReceiptID').value || '0', 10), EntryMode: parseInt(mode(), 10) }, ObneLix.print); }
-    window.addEventListener('load', function () { ['txtFDate', 'txtTDate', 'txtSFDate', 'txtSTDate'].forEach(function (id) { el(id).value = el('txtDate').value; }); });
+    // the departments of the entry mode (OPD for visits, IPD for admissions)
+    function depts() { ObneLix.call('GetDepartmentList', { EntryMode: mode() }, function (d) { ObneLix.fill('ddlDept', d, 'DeptID', 'Dept'); }); }
+    window.addEventListener('load', function () { ['txtFDate', 'txtTDate', 'txtSFDate', 'txtSTDate'].forEach(function (id) { el(id).value = el('txtDate').value; }); el('ddlEntryMode').onchange = depts; });
 
 </script>
 </asp:Content>

@@ -37,8 +37,11 @@
     function btnCancelRefund_click() { ObneLix.call('CancelRefund', { RefundID: parseInt(el('hdfRefundID').value || '0', 10), Remark: el('txtCancelRemark').value }, alertify.log); }
     function btnDelete_click() { btnCancelRefund_click(); }
     function btnPrint_click() { ObneLix.call('PrintRefund', { ID: parseInt(el('hdfRefundID').value || '0', 10), EntryMode: parseInt(mode(), 10) }, ObneLix.print); }
+    // the departments of the entry mode (OPD for visits, IPD for admissions)
+    function depts() { ObneLix.call('GetDepartmentList', { EntryMode: mode() }, function (d) { ObneLix.fill('ddlDept', d, 'DeptID', 'Dept'); }); }
     window.addEventListener('load', function () {
         ['txtFDate', 'txtTDate', 'txtRFDate', 'txtRTDate'].forEach(function (id) { el(id).value = el('txtDate').value; });
+        el('ddlEntryMode').onchange = depts;
         ObneLix.call('GetMaxRefundNo', { Date: el('txtDate').value }, function (d) { el('txtRefundNo').value = d[0]; });
     });
 

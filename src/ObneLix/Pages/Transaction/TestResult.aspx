@@ -21,6 +21,7 @@
             };
             td.lastChild.onclick = function () { help(item); };
         });
+        el('tblResult').rows[0].insertCell(1).textContent = 'Result';
     }
     function help(item) {
         el('hdfTestIDPop').value = item.TestID; el('hdfItemIDPop').value = item.ItemID;
