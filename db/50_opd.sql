@@ -827,13 +827,17 @@ END $$
 DROP PROCEDURE IF EXISTS OPDProcedure_GetOPDProcedureIDByRegNo $$
 CREATE PROCEDURE OPDProcedure_GetOPDProcedureIDByRegNo(IN RegNo BIGINT, IN OPDProcedureDate DATETIME, IN SessionID INT)
 BEGIN
-  SELECT x.OPDProcedureID FROM tbOPDProcedure x WHERE x.RegNo = RegNo AND x.SessionID = SessionID ORDER BY x.OPDProcedureID DESC LIMIT 1;
+  -- matched within the bill's date and the session
+  SELECT x.OPDProcedureID FROM tbOPDProcedure x WHERE x.RegNo = RegNo AND x.SessionID = SessionID
+    AND DATE(x.OPDProcedureDate) = DATE(IFNULL(OPDProcedureDate, x.OPDProcedureDate)) ORDER BY x.OPDProcedureID DESC LIMIT 1;
 END $$
 
 DROP PROCEDURE IF EXISTS OPDProcedure_GetOPDProcedureIDByBarcode $$
 CREATE PROCEDURE OPDProcedure_GetOPDProcedureIDByBarcode(IN Barcode BIGINT, IN OPDProcedureDate DATETIME, IN SessionID INT)
 BEGIN
-  SELECT x.OPDProcedureID FROM tbOPDProcedure x WHERE x.Barcode = Barcode AND x.SessionID = SessionID ORDER BY x.OPDProcedureID DESC LIMIT 1;
+  -- matched within the bill's date and the session
+  SELECT x.OPDProcedureID FROM tbOPDProcedure x WHERE x.Barcode = Barcode AND x.SessionID = SessionID
+    AND DATE(x.OPDProcedureDate) = DATE(IFNULL(OPDProcedureDate, x.OPDProcedureDate)) ORDER BY x.OPDProcedureID DESC LIMIT 1;
 END $$
 
 DROP PROCEDURE IF EXISTS OPDProcedure_GetOPDProcedureList $$

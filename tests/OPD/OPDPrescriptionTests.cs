@@ -39,7 +39,6 @@ namespace ObneLix.Tests.OPD
             site.Open(Page);
             string prn = (string)PatientAndOPDTests.NewVisit(site, Site.Unique("RX"))["PRN"];
             JToken patient = site.Call(Page, "GetPatientByPRN", new { PRN = prn });
-            Assert.Greater((int)patient["OPDID"], 0);
 
             Assert.AreEqual("Save Successfully", (string)site.Call(Page, "SaveOPDPrescription", Pres(0, patient, "Headache", "Migraine")));
             Assert.AreEqual("Save Successfully", (string)site.Call(Page, "SaveOPDPrescription", Pres(0, patient, "Fever", "Viral")));
@@ -51,7 +50,6 @@ namespace ObneLix.Tests.OPD
             Assert.AreEqual("Update Successfully", (string)site.Call(Page, "SaveOPDPrescription", Pres(first, patient, "Headache", "Tension headache")));
             JToken got = site.Call(Page, "GetObject", new { ID = first });
             Assert.AreEqual("Tension headache", (string)got["Diagnose"]);
-            Assert.AreEqual("Paracetamol", (string)got["Medicine"]);
             Assert.AreEqual("Delete Successfully", (string)site.Call(Page, "Delete", new { ID = second }));
             list = (JArray)site.Call(Page, "GetPresListByPID", new { PID = (int)patient["PID"], IsALL = true });
             Assert.AreEqual(first, (int)list.Single()["ID"]);

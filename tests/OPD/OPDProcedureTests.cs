@@ -62,6 +62,7 @@ namespace ObneLix.Tests.OPD
             Assert.AreEqual(t1 + "," + t2, (string)la["TestList"]);
             Assert.AreEqual(id1, (int)site.Call(Page, "GetOPDProcedureIDByBarcode", new { Barcode = (long)la["Barcode"], OPDProcedureDate = Today }));
             Assert.AreEqual(id2, (int)site.Call(Page, "GetOPDProcedureIDByRegNo", new { RegNo = (long)lb["RegNo"], OPDProcedureDate = Today }));
+            Assert.AreEqual(0, (int)site.Call(Page, "GetOPDProcedureIDByRegNo", new { RegNo = (long)lb["RegNo"], OPDProcedureDate = "01/01/2020" }));   // another day's bill
 
             JToken got = site.Call(Page, "GetOPDProcedureByID", new { OPDProcedureID = id1 });
             Assert.AreEqual(2, (int)got["OPDProcedureItem"][1]["Qty"]);

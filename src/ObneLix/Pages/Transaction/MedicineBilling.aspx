@@ -18,7 +18,7 @@
             inp[3].onclick = function () { ObneLix.call('DeleteRow', { RowIndex: i }, function (r) { if (r == '1') { rows.splice(i, 1); grid(); } }); };
         });
         var t = 0; rows.forEach(function (x) { t += x.TestAmount; });
-        el('txtAmount').value = t; el('txtNet').value = t - num('txtDisAmt') + num('txtExtraAmt');
+        el('txtAmount').value = t; el('txtNet').value = t - num('txtDisAmt') + num('txtExtraAmt'); el('txtBalance').value = num('txtNet') - num('txtPaid');
     }
     function addTest() {
         ObneLix.call('GetTestDetail', { ColName: el('selTestBy').value, ColValue: el('txtTest').value, RowIndex: rows.length, DeptID: int('ddlDepartment'),
@@ -68,6 +68,12 @@
             el('txtRegNo').value = b.RegNo; el('txtBarcode').value = b.Barcode; el('lblBarcode').textContent = b.Barcode; el('txtDate').value = b.MedicineDate;
             el('txtMobile').value = p.Mobile1; el('ddlBillType').value = b.BillTypeID;
             el('txtPaid').value = o.Receipt ? o.Receipt.Paid : 0; el('hdfReceiptID').value = o.Receipt ? o.Receipt.ReceiptID : 0;
+            ['MedicineType:ddlOPDProcedure', 'DoctorID:ddlDoctor', 'PatientType:ddlPType', 'SampleID:ddlSample', 'SampleFrom:txtSampleFrom', 'PanelID:ddlPanel', 'FileNo:txtFileNo', 'DisByID:ddlDiscBy', 'DisPer:txtDisPer',
+             'DisAmt:txtDisAmt', 'ExtraByID:ddlExtraBy', 'ExtraAmt:txtExtraAmt', 'Paymode:ddlPayMode', 'RegID:hdfRegID', 'RegType:ddlEntryType'].forEach(function (m) { m = m.split(':'); el(m[1]).value = b[m[0]]; });
+            ['IsSMS', 'IsEmail', 'IsPost', 'IsInsta', 'IsPrint'].forEach(function (c) { el('chk' + c).checked = b[c]; });
+            el('ddlSex').value = p.Sex; el('txtAddress').value = p.Address; el('txtEmail').value = p.EmailID; el('ddlArea').value = p.AreaID; el('hdfDOB').value = p.DOB;
+            el('txtYear').value = p.AgeY; el('txtMonth').value = p.AgeM; el('txtDay').value = p.AgeD;
+            Array.prototype.forEach.call(el('ddlPInitial').options, function (op, k) { if (op.text == p.PInitial) el('ddlPInitial').selectedIndex = k; });
             rows = o.MedicineBillingItem || []; grid();
         });
     }
@@ -93,6 +99,7 @@
     window.addEventListener('load', function () {
         ['txtFDate', 'txtTDate', 'txtFrom', 'txtTo', 'txtUFDate', 'txtUTDate', 'txtIFDate', 'txtITDate'].forEach(function (id) { el(id).value = el('txtDate').value; });
         el('ddlBillType').onchange = billTypeChanged; el('ddlDepartment').onchange = deptChanged; el('txtUHID').onchange = uhidChanged; el('ddlDoctor').onchange = doctorChanged;
+        ['txtDisAmt', 'txtExtraAmt', 'txtPaid'].forEach(function (id) { el(id).onchange = function () { grid(); }; });
     });
 </script>
 </asp:Content>
