@@ -5,9 +5,11 @@
     function el(id) { return document.getElementById(id); }
     function num(id) { return parseFloat(el(id).value || '0') || 0; }
     function int(id) { return parseInt(el(id).value || '0', 10) || 0; }
-    var pFields = { PInitial: 'ddlInitial', PatientName: 'txtPatientName', AgeY: 'txtYear', AgeM: 'txtMonth', AgeD: 'txtDay', DOB: 'txtDOB',
+    var pFields = { PatientName: 'txtPatientName', AgeY: 'txtYear', AgeM: 'txtMonth', AgeD: 'txtDay', DOB: 'txtDOB',
         Sex: 'ddlSex', EmailID: 'txtEmail', Mobile1: 'txtMobile1', AreaID: 'ddlArea', Address: 'txtAddress', G1Initial: 'ddlGaurdian1',
         G1Name: 'txtGaurdian1', PanelID: 'ddlPanel', FileNo: 'txtFileNo', PRN: 'txtPRN' };
+    function initial(t) { var s = el('ddlInitial'); if (t == null) return s.selectedIndex > 0 ? s.options[s.selectedIndex].text : '';
+        s.selectedIndex = Math.max(0, Array.prototype.map.call(s.options, function (o) { return o.text; }).indexOf(t)); }
     function loadCombos() {
         [['ddlInitial', 'InitialName', 'InitialName'], ['ddlGaurdian1', 'InitialName', 'InitialName'], ['ddlDisease', 'ID', 'Name'],
          ['ddlDoctor', 'ID', 'DoctorName'], ['ddlPro', 'EmpId', 'EmpName'], ['ddlArea', 'MasterDetailID', 'FieldValue'],
@@ -36,11 +38,13 @@
             if (!p || !p.PID) return;
             el('hdfPID').value = p.PID;
             for (var k in pFields) el(pFields[k]).value = p[k] == null ? '' : p[k];
+            initial(p.PInitial);
         });
     }
     function readAll() {
         var p = { PID: int('hdfPID'), RegType: 'General', StateID: 0, CityID: 0, Mobile2: '', G2Initial: '', G2Name: '', Occupation: '', ReligionId: '', Dated: el('txtDate').value };
         for (var k in pFields) p[k] = el(pFields[k]).value;
+        p.PInitial = initial();
         var paid = el('ddlPayMode').value != '0' && el('ddlPayMode').value != '--Select--';
         var o = { OPDID: int('hdfOPDID'), OPDType: el('ddlOPDType').value, OPDNo: int('txtOPDNo'), OPDDate: el('txtDate').value, PID: p.PID,
             PNo: int('txtPNo'), AgeY: int('txtYear'), AgeM: int('txtMonth'), AgeD: int('txtDay'), DiseaseID: int('ddlDisease'),
@@ -70,6 +74,7 @@
         if (!d || !d.OPD) return;
         el('hdfOPDID').value = d.OPD.OPDID; el('hdfPID').value = d.Patient.PID; el('hdfReceiptID').value = d.Receipt ? d.Receipt.ReceiptID : 0;
         for (var k in pFields) el(pFields[k]).value = d.Patient[k] == null ? '' : d.Patient[k];
+        initial(d.Patient.PInitial);
         el('ddlOPDType').value = d.OPD.OPDType; el('txtOPDNo').value = d.OPD.OPDNo; el('txtDate').value = d.OPD.OPDDate; el('txtPNo').value = d.OPD.PNo;
         el('ddlDoctor').value = d.OPD.DoctorID; el('ddlDisease').value = d.OPD.DiseaseID; el('ddlPro').value = d.OPD.ProID; el('ddlRefBy').value = d.OPD.RefID;
         el('ddlFeeType').value = d.OPD.FeeType; el('txtAmount').value = d.OPD.Amount; el('txtDrCounter').value = d.OPD.DrCounter;
@@ -115,7 +120,7 @@
         <tr><td>Patient</td><td><asp:DropDownList ID="ddlInitial" runat="server" ClientIDMode="Static" /> <asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" />
             Sex <asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static"><asp:ListItem>Male</asp:ListItem><asp:ListItem>Female</asp:ListItem><asp:ListItem>Other</asp:ListItem></asp:DropDownList></td></tr>
         <tr><td>Age (Y M D) / DOB</td><td><asp:TextBox ID="txtYear" runat="server" ClientIDMode="Static" size="3" /> <asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" size="3" /> <asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" size="3" />
-            <asp:TextBox ID="txtDOB" runat="server" ClientIDMode="Static" /></td></tr>
+            (dd/MM/yyyy) <asp:TextBox ID="txtDOB" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>Guardian</td><td><asp:DropDownList ID="ddlGaurdian1" runat="server" ClientIDMode="Static" /> <asp:TextBox ID="txtGaurdian1" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>Mobile / Email</td><td><asp:TextBox ID="txtMobile1" runat="server" ClientIDMode="Static" /> <input type="button" value="By mobile" onclick="loadMobile()" /> <asp:TextBox ID="txtEmail" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>Address / Area</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /> <asp:DropDownList ID="ddlArea" runat="server" ClientIDMode="Static" /></td></tr>

@@ -84,7 +84,7 @@
         <tr><td>txtDoctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>chkIsActive</td><td><asp:CheckBox ID="chkIsActive" runat="server" ClientIDMode="Static" Text="IsActive" /></td></tr>
         <tr><td>chkIsAll</td><td><asp:CheckBox ID="chkIsAll" runat="server" ClientIDMode="Static" Text="IsAll" /></td></tr>
-        <tr><td>txtChiefComplaint</td><td><asp:TextBox ID="txtChiefComplaint" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtChiefComplaint</td><td><asp:TextBox ID="txtChiefComplaint" runat="server" ClientIDMode="Static" list="dlChief" /></td></tr>
         <tr><td>txtBP</td><td><asp:TextBox ID="txtBP" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>txtWt</td><td><asp:TextBox ID="txtWt" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>txtHt</td><td><asp:TextBox ID="txtHt" runat="server" ClientIDMode="Static" /></td></tr>

@@ -1,6 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeBehind="PatientPayment.aspx.cs" Inherits="ObneLix.Pages.Transaction.PatientPayment" Title="PatientPayment" %>
 <!DOCTYPE html>
 <html><head><title>Patient Payment</title>
+<link rel="stylesheet" href="<%= ResolveUrl("~/Scripts/lib/alertify.css") %>" />
+<script src="<%= ResolveUrl("~/Scripts/lib/alertify.js") %>"></script>
+<script src="<%= ResolveUrl("~/Scripts/obnelix.js") %>"></script>
 <script>
 function btnSave_click() { alertify.log("Patient payment is taken on the OPD screen."); } function btnPrint_click() { window.print(); } function btnDelete_click() { }
 

@@ -20,7 +20,7 @@
         return { ReceiptID: parseInt(el('hdfReceiptID').value || '0', 10), ReceiptDate: el('txtDate').value, EntryMode: mode(),
             DeptID: parseInt(el('ddlDept').value || '1', 10) || 1, RegID: parseInt(el('hdfRegID').value || '0', 10),
             ReceiptType: el('ddlReceiptType').options[el('ddlReceiptType').selectedIndex].text,
-            Payable: parseFloat(el('txtPayable').value || '0'), Paid: parseFloat(el('txtPaid').value || '0'), Balance: parseFloat(el('txtBalance').value || '0'),
+            Payable: parseFloat(el('txtPayable').value || '0'), Paid: parseFloat(el('txtPaid').value || '0'), Balance: parseFloat(el('txtPayable').value || '0') - parseFloat(el('txtPaid').value || '0'),
             PayMode: el('ddlPayMode').value, RefNo: el('txtRefNo').value, RefDate: el('txtRefDate').value, RefAmount: parseFloat(el('txtRefAmount').value || '0'),
             BankId: parseInt(el('ddlBank').value || '0', 10), Branch: el('txtBranch').value };
     }
@@ -72,7 +72,7 @@
         <tr><td>txtDRoom</td><td><asp:TextBox ID="txtDRoom" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>txtPayable</td><td><asp:TextBox ID="txtPayable" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" onchange="el('txtBalance').textContent = readReceipt().Balance" /></td></tr>
         <tr><td>txtBalance</td><td><asp:Label ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
         <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
         <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
