@@ -73,6 +73,9 @@ namespace ObneLix.Tests.Foundation
             JToken rights = site.Call("Helper.aspx", "CheckRoleAuthority", new { FormID = 101 });
             Assert.IsTrue((bool)rights["CanAdd"] && (bool)rights["CanPrint"]);
             Assert.AreEqual(JTokenType.Null, site.Call("Helper.aspx", "CheckRoleAuthority", new { FormID = 9999 }).Type);
+            Site.Sql("INSERT INTO tbDoctor (DoctorCode, DoctorName, ProID) VALUES ('" + Site.Unique("HD") + "', 'Helper Doctor', 7)");
+            int doctor = Convert.ToInt32(Site.Sql("SELECT MAX(ID) FROM tbDoctor").Rows[0][0]);
+            Assert.AreEqual(7, (int)site.Call("Helper.aspx", "GetProID", new { DoctorID = doctor }));
             DateTime server = DateTime.Parse((string)site.Call("Helper.aspx", "GetServerDateTime"), System.Globalization.CultureInfo.GetCultureInfo("en-US"));
             Assert.Less(Math.Abs((server - DateTime.Now).TotalMinutes), 5);
         }
