@@ -370,7 +370,10 @@ END $$
 DELIMITER ;
 
 -- ---------------------------------------------------------------- seed
-INSERT INTO tbSession (SessionID, FYearTag, FromDate, ToDate, IsActive) VALUES (1, '2026-2027', '2026-04-01', '2027-03-31', 1);
+-- The financial year (April to March) that holds the day the database is made.
+SET @fy = YEAR(CURDATE()) - IF(MONTH(CURDATE()) < 4, 1, 0);
+INSERT INTO tbSession (SessionID, FYearTag, FromDate, ToDate, IsActive)
+VALUES (1, CONCAT(@fy, '-', @fy + 1), MAKEDATE(@fy, 1) + INTERVAL 3 MONTH, MAKEDATE(@fy + 1, 1) + INTERVAL 3 MONTH - INTERVAL 1 DAY, 1);
 INSERT INTO mRole (RoleID, RoleName) VALUES (1, 'Administrator');
 INSERT INTO mLogin (UserID, LoginName, Password, Username, RoleID) VALUES (1, 'admin', 'admin123', 'Administrator', 1);
 

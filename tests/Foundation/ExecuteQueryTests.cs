@@ -78,8 +78,8 @@ namespace ObneLix.Tests.Foundation
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("en-US");
             Assert.AreEqual("Kanpur", Common.GlobalMethods.GetColumnValue("tbCity", "top(1) CityName", "isnull(IsLock,0)=0 and [StateID]=1 order by CityID desc"));
-            DateTime day = new DateTime(2026, 5, 1, 15, 30, 0);
-            Assert.AreEqual("2026-2027", Common.GlobalMethods.GetColumnValue("tbSession", "FYearTag", "FromDate<='" + day + "' and ToDate>='" + day.Date + "'"));
+            DateTime day = DateTime.Today.AddHours(15.5);
+            Assert.AreEqual(Site.Sql("SELECT FYearTag FROM tbSession WHERE SessionID = 1").Rows[0][0], Common.GlobalMethods.GetColumnValue("tbSession", "FYearTag", "FromDate<='" + day + "' and ToDate>='" + day.Date + "'"));
             Assert.IsTrue(Common.GlobalMethods.CheckDuplicateCode("tbCity", "CityName='Lucknow' and CityID<>0"));
             Assert.IsFalse(Common.GlobalMethods.CheckDuplicateCode("tbCity", "CityName='Lucknow' and CityID<>1"));
             int next = Common.GlobalMethods.GetMaxNo("tbCity", "CityID", "");

@@ -79,7 +79,7 @@ namespace ObneLix.Tests.MastersOne
         {
             var site = new Site();
             const string Page = "Pages/Master/BillType.aspx";
-            StringAssert.Contains("2026-2027", site.Open(Page));
+            StringAssert.Contains((string)Site.Sql("SELECT FYearTag FROM tbSession WHERE SessionID = 1").Rows[0][0], site.Open(Page));
             string a = Site.Unique("BtA"), b = Site.Unique("BtB");
             Assert.AreEqual("Save Successfully", (string)Call(Page, "SaveBill", new { obj = new { BillTypeId = 0, BillName = a, BPrefix = "BA", IsBSuffix = true, BCounter = 5, BCounterType = "Yearly", RPrefix = "RA", RCounter = 7 } }));
             Assert.AreEqual("Save Successfully", (string)Call(Page, "SaveBill", new { obj = new { BillTypeId = 0, BillName = b, BPrefix = "BB", BCounter = 1, RCounter = 1 } }));
