@@ -165,6 +165,32 @@ BEGIN
     DEALLOCATE PREPARE stmt;
 END $$
 
+-- ---------------------------------------------------------------- texts the pages send for times and dates
+-- A time of day from "2:05:33 PM", "14:05", "10:30 AM" or a full date-time; now when there is none.
+DROP FUNCTION IF EXISTS fn_TextTime $$
+CREATE FUNCTION fn_TextTime(t VARCHAR(60)) RETURNS TIME DETERMINISTIC
+BEGIN
+    DECLARE b VARCHAR(20);
+    DECLARE h INT;
+    IF t IS NULL OR TRIM(t) = '' THEN RETURN CURTIME(); END IF;
+    SET b = REGEXP_SUBSTR(t, '[0-9]{1,2}:[0-9]{2}(:[0-9]{2})?');
+    IF b IS NULL OR b = '' THEN RETURN CURTIME(); END IF;
+    SET h = CAST(SUBSTRING_INDEX(b, ':', 1) AS UNSIGNED);
+    IF UPPER(t) LIKE '%PM%' AND h < 12 THEN RETURN ADDTIME(CAST(b AS TIME), '12:00:00'); END IF;
+    IF UPPER(t) LIKE '%AM%' AND h = 12 THEN RETURN SUBTIME(CAST(b AS TIME), '12:00:00'); END IF;
+    RETURN CAST(b AS TIME);
+END $$
+
+-- A date from "dd/MM/yyyy" or ISO text; NULL for '' or anything else.
+DROP FUNCTION IF EXISTS fn_TextDate $$
+CREATE FUNCTION fn_TextDate(t VARCHAR(60)) RETURNS DATE DETERMINISTIC
+BEGIN
+    IF t IS NULL OR TRIM(t) = '' THEN RETURN NULL; END IF;
+    IF t REGEXP '^[0-9]{4}-' THEN RETURN CAST(LEFT(t, 10) AS DATE); END IF;
+    IF t REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}' THEN RETURN STR_TO_DATE(SUBSTRING_INDEX(TRIM(t), ' ', 1), '%d/%m/%Y'); END IF;
+    RETURN NULL;
+END $$
+
 -- ---------------------------------------------------------------- security
 DROP PROCEDURE IF EXISTS usp_SECURITY_GetUserDetails $$
 CREATE PROCEDURE usp_SECURITY_GetUserDetails(IN LoginName VARCHAR(50), IN Password VARCHAR(100))

@@ -208,33 +208,7 @@ CREATE TABLE IF NOT EXISTS tbRefund (
   CancelDate DATETIME NULL, LoginID INT NOT NULL DEFAULT 0
 );
 
--- ---------------------------------------------------------------- helpers
 DELIMITER $$
--- time of day from the text the pages send ("2:05:33 PM", "14:05", "10:30 AM", or a full date-time)
-DROP FUNCTION IF EXISTS fn_OPD_Time $$
-CREATE FUNCTION fn_OPD_Time(t VARCHAR(60)) RETURNS TIME DETERMINISTIC
-BEGIN
-  DECLARE b VARCHAR(20);
-  DECLARE h INT;
-  IF t IS NULL OR TRIM(t) = '' THEN RETURN CURTIME(); END IF;
-  SET b = REGEXP_SUBSTR(t, '[0-9]{1,2}:[0-9]{2}(:[0-9]{2})?');
-  IF b IS NULL OR b = '' THEN RETURN CURTIME(); END IF;
-  SET h = CAST(SUBSTRING_INDEX(b, ':', 1) AS UNSIGNED);
-  IF UPPER(t) LIKE '%PM%' AND h < 12 THEN RETURN ADDTIME(CAST(b AS TIME), '12:00:00'); END IF;
-  IF UPPER(t) LIKE '%AM%' AND h = 12 THEN RETURN SUBTIME(CAST(b AS TIME), '12:00:00'); END IF;
-  RETURN CAST(b AS TIME);
-END $$
-
--- a date from "dd/MM/yyyy" text or ISO text
-DROP FUNCTION IF EXISTS fn_OPD_Date $$
-CREATE FUNCTION fn_OPD_Date(t VARCHAR(60)) RETURNS DATE DETERMINISTIC
-BEGIN
-  IF t IS NULL OR TRIM(t) = '' THEN RETURN NULL; END IF;
-  IF t REGEXP '^[0-9]{4}-' THEN RETURN CAST(LEFT(t, 10) AS DATE); END IF;
-  IF t REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}' THEN RETURN STR_TO_DATE(SUBSTRING_INDEX(t, ' ', 1), '%d/%m/%Y'); END IF;
-  RETURN NULL;
-END $$
-
 -- ---------------------------------------------------------------- shared patient / receipt procedures
 DROP PROCEDURE IF EXISTS usp_TRANSACTIONS_InsertPatient $$
 CREATE PROCEDURE usp_TRANSACTIONS_InsertPatient(
@@ -254,7 +228,7 @@ BEGIN
   INSERT INTO tbPatient (Dated, RTime, PRN, PInitial, PatientName, Sex, RegType, AgeY, AgeM, AgeD, DOB, Mobile1, Mobile2,
     Address, StateID, CityID, AreaID, EmailID, PanelID, FileNo, G1Initial, G1Name, G2Initial, G2Name, Occupation, ReligionId,
     IsLock, IsDeleted, SessionID, LoginID)
-  VALUES (IFNULL(Dated, CURDATE()), TIMESTAMP(DATE(IFNULL(Dated, CURDATE())), fn_OPD_Time(RTime)), vPRN, IFNULL(PInitial, ''),
+  VALUES (IFNULL(Dated, CURDATE()), TIMESTAMP(DATE(IFNULL(Dated, CURDATE())), fn_TextTime(RTime)), vPRN, IFNULL(PInitial, ''),
     IFNULL(PatientName, ''), IFNULL(Sex, ''), IFNULL(RegType, ''), IFNULL(AgeY, '0'), IFNULL(AgeM, '0'), IFNULL(AgeD, '0'), DOB,
     IFNULL(Mobile1, ''), IFNULL(Mobile2, ''), IFNULL(Address, ''), IFNULL(StateID, 0), IFNULL(CityID, 0), IFNULL(AreaID, ''),
     IFNULL(EmailID, ''), IFNULL(PanelID, '0'), IFNULL(FileNo, ''), IFNULL(G1Initial, ''), IFNULL(G1Name, ''),
@@ -316,7 +290,7 @@ BEGIN
   INSERT INTO tbReceipt (BillTypeID, ReceiptKey, ReceiptNo, SlipNo, ReceiptDate, ReceiptTime, ReceiptType, EntryMode, DeptID,
     RegID, Payable, Paid, Balance, PayMode, RefNo, RefDate, RefAmount, BankId, Branch, SessionID, IsLock, LoginID)
   VALUES (IFNULL(BillTypeID, 0), vKey, vNo, IFNULL(SlipNo, 0), IFNULL(ReceiptDate, CURDATE()),
-    TIMESTAMP(DATE(IFNULL(ReceiptDate, CURDATE())), fn_OPD_Time(ReceiptTime)), IFNULL(ReceiptType, ''), IFNULL(EntryMode, ''),
+    TIMESTAMP(DATE(IFNULL(ReceiptDate, CURDATE())), fn_TextTime(ReceiptTime)), IFNULL(ReceiptType, ''), IFNULL(EntryMode, ''),
     IFNULL(DeptID, 0), IFNULL(RegID, 0), IFNULL(Payable, 0), IFNULL(Paid, 0), IFNULL(Balance, 0), IFNULL(PayMode, ''),
     IFNULL(RefNo, ''), RefDate, IFNULL(RefAmount, 0), IFNULL(BankId, 0), IFNULL(Branch, ''), IFNULL(SessionID, 0),
     IFNULL(IsLock, 0), IFNULL(LoginID, 0));
@@ -726,7 +700,7 @@ BEGIN
     OPDProcedureAgeY, OPDProcedureAgeM, OPDProcedureAgeD, OPDProcedureType, DoctorID, ProID, PatientType, SampleID, SampleFrom, PanelID,
     FileNo, AccountForID, Charges, TestList, Remark, OPDProcedureAmount, DisByID, DisPer, DisAmt, ExtraByID, ExtraAmt, IsPaid, Paymode,
     IsSMS, IsEmail, IsPost, IsInsta, IsPrint, IsDrAcc, DrAmt, RegType, RegID, LoginID)
-  VALUES (OPDProcedureDate, TIMESTAMP(DATE(IFNULL(OPDProcedureDate, CURDATE())), fn_OPD_Time(OPDProcedureTime)), IFNULL(BillTypeID, 0),
+  VALUES (OPDProcedureDate, TIMESTAMP(DATE(IFNULL(OPDProcedureDate, CURDATE())), fn_TextTime(OPDProcedureTime)), IFNULL(BillTypeID, 0),
     IFNULL(SessionID, 0), vReg, IFNULL(RecordNo, ''), vBar, IFNULL(PatientID, 0), IFNULL(OPDProcedureAgeY, 0), IFNULL(OPDProcedureAgeM, 0),
     IFNULL(OPDProcedureAgeD, 0), IFNULL(OPDProcedureType, ''), IFNULL(DoctorID, 0), IFNULL(ProID, 0), IFNULL(PatientType, ''),
     IFNULL(SampleID, 0), IFNULL(SampleFrom, ''), IFNULL(PanelID, 0), IFNULL(FileNo, ''), IFNULL(AccountForID, 0), IFNULL(Charges, 0),
@@ -769,7 +743,7 @@ BEGIN
   DECLARE vDate DATE;
   IF DeliveryDate REGEXP '^[0-9]{1,2}/[A-Za-z]{3}/[0-9]{4}' THEN SET vDate = STR_TO_DATE(LEFT(DeliveryDate, 11), '%d/%b/%Y');
   ELSEIF DeliveryDate REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4} ' THEN SET vDate = STR_TO_DATE(SUBSTRING_INDEX(DeliveryDate, ' ', 1), '%m/%d/%Y');
-  ELSE SET vDate = fn_OPD_Date(DeliveryDate);
+  ELSE SET vDate = fn_TextDate(DeliveryDate);
   END IF;
   INSERT INTO tbOPDProcedureItem (OPDProcedureID, PItemOrder, TestID, TestRate, Qty, TestAmount, DeliveryDate, OutsourceLabID, DeptID)
   VALUES (OPDProcedureID, IFNULL(PItemOrder, 0), IFNULL(TestID, 0), IFNULL(TestRate, 0), IFNULL(Qty, 1), IFNULL(TestAmount, 0),

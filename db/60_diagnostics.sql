@@ -91,20 +91,6 @@ CREATE TABLE IF NOT EXISTS tbMedicineBillingItem (
 DELIMITER $$
 
 -- ---------------------------------------------------------------- helpers
--- time of day from the text the pages send ("hh:mm", "HH:mm", "2:05:33 PM")
-DROP FUNCTION IF EXISTS fn_Diag_Time $$
-CREATE FUNCTION fn_Diag_Time(t VARCHAR(60)) RETURNS TIME DETERMINISTIC
-BEGIN
-  DECLARE b VARCHAR(20);
-  DECLARE h INT;
-  SET b = REGEXP_SUBSTR(IFNULL(t, ''), '[0-9]{1,2}:[0-9]{2}(:[0-9]{2})?');
-  IF b IS NULL OR b = '' THEN RETURN CURTIME(); END IF;
-  SET h = CAST(SUBSTRING_INDEX(b, ':', 1) AS UNSIGNED);
-  IF UPPER(t) LIKE '%PM%' AND h < 12 THEN RETURN ADDTIME(CAST(b AS TIME), '12:00:00'); END IF;
-  IF UPPER(t) LIKE '%AM%' AND h = 12 THEN RETURN SUBTIME(CAST(b AS TIME), '12:00:00'); END IF;
-  RETURN CAST(b AS TIME);
-END $$
-
 -- a date from the texts the grids keep: "14/Dec/2025", "14/12/2025", "12/1/2025 12:00:00 AM" (en-US
 -- DateTime.ToString()) or ISO; '' is 1900-01-01 as SQL Server reads an empty date.
 DROP FUNCTION IF EXISTS fn_Diag_Date $$
@@ -152,7 +138,7 @@ BEGIN
     BookingAgeY, BookingAgeM, BookingAgeD, BookingType, DoctorID, ProID, PatientType, SampleID, SampleFrom, PanelID, FileNo,
     AccountForID, Charges, TestList, Remark, BookingAmount, DisByID, DisPer, DisAmt, ExtraByID, ExtraAmt, IsPaid, Paymode,
     IsSMS, IsEmail, IsPost, IsInsta, IsPrint, IsDrAcc, DrAmt, RegType, RegID, LoginID)
-  VALUES (vDate, TIMESTAMP(vDate, fn_Diag_Time(BookingTime)), IFNULL(BillTypeID, 0), IFNULL(SessionID, 0), IFNULL(InfID, ''),
+  VALUES (vDate, TIMESTAMP(vDate, fn_TextTime(BookingTime)), IFNULL(BillTypeID, 0), IFNULL(SessionID, 0), IFNULL(InfID, ''),
     vReg, IFNULL(RecordNo, ''), vBar, IFNULL(PatientID, 0), IFNULL(BookingAgeY, 0), IFNULL(BookingAgeM, 0), IFNULL(BookingAgeD, 0),
     IFNULL(BookingType, ''), IFNULL(DoctorID, 0), IFNULL(ProID, 0), IFNULL(PatientType, ''), IFNULL(SampleID, 0),
     IFNULL(SampleFrom, ''), IFNULL(PanelID, 0), IFNULL(FileNo, ''), IFNULL(AccountForID, 0), IFNULL(Charges, 0),
@@ -325,7 +311,7 @@ BEGIN
     MedicineBillingAgeY, MedicineBillingAgeM, MedicineBillingAgeD, MedicineBillingType, DoctorID, PatientType, SampleID, SampleFrom,
     PanelID, FileNo, AccountForID, Charges, TestList, Remark, MedicineBillingAmount, DisByID, DisPer, DisAmt, ExtraByID, ExtraAmt,
     IsPaid, Paymode, IsSMS, IsEmail, IsPost, IsInsta, IsPrint, IsDrAcc, DrAmt, RegType, RegID, LoginID)
-  VALUES (vDate, TIMESTAMP(vDate, fn_Diag_Time(MedicineBillingTime)), IFNULL(BillTypeID, 0), IFNULL(SessionID, 0), vReg,
+  VALUES (vDate, TIMESTAMP(vDate, fn_TextTime(MedicineBillingTime)), IFNULL(BillTypeID, 0), IFNULL(SessionID, 0), vReg,
     IFNULL(RecordNo, ''), vBar, IFNULL(PatientID, 0), IFNULL(MedicineBillingAgeY, 0), IFNULL(MedicineBillingAgeM, 0),
     IFNULL(MedicineBillingAgeD, 0), IFNULL(MedicineBillingType, ''), IFNULL(DoctorID, 0), IFNULL(PatientType, ''),
     IFNULL(SampleID, 0), IFNULL(SampleFrom, ''), IFNULL(PanelID, 0), IFNULL(FileNo, ''), IFNULL(AccountForID, 0),
@@ -487,7 +473,7 @@ CREATE PROCEDURE usp_TRANSACTIONS_InsertTestResult(IN BookingID INT, IN ResultDa
 BEGIN
   INSERT INTO tbTestResult (BookingID, ResultDate, ResultTime, ProfileID, TestID, ItemID, TestResult, TestResultDesc, Flag,
     IsFullLength, NormalRange, IsOk, IsFill, IsPrint, ValidateDocID, IsRecheck, Recheck, LoginID)
-  VALUES (BookingID, DATE(IFNULL(ResultDate, CURDATE())), TIMESTAMP(DATE(IFNULL(ResultDate, CURDATE())), fn_Diag_Time(ResultTime)),
+  VALUES (BookingID, DATE(IFNULL(ResultDate, CURDATE())), TIMESTAMP(DATE(IFNULL(ResultDate, CURDATE())), fn_TextTime(ResultTime)),
     IFNULL(ProfileID, 0), TestID, ItemID, IFNULL(TestResult, ''), IFNULL(TestResultDesc, ''), IFNULL(Flag, ''),
     IFNULL(IsFullLength, 0), IFNULL(NormalRange, ''), IFNULL(IsOk, 0), IFNULL(IsFill, 0), IFNULL(IsPrint, 1),
     IFNULL(ValidateDocID, 0), IFNULL(IsRecheck, 0), IFNULL(Recheck, ''), IFNULL(LoginID, 0));

@@ -141,40 +141,6 @@ CREATE TABLE IF NOT EXISTS tbBill (
 
 -- ---------------------------------------------------------------- helpers
 DELIMITER $$
--- time of day from the text the pages send ("02:30", "2:30 PM", "14:30:00", or a full date-time)
-DROP FUNCTION IF EXISTS fn_IPD_Time $$
-CREATE FUNCTION fn_IPD_Time(t VARCHAR(60)) RETURNS TIME DETERMINISTIC
-BEGIN
-  DECLARE b VARCHAR(20);
-  DECLARE h INT;
-  IF t IS NULL OR TRIM(t) = '' THEN RETURN CURTIME(); END IF;
-  SET b = REGEXP_SUBSTR(t, '[0-9]{1,2}:[0-9]{2}(:[0-9]{2})?');
-  IF b IS NULL OR b = '' THEN RETURN CURTIME(); END IF;
-  SET h = CAST(SUBSTRING_INDEX(b, ':', 1) AS UNSIGNED);
-  IF UPPER(t) LIKE '%PM%' AND h < 12 THEN RETURN ADDTIME(CAST(b AS TIME), '12:00:00'); END IF;
-  IF UPPER(t) LIKE '%AM%' AND h = 12 THEN RETURN SUBTIME(CAST(b AS TIME), '12:00:00'); END IF;
-  RETURN CAST(b AS TIME);
-END $$
-
--- a date from "dd/MM/yyyy" text or ISO text; NULL for '' or anything else
-DROP FUNCTION IF EXISTS fn_IPD_Date $$
-CREATE FUNCTION fn_IPD_Date(t VARCHAR(60)) RETURNS DATE DETERMINISTIC
-BEGIN
-  IF t IS NULL OR TRIM(t) = '' THEN RETURN NULL; END IF;
-  IF t REGEXP '^[0-9]{4}-' THEN RETURN CAST(LEFT(t, 10) AS DATE); END IF;
-  IF t REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4}' THEN RETURN STR_TO_DATE(SUBSTRING_INDEX(TRIM(t), ' ', 1), '%d/%m/%Y'); END IF;
-  RETURN NULL;
-END $$
-
--- An admission's receipt: the one IPD saves with the admission ('IPD Receipt', entry mode 1), or one the Receipt
--- screen made for entry mode 2 / 4 (OPD's RegType combo); receipts the other registrations make carry their own type.
-DROP FUNCTION IF EXISTS fn_IPD_IsReceipt $$
-CREATE FUNCTION fn_IPD_IsReceipt(t VARCHAR(50), m VARCHAR(20)) RETURNS INT DETERMINISTIC
-BEGIN
-  RETURN IF(t = 'IPD Receipt' OR (m IN ('2', '4')
-    AND IFNULL(t, '') NOT IN ('OPD Receipt', 'Diagnostic Receipt', 'OPDProcedure Receipt', 'Medicine Receipt')), 1, 0);
-END $$
-
 -- the head that room charges (and room shifts) are booked under
 DROP FUNCTION IF EXISTS fn_IPD_RoomHeadID $$
 CREATE FUNCTION fn_IPD_RoomHeadID() RETURNS INT READS SQL DATA
@@ -221,7 +187,7 @@ BEGIN
     CaseType, RefByID, PanelID, Panel, SessionID, CareName, CareContact, CareAddress, CareRelation, PatientType, FileNumber,
     PatientBillType, MLCType, MLCNo, AccidentPalace, PoliceStation, Identification, RegCharges, InsuranceCompany, PolicyNo, CardNo,
     ValidUpto, CCNANo, IsPaid, IsActive, LoginID)
-  VALUES (IFNULL(BillTypeID, 0), vNo, DATE(IFNULL(IPDDate, CURDATE())), TIMESTAMP(DATE(IFNULL(IPDDate, CURDATE())), fn_IPD_Time(IPDTime)),
+  VALUES (IFNULL(BillTypeID, 0), vNo, DATE(IFNULL(IPDDate, CURDATE())), TIMESTAMP(DATE(IFNULL(IPDDate, CURDATE())), fn_TextTime(IPDTime)),
     IFNULL(PID, 0), IFNULL(AgeY, 0), IFNULL(AgeM, 0), IFNULL(AgeD, 0), IFNULL(DoctorID, 0), IFNULL(ProID, 0),
     IFNULL(NULLIF(AdmitRoomID, 0), vRoomID), IFNULL(NULLIF(AdmitRoomNo, ''), IFNULL(NULLIF(Room, ''), IFNULL(vRoom, ''))),
     vRoomID, IFNULL(NULLIF(Room, ''), IFNULL(NULLIF(AdmitRoomNo, ''), IFNULL(vRoom, ''))),
@@ -259,7 +225,7 @@ CREATE PROCEDURE IPD_UpdateTPA(IN IPDID INT, IN InsuranceCompany VARCHAR(150), I
   IN ValidUpto VARCHAR(60), IN CCNANo VARCHAR(50), IN FileNumber VARCHAR(50), IN PatientBillType VARCHAR(50), IN PanelID INT)
 BEGIN
   UPDATE tbIPD i SET i.InsuranceCompany = IFNULL(InsuranceCompany, ''), i.PolicyNo = IFNULL(PolicyNo, ''), i.CardNo = IFNULL(CardNo, ''),
-    i.ValidUpto = fn_IPD_Date(ValidUpto), i.CCNANo = IFNULL(CCNANo, ''), i.FileNumber = IFNULL(FileNumber, ''),
+    i.ValidUpto = fn_TextDate(ValidUpto), i.CCNANo = IFNULL(CCNANo, ''), i.FileNumber = IFNULL(FileNumber, ''),
     i.PatientBillType = IFNULL(PatientBillType, ''), i.PanelID = IFNULL(PanelID, 0),
     i.Panel = IFNULL((SELECT p.PanelName FROM tbPanel p WHERE p.PanelId = PanelID), '')
   WHERE i.IPDID = IPDID;
@@ -414,7 +380,7 @@ BEGIN
     Amt, DisByID, DisPer, DisAmt, NetPay, IsAcc, AccID, IsPost, IsPaymentDone, IsSentToDD, ModeType, ShowOnBill, IsActive, IsOpening,
     AutoEntry, IsDeleted, BillID, LoginID)
   VALUES (IFNULL(IPDID, 0), IFNULL(HeadID, 0), IFNULL(Head, ''), IFNULL(HeadDetailID, 0), IFNULL(HeadDetail, ''), IFNULL(HeadTable, ''),
-    DATE(IFNULL(Dated, CURDATE())), TIMESTAMP(DATE(IFNULL(Dated, CURDATE())), fn_IPD_Time(Timed)), IFNULL(BillTypeID, 0),
+    DATE(IFNULL(Dated, CURDATE())), TIMESTAMP(DATE(IFNULL(Dated, CURDATE())), fn_TextTime(Timed)), IFNULL(BillTypeID, 0),
     IFNULL(PanelID, 0), IFNULL(Rate, 0), IFNULL(Qty, 1), IFNULL(Amt, 0), IFNULL(DisByID, 0), IFNULL(DisPer, 0), IFNULL(DisAmt, 0),
     IFNULL(NetPay, 0), IFNULL(IsAcc, 0), IFNULL(AccID, 0), IFNULL(IsPost, 0), IFNULL(IsPaymentDone, 0), IFNULL(IsSentToDD, 0),
     IFNULL(ModeType, 'IPD'), IFNULL(ShowOnBill, 1), IFNULL(IsActive, 1), IFNULL(IsOpening, 0), IFNULL(AutoEntry, 0), 0,
@@ -479,7 +445,7 @@ BEGIN
   DECLARE vRef DECIMAL(18,2) DEFAULT 0;
   SELECT IFNULL(SUM(c.NetPay), 0) INTO vTotal FROM tbPatientCharges c WHERE c.IPDID = IPDID AND c.IsDeleted = 0 AND c.IsActive = 1;
   SELECT IFNULL(SUM(r.Paid), 0) INTO vAdv FROM tbReceipt r
-   WHERE r.RegID = IPDID AND fn_IPD_IsReceipt(r.ReceiptType, r.EntryMode) = 1 AND r.IsCancel = 0;
+   WHERE r.RegID = IPDID AND fn_OPD_ReceiptOf(r.ReceiptType, r.EntryMode) = 'I' AND r.IsCancel = 0;
   SELECT IFNULL(SUM(f.RefundAmt), 0) INTO vRef FROM tbRefund f WHERE f.RegID = IPDID AND f.EntryMode IN ('2', '4') AND f.IsCancel = 0;
   SELECT vTotal AS TotalAmount, vAdv AS AdvAmount, vRef AS RefundedAmount, vTotal - vAdv + vRef AS FinalAmount;
 END $$
@@ -489,7 +455,7 @@ DROP PROCEDURE IF EXISTS IPDBILL_GetReceiptandRefundList $$
 CREATE PROCEDURE IPDBILL_GetReceiptandRefundList(IN IPDID INT)
 BEGIN
   SELECT r.ReceiptID, r.ReceiptNo AS RefNo, DATE_FORMAT(r.ReceiptDate, '%d/%m/%Y') AS Dated, r.PayMode, r.Paid AS Amount
-  FROM tbReceipt r WHERE r.RegID = IPDID AND fn_IPD_IsReceipt(r.ReceiptType, r.EntryMode) = 1 AND r.IsCancel = 0
+  FROM tbReceipt r WHERE r.RegID = IPDID AND fn_OPD_ReceiptOf(r.ReceiptType, r.EntryMode) = 'I' AND r.IsCancel = 0
   ORDER BY r.ReceiptID;
   SELECT f.RefundID, CAST(f.RefundNo AS CHAR) AS RefNo, DATE_FORMAT(f.RefundDate, '%d/%m/%Y') AS Dated, f.PayMode, f.RefundAmt AS Amount
   FROM tbRefund f WHERE f.RegID = IPDID AND f.EntryMode IN ('2', '4') AND f.IsCancel = 0
@@ -649,12 +615,12 @@ BEGIN
   VALUES (IFNULL(BillTypeID, 0), vNo, vKey, IFNULL(NULLIF(EntryMode, ''), '1'), IFNULL(DeptID, 0), DATE(IFNULL(BillDate, CURDATE())),
     IFNULL(BillTime, ''), RefID, IFNULL(PanelID, 0), IFNULL(TotalAmount, 0), IFNULL(DisByID, 0), IFNULL(DisPer, 0), IFNULL(DisAmt, 0),
     IFNULL(ExtraByID, 0), IFNULL(ExtraAmt, 0), IFNULL(NetAmount, 0), IFNULL(DiscountedAmt, 0), IFNULL(AdvAmount, 0),
-    IFNULL(RefundedAmount, 0), IFNULL(FinalAmount, 0), fn_IPD_Date(DOD), IFNULL(TOD, ''), IFNULL(DischargeStatus, ''), IFNULL(IsAcc, 0),
+    IFNULL(RefundedAmount, 0), IFNULL(FinalAmount, 0), fn_TextDate(DOD), IFNULL(TOD, ''), IFNULL(DischargeStatus, ''), IFNULL(IsAcc, 0),
     IFNULL(AccId, 0), IFNULL(IsPost, 0), IFNULL(IsSentToDD, 0), IFNULL(IsOpening, 0), IFNULL(ShowReceipt, 0), IFNULL(ApprovedAmt, 0),
     IFNULL(SessionID, 0), IFNULL(IsPrint, 0), IFNULL(IsLock, 0), IFNULL(LoginID, 0));
   SET vNew = LAST_INSERT_ID();
   UPDATE tbPatientCharges c SET c.BillID = vNew WHERE c.IPDID = RefID AND c.IsDeleted = 0;
-  UPDATE tbIPD i SET i.IsBill = 1, i.IsActive = IF(fn_IPD_Date(DOD) IS NULL, i.IsActive, 0) WHERE i.IPDID = RefID;
+  UPDATE tbIPD i SET i.IsBill = 1, i.IsActive = IF(fn_TextDate(DOD) IS NULL, i.IsActive, 0) WHERE i.IPDID = RefID;
   SET BillID = vNew;
 END $$
 
