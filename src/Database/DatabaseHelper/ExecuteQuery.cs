@@ -62,11 +62,6 @@ namespace Database.DatabaseHelper
             return ds;
         }
 
-        public static void ExecuteNonQuery(string commandText)
-        {
-            ExecuteNonQuery(commandText, null);
-        }
-
         public static void ExecuteNonQuery(string commandText, ParameterList parameters)
         {
             ExecuteNonQuery(commandText, parameters, Database.Common.CommandType.StoredProcedure);
