@@ -4,9 +4,10 @@
 ROOT="$(cd "$(dirname "${BASH_SOURCE[0]}")/.." && pwd)"
 export MONO_IOMAP=all
 
+# Arguments name more packages (the tests' browser).
 install_packages() {
     local missing=""
-    for p in mono-complete mono-fastcgi-server4 nginx mariadb-server; do
+    for p in mono-complete mono-fastcgi-server4 nginx mariadb-server "$@"; do
         dpkg -s "$p" >/dev/null 2>&1 || missing="$missing $p"
     done
     if [ -n "$missing" ]; then
@@ -79,6 +80,9 @@ http {
         listen 127.0.0.1:$port;
         root $www;
         index Default.aspx;
+        # The code links the report folder as report/ (lower case) while it is Report/; Mono on Linux tells
+        # the two apart (MONO_IOMAP does not change that), so the host serves report/ from Report/.
+        rewrite ^/report/(.*)$ /Report/\$1;
         location / {
             fastcgi_pass 127.0.0.1:$fport;
             include /etc/nginx/fastcgi_params;
