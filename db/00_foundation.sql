@@ -374,9 +374,9 @@ END $$
 DROP PROCEDURE IF EXISTS usp_DASHBOARD_GetDetails $$
 CREATE PROCEDURE usp_DASHBOARD_GetDetails(IN LoginID INT, IN RoleID INT)
 BEGIN
-    SELECT 'Patients registered today' AS Title, CAST(COUNT(*) AS CHAR) AS Figure FROM tbPatient p WHERE DATE(p.Dated) = CURDATE()
+    SELECT 'Patients registered today' AS Title, CAST(COUNT(*) AS CHAR) AS Figure FROM tbPatient p WHERE DATE(p.Dated) = CURDATE() AND p.IsDeleted = 0
     UNION ALL
-    SELECT 'OPD visits today', CAST(COUNT(*) AS CHAR) FROM tbOPD o WHERE DATE(o.OPDDate) = CURDATE()
+    SELECT 'OPD visits today', CAST(COUNT(*) AS CHAR) FROM tbOPD o WHERE DATE(o.OPDDate) = CURDATE() AND o.IsCancel = 0 AND o.IsDeleted = 0
     UNION ALL
     SELECT 'Patients admitted', CAST(COUNT(*) AS CHAR) FROM tbIPD i WHERE i.IsActive = 1
     UNION ALL

@@ -930,12 +930,12 @@ INSERT INTO tbSalt (SaltID, SaltName) VALUES (1, 'Paracetamol');
 INSERT INTO tbSaltMaster (SaltID, Salt, Drug, ScheduleH, ScheduleH1, Narcotic) VALUES (1, 'Paracetamol', 'Analgesic', 'No', 'No', 'No');
 INSERT INTO tbSample (SampleId, SampleName) VALUES (1, 'Blood'), (2, 'Urine');
 INSERT INTO tbPanel (PanelId, PanelCode, PanelName) VALUES (1, 'GEN', 'General');
-INSERT INTO tbCompliment (ComplimentID, CompCategory, CompType, CompValue) VALUES (1, 'Staff', 'Percent', 10);
+INSERT INTO tbCompliment (ComplimentID, CompCategory, CompType, CompValue) VALUES (1, 'Staff', '%', 10);
 INSERT INTO tbCompany (CompanyID, CompanyType) VALUES (1, 'General Pharma');
 INSERT INTO tbVendor (VendorID, VendorCode, VendorName, StateID, CityID) VALUES (1, 'V1', 'General Supplier', 1, 1);
 
 INSERT INTO tbComboList (ComboGp, ComboItem, SortId) VALUES
- ('ComplimentType', 'Percent', 1), ('ComplimentType', 'Amount', 2),
+ ('ComplimentType', '%', 1), ('ComplimentType', 'Amount', 2),
  ('VendorGroup', 'Sundry Creditors', 1), ('VendorGroup', 'Sundry Debtors', 2),
  ('VendorCategory', 'Supplier', 1), ('VendorCategory', 'Customer', 2),
  ('VendorNature', 'Wholesaler', 1), ('VendorNature', 'Retailer', 2), ('VendorNature', 'Manufacturer', 3),

@@ -842,7 +842,7 @@ BEGIN
            p.CompanyID, IFNULL(p.SessionID, 0) AS SessionID, p.IsLock, p.IsDeleted
       FROM tbPurchase p
      WHERE p.PurchaseID = PurchaseID;
-    SELECT si.StockInID, si.TransID, si.TransType, si.ItemID, si.Batch, i.ItemName, i.ItemCode, IFNULL(h.HSN, '') AS HSN,
+    SELECT si.StockInID, si.TransID, si.TransType, si.ItemID, si.Batch, i.ItemName, i.ItemCode, IFNULL(h.HSN, '') AS HSN, IFNULL(i.HSNID, 0) AS HSNID,
            si.ExpDate, si.MfgDate, si.Qty, si.Deal, si.Free, si.NetQty, si.Rate, si.Amount, si.SGST, si.CGST, si.IGST,
            si.SGSTAmt, si.CGSTAmt, si.IGSTAmt, si.Total, si.IsTax, si.TaxType
       FROM tbStockIn si
@@ -1024,7 +1024,7 @@ BEGIN
            IFNULL(s.SessionID, 0) AS SessionID, s.IsLock
       FROM tbSales s
      WHERE s.SalesID = SalesID;
-    SELECT so.StockOutID, so.TransID, so.TransType, so.ItemID, so.Batch, i.ItemName, i.ItemCode, IFNULL(h.HSN, '') AS HSN,
+    SELECT so.StockOutID, so.TransID, so.TransType, so.ItemID, so.Batch, i.ItemName, i.ItemCode, IFNULL(h.HSN, '') AS HSN, IFNULL(i.HSNID, 0) AS HSNID,
            so.ExpDate, so.MfgDate, so.Qty, so.Deal, so.Free, so.NetQty, so.Rate, so.Amount, so.SGST, so.CGST, so.IGST,
            so.SGSTAmt, so.CGSTAmt, so.IGSTAmt, so.Total, so.IsTax, so.TaxType
       FROM tbStockOut so

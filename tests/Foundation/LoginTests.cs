@@ -38,12 +38,22 @@ namespace ObneLix.Tests.Foundation
                 StringAssert.Contains(System.IO.Path.GetFileName((string)form["FormLocation"]) + "?ID=" + form["FormID"] + "'", html);
         }
 
+        static int Figure(string html, string title) =>
+            int.Parse(System.Text.RegularExpressions.Regex.Match(html, "<td>" + title + "</td>\\s*<td>(\\d+)</td>").Groups[1].Value);
+
         [Test]
-        public void TheDashboardShowsTheUsersFigures()
+        public void TheDashboardCountsTodaysPatientsAndVisitsLeavingOutDeletedAndCancelled()
         {
-            string html = new Site().Open("Pages/Dashboard.aspx");
-            StringAssert.Contains("gvDashboard", html);
-            StringAssert.Contains("Patients registered today", html);
+            Site site = new Site();
+            string html = site.Open("Pages/Dashboard.aspx");
+            int patients = Figure(html, "Patients registered today"), visits = Figure(html, "OPD visits today");
+            string a = Site.Unique("DA");
+            Site.Sql("INSERT INTO tbPatient (Dated, PRN, PatientName, IsDeleted) VALUES (NOW(), '" + a + "', 'Kept', 0), (NOW(), '" + a + "D', 'Deleted', 1)");
+            foreach (int cancel in new[] { 0, 1 })
+                Site.Sql("INSERT INTO tbOPD (OPDType, OPDNo, OPDDate, PID, AgeY, FeeType, Amount, PayMode, IsCancel) SELECT 'New', 1, NOW(), MAX(p.PID), 30, 'Fee', 100, 'Cash', " + cancel + " FROM tbPatient p");
+            html = site.Open("Pages/Dashboard.aspx");
+            Assert.AreEqual(patients + 1, Figure(html, "Patients registered today"), "a deleted patient is not counted");
+            Assert.AreEqual(visits + 1, Figure(html, "OPD visits today"), "a cancelled visit is not counted");
         }
 
         [Test]

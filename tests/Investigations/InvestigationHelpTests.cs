@@ -82,8 +82,9 @@ namespace ObneLix.Tests.Investigations
             f.Command("gvTestHelpList", "Select$1");
             Assert.AreEqual("Lowered", f.Value("txtTestHelp"));
             f.Set("txtTestHelp", "Decreased").Click("btnSave");
+            f.Set("txtTestHelp", "Amber").Click("btnSave");
             f.Select("ddlTestItem", "2").PostBack("ddlTestItem");
-            CollectionAssert.AreEqual(new[] { "Raised", "Decreased" }, Helps(f.Html));
+            CollectionAssert.AreEqual(new[] { "Raised", "Decreased", "Amber" }, Helps(f.Html), "a help typed after an edit is a new one");
             f.Click("btnDeleteHelpType");
             f.Select("ddlTestItem", "2").PostBack("ddlTestItem");
             Assert.AreEqual(0, Helps(f.Html).Length);

@@ -25,6 +25,24 @@ namespace ObneLix.Tests.Investigations
         }
 
         [Test]
+        public void APercentComplimentTakesAnyRateAndAnAmountOneNoLessThanItsValue()
+        {
+            const string master = "Pages/Master/InvestigationMaster.aspx", compliments = "Pages/Master/Compliment.aspx";
+            Site site = new Site();
+            string group = InvestigationMasterTests.NewGroup(site), amount = Site.Unique("CA");
+            site.Call(compliments, "SaveComp", new { obj = new { ComplimentID = 0, CompCategory = amount, CompType = "Amount", CompValue = 50 } });
+            string amountId = (string)site.Call(compliments, "GetComplimentIDByCompliment", new { Compliment = amount });
+            Form f = site.Form(master);
+            foreach (string compliment in new[] { "1", amountId })
+            {
+                f.Set("txtCode", Site.Unique("CR")).Set("txtTestName", "Rate 5").Set("txtRate", "5").Select("ddlGroup", group).Select("ddlCompCat", compliment);
+                InvestigationMasterTests.Type(f, "txtName", 0, "Item");
+                StringAssert.Contains(compliment == "1" ? "Record save successfully" : "Test Rate can not be less than compliment value.", f.Click("btnSave"),
+                    "the seeded Staff 10 % compliment, then one of 50 in amount");
+            }
+        }
+
+        [Test]
         public void ATestsCommentStaysWithItWhenAnotherTestIsSavedNext()
         {
             const string master = "Pages/Master/InvestigationMaster.aspx", help = "Pages/Master/InvestigationHelp.aspx";

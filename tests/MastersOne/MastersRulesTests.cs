@@ -14,7 +14,7 @@ namespace ObneLix.Tests.MastersOne
             var site = new Site();
             string s = Site.Unique("SU"), c = Site.Unique("CU"), p = Site.Unique("PU");
             Call(S, "SaveSample", new { obj = new { SampleId = 0, SampleName = s } });
-            Call(C, "SaveComp", new { obj = new { ComplimentID = 0, CompCategory = c, CompType = "Percent", CompValue = 5 } });
+            Call(C, "SaveComp", new { obj = new { ComplimentID = 0, CompCategory = c, CompType = "%", CompValue = 5 } });
             Call(P, "SavePanel", new { obj = new { PanelId = 0, PanelCode = p, PanelName = p } });
             int sampleId = int.Parse((string)Call(S, "GetSampleIDBySampleName", new { Sample = s }));
             int compId = int.Parse((string)Call(C, "GetComplimentIDByCompliment", new { Compliment = c }));

@@ -57,9 +57,9 @@ namespace ObneLix.Tests.MastersOne
         {
             var site = new Site();
             const string Page = "Pages/Master/Compliment.aspx";
-            StringAssert.Contains("Percent", site.Open(Page));
+            StringAssert.Contains(">%</option>", site.Open(Page));
             string a = Site.Unique("CmA"), b = Site.Unique("CmB");
-            Assert.AreEqual("Save Successfully", (string)Call(Page, "SaveComp", new { obj = new { ComplimentID = 0, CompCategory = a, CompType = "Percent", CompValue = 12.5, IsLock = false } }));
+            Assert.AreEqual("Save Successfully", (string)Call(Page, "SaveComp", new { obj = new { ComplimentID = 0, CompCategory = a, CompType = "%", CompValue = 12.5, IsLock = false } }));
             Assert.AreEqual("Save Successfully", (string)Call(Page, "SaveComp", new { obj = new { ComplimentID = 0, CompCategory = b, CompType = "Amount", CompValue = 50, IsLock = false } }));
             Assert.AreEqual("1", (string)Call(Page, "CheckCodeExist", new { ID = 0, Compliment = a }), "duplicate compliment is caught");
             int idA = int.Parse((string)Call(Page, "GetComplimentIDByCompliment", new { Compliment = a }));

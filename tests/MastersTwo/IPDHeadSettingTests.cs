@@ -11,7 +11,7 @@ namespace ObneLix.Tests.MastersTwo
         public void HeadSavedListedChangedAndDeleted()
         {
             var site = new Site();
-            site.Open(Page);
+            StringAssert.Contains("value=\"Print\" onclick=\"printHead()\"", site.Open(Page));
             CollectionAssert.Contains(site.Call(Page, "BindComboBox", new { BindFor = "ddlHeadType" }).Select(c => (string)c["ComboItem"]).ToList(), "IPD");
             int sno = int.Parse((string)site.Call(Page, "GetMaxSno")[0]);
             string a = Site.Unique("HA"), b = Site.Unique("HB");
@@ -29,6 +29,7 @@ namespace ObneLix.Tests.MastersTwo
 
             Assert.AreEqual("Update Successfully", (string)site.Call(Page, "SaveIPDHeadSetting", new { obj = new { HeadSettingID = idA, HeadSNO = sno, HeadType = "IPD", Head = a, HeadCaption = "Cap", Rate = 200, AutoTime = "11:00" } }));
             Assert.AreEqual("Cap", (string)site.Call(Page, "GetHeadSettingById", new { HeadSettingID = idA })["HeadCaption"]);
+            StringAssert.Contains("@ID=" + idA + "&procName=usp_REPORT_IPDHeadSetting", (string)site.Call(Page, "Print", new { ID = idA }));
             Assert.AreEqual("Delete Successfully", (string)site.Call(Page, "Delete", new { HeadSettingID = idB }));
             Assert.IsFalse(site.Call(Page, "GetHeadSettingList").Any(h => (int)h["HeadSettingID"] == idB));
             Assert.AreEqual("False", (string)site.Call(Page, "CheckSnoexists", new { ID = 0, HeadSNO = (sno + 1).ToString() }), "a deleted head frees its serial");

@@ -14,10 +14,10 @@ namespace ObneLix.Tests.Pharmacy
         static readonly object Range = new { FDate = Today, TDate = Today };
 
         // An item (HSN 3004: 6% + 6%, or 12%) made through the item screen.
-        static (int id, string code, string name) NewItem(Site site)
+        static (int id, string code, string name) NewItem(Site site, int hsn = 1)
         {
             string code = Site.Unique("SI");
-            site.Call("Pages/Master/ItemMaster.aspx", "SaveItem", new { Itemobj = new { ItemID = 0, ItemCode = code, ItemName = "Item " + code, HSNID = 1,
+            site.Call("Pages/Master/ItemMaster.aspx", "SaveItem", new { Itemobj = new { ItemID = 0, ItemCode = code, ItemName = "Item " + code, HSNID = hsn,
                 ItemCompanyID = 1, MRP = 10m, PRate = 7m, SRate = 9m, ApplyBatch = "1", IsDecimal = "0", Negative = "0" } });
             return ((int)site.Call("Pages/Master/ItemMaster.aspx", "GetItemByCode", new { Code = code })["ItemID"], code, "Item " + code);
         }
@@ -175,6 +175,37 @@ namespace ObneLix.Tests.Pharmacy
         }
 
         [Test]
+        public void ReloadedPurchaseAndSaleKeepTheirGstByHsn()
+        {
+            var site = new Site();
+            Site.Sql("INSERT INTO tbHSNMaster (HSN, SName, SGST, CGST, IGST) VALUES ('" + Site.Unique("H") + "', 'Second', 2.5, 2.5, 5)");
+            var items = new[] { NewItem(site), NewItem(site, Convert.ToInt32(Site.Sql("SELECT MAX(HSNID) FROM tbHSNMaster").Rows[0][0])) };
+            site.Open(Purchase);
+            site.Call(Purchase, "Getvendorstate", new { ID = 1 });
+            for (int row = 0; row < 2; row++)
+            {
+                site.Call(Purchase, "AddRow", new { RowIndex = row - 1 });
+                site.Call(Purchase, "GetPurchaseItemDetail", new { ColName = "ItemCode", ColValue = items[row].code, RowIndex = row });
+                site.Call(Purchase, "ModifyPurchaseItemDetails", new { ColName = "Batch", ColValue = "GB", RowIndex = row });
+                site.Call(Purchase, "ModifyPurchaseItemDetails", new { ColName = "Qty", ColValue = "10", RowIndex = row });
+            }
+            int purchase = SavePurchase(site, 0);
+            site.Call(Purchase, "GetPurchaseByID", new { PurchaseID = purchase });
+            CollectionAssert.AreEqual(new[] { 12m, 5m }, site.Call(Purchase, "GetGSTDetail", new { RowIndex = 0 }).Select(h => (decimal)h["Total"]), "100 at 6 % + 6 %, 100 at 2.5 % + 2.5 %");
+
+            site.Open(Sales);
+            for (int row = 0; row < 2; row++)
+            {
+                site.Call(Sales, "AddRow", new { RowIndex = row - 1 });
+                site.Call(Sales, "GetSalesItemDetail", new { ColName = "ItemName", ColValue = items[row].name + " # GB # 10", RowIndex = row });
+                site.Call(Sales, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "2", RowIndex = row });
+            }
+            int sale = SaveSale(site, 0);
+            site.Call(Sales, "GetSalesByID", new { SalesID = sale });
+            CollectionAssert.AreEqual(new[] { 2.16m, 0.9m }, site.Call(Sales, "GetGSTDetail", new { RowIndex = 0 }).Select(h => (decimal)h["Total"]), "18 at 12 %, 18 at 5 %");
+        }
+
+        [Test]
         public void PurchaseReturnHeldToThePurchaseAndTheStock()
         {
             var site = new Site();
@@ -260,7 +291,9 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual(4, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "9", RowIndex = 0 })[0]["Qty"], "held to the sale");
             Assert.AreEqual(3, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "3", RowIndex = 0 })[0]["NetQty"]);
             object ret = new { SRID = 0, SalesID = sale, SRDate = Today, InvoiceDate = Today, VoucherNo = "SR-1", LedgerID = 0, CompanyID = 1, SubTotal = 27m, NetAmount = 27m };
-            Assert.AreEqual(sale, (int)site.Call(SR, "SaveSales", new { bobj = ret })["MsgID"]);
+            JToken saved = site.Call(SR, "SaveSales", new { bobj = ret });
+            Assert.AreEqual(sale, (int)saved["MsgID"]);
+            Assert.AreEqual("Save Successfully", (string)saved["Msg"], "a new return");
             Assert.AreEqual(9, Left(site, item.name, "TB1"));
 
             site.Call(SR, "GetSalesByID", new { SalesID = sale });

@@ -143,6 +143,7 @@ namespace Masters.DataAccessLayer
                         oitem.ItemName = ds.Tables[1].Rows[k]["ItemName"].ToString();
                         oitem.ItemCode = ds.Tables[1].Rows[k]["ItemCode"].ToString();
                         oitem.HSN = ds.Tables[1].Rows[k]["HSN"].ToString();
+                        oitem.HSNID = Convert.ToInt32(ds.Tables[1].Rows[k]["HSNID"]);
                         // Expiry and manufacture dates become "MM/yy" text, the form Add and
                         // Update expect. For example 2026-03-01 becomes "03/26", and the day is
                         // dropped.

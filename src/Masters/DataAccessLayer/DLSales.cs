@@ -164,6 +164,7 @@ namespace Masters.DataAccessLayer
                         oBObjD.ItemName = ds.Tables[1].Rows[i]["ItemName"].ToString();
                         oBObjD.ItemCode = ds.Tables[1].Rows[i]["ItemCode"].ToString();
                         oBObjD.HSN = ds.Tables[1].Rows[i]["HSN"].ToString();
+                        oBObjD.HSNID = Convert.ToInt32(ds.Tables[1].Rows[i]["HSNID"]);
                         // Expiry and manufacture dates are cut down to MM/yy, the same form Add
                         // and Update split and expand again when saving. For example, 2027-05-31
                         // becomes "05/27".

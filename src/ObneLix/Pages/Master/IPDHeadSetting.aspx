@@ -39,6 +39,9 @@
         var id = parseInt(el('hdfHeadSettingID').value || '0', 10);
         if (id > 0 && confirm('Delete?')) ObneLix.call('Delete', { HeadSettingID: id }, function (r) { alertify.log(r); clearHead(); loadHeads(); });
     }
+    function printHead() {
+        ObneLix.call('Print', { ID: parseInt(el('hdfHeadSettingID').value || '0', 10) }, function (r) { if (r && r != 'Error') ObneLix.print(r); else alertify.log('Select head'); });
+    }
     function loadHeads() {
         ObneLix.call('GetHeadSettingList', {}, function (d) {
             ObneLix.table('tblHeads', d, ['HeadSNO', 'HeadType', 'MainHead', 'Head', 'Rate'], function (item, tr) {
@@ -71,6 +74,7 @@
     <input type="button" value="Save" onclick="saveHead()" />
     <input type="button" value="Refresh" onclick="clearHead()" />
     <input type="button" value="Delete" onclick="deleteHead()" />
+    <input type="button" value="Print" onclick="printHead()" />
     <asp:Button ID="btnCLose" runat="server" Text="Close" OnClientClick="clearHead(); return false;" />
     <table id="tblHeads"></table>
 </asp:Content>

@@ -498,6 +498,8 @@ namespace ObneLix.Pages.Master
             ddlHelpType.SelectedIndex = 0;
             chkIsLock.Checked = false;
             chkIsFullLength.Checked = false;
+            this.ID = 0;
+            btnSave.Text = "Save";
 
         }
 

@@ -555,7 +555,7 @@ namespace ObneLix.Pages.Transaction
                 objBillingBO.LoginID = Common.GlobalProperties.UserLogin.UserID;
                 Masters.BusinessLogic.BLSalesReturn objBLBO = new Masters.BusinessLogic.BLSalesReturn();
                 resultObj.MsgID = objBLBO.SaveData(objBillingBO);
-                if (bobj.SalesID == 0)
+                if (bobj.SRID == 0)
                 {
                     resultObj.Msg = "Save Successfully";
                 }
