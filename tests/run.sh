@@ -12,7 +12,7 @@ mkdir -p "$RUN"
 stop_all "$RUN"
 [ "$1" = "--stop" ] && exit 0
 
-install_packages || { echo "could not install the Debian packages"; exit 1; }
+install_packages chromium chromium-driver || { echo "could not install the Debian packages"; exit 1; }
 echo "building the web project"
 build_web "$RUN/bin" "$RUN/obj-web" || { echo "0 passed, 1 failed"; exit 1; }
 rm -rf "$RUN/www"

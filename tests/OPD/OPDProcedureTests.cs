@@ -24,7 +24,7 @@ namespace ObneLix.Tests.OPD
             return site.Call(Page, "GetTestDetail", new { ColName = "TestCode", ColValue = code, RowIndex = row, DeptID = 0, BillTypeID = 1, OPDProcedureID = 0 });
         }
 
-        static object Bill(int id, int pid, string name, double amount, double paid, int receiptId)
+        internal static object Bill(int id, int pid, string name, double amount, double paid, int receiptId)
         {
             return new
             {

@@ -28,16 +28,20 @@ namespace ObneLix.Tests
         private static int _unique = Environment.TickCount & 0xFFFF;
 
         private readonly HttpClient _client;
+        private readonly CookieContainer _cookies = new CookieContainer();
         public HttpStatusCode LastStatus { get; private set; }
         public Uri LastUri { get; private set; }
 
         public Site(bool loggedIn = true, string user = User, string password = Password)
         {
-            HttpClientHandler handler = new HttpClientHandler { CookieContainer = new CookieContainer(), AllowAutoRedirect = true };
+            HttpClientHandler handler = new HttpClientHandler { CookieContainer = _cookies, AllowAutoRedirect = true };
             _client = new HttpClient(handler) { BaseAddress = new Uri(BaseUrl), Timeout = TimeSpan.FromMinutes(3) };
             if (loggedIn)
                 _client.DefaultRequestHeaders.Add("X-Test-Login", user + ":" + password);
         }
+
+        /// <summary>This session's cookie (a browser that carries it shares the session and its login).</summary>
+        public System.Net.Cookie SessionCookie => _cookies.GetCookies(new Uri(BaseUrl))["ASP.NET_SessionId"];
 
         /// <summary>A short code that no other test run used.</summary>
         public static string Unique(string prefix)

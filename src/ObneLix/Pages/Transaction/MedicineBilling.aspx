@@ -104,71 +104,71 @@
 </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfOPDProcedureID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfDOB" runat="server" ClientIDMode="Static" Value="0" />
     <table>
-        <tr><td>hdfRegID</td><td><asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfOPDProcedureID</td><td><asp:HiddenField ID="hdfOPDProcedureID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfReceiptID</td><td><asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>ddlBillType</td><td><asp:DropDownList ID="ddlBillType" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtUHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlEntryType</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static"><asp:ListItem Value="0">General</asp:ListItem><asp:ListItem Value="1">IPD</asp:ListItem><asp:ListItem Value="2">OPD</asp:ListItem></asp:DropDownList></td></tr>
-        <tr><td>txtSearchNo</td><td><asp:TextBox ID="txtSearchNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPInitial</td><td><asp:DropDownList ID="ddlPInitial" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlOPDProcedure</td><td><asp:DropDownList ID="ddlOPDProcedure" runat="server" ClientIDMode="Static"><asp:ListItem>Normal</asp:ListItem><asp:ListItem>Urgent</asp:ListItem></asp:DropDownList></td></tr>
-        <tr><td>txtYear</td><td><asp:TextBox ID="txtYear" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfDOB</td><td><asp:HiddenField ID="hdfDOB" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtMonth</td><td><asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDay</td><td><asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlSex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static"><asp:ListItem>Male</asp:ListItem><asp:ListItem>Female</asp:ListItem></asp:DropDownList></td></tr>
-        <tr><td>ddlDoctor</td><td><asp:DropDownList ID="ddlDoctor" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>ddlPType</td><td><asp:DropDownList ID="ddlPType" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtMobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtEmail</td><td><asp:TextBox ID="txtEmail" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlArea</td><td><asp:DropDownList ID="ddlArea" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtAddress</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlSample</td><td><asp:DropDownList ID="ddlSample" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtSampleFrom</td><td><asp:TextBox ID="txtSampleFrom" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPanel</td><td><asp:DropDownList ID="ddlPanel" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtFileNo</td><td><asp:TextBox ID="txtFileNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlDepartment</td><td><asp:DropDownList ID="ddlDepartment" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtBarcode</td><td><asp:TextBox ID="txtBarcode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtAmount</td><td><asp:TextBox ID="txtAmount" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlExtraBy</td><td><asp:DropDownList ID="ddlExtraBy" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtExtraAmt</td><td><asp:TextBox ID="txtExtraAmt" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlDiscBy</td><td><asp:DropDownList ID="ddlDiscBy" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtDisPer</td><td><asp:TextBox ID="txtDisPer" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDisAmt</td><td><asp:TextBox ID="txtDisAmt" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtNet</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBalance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
-        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
-        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
-        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
-        <tr><td>chkMoveAllColumns</td><td><asp:CheckBox ID="chkMoveAllColumns" runat="server" ClientIDMode="Static" Text="MoveAllColumns" /></td></tr>
-        <tr><td>chkReceipt</td><td><asp:CheckBox ID="chkReceipt" runat="server" ClientIDMode="Static" Text="Receipt" /></td></tr>
-        <tr><td>chkDeptSlip</td><td><asp:CheckBox ID="chkDeptSlip" runat="server" ClientIDMode="Static" Text="DeptSlip" /></td></tr>
-        <tr><td>chkIsSMS</td><td><asp:CheckBox ID="chkIsSMS" runat="server" ClientIDMode="Static" Text="IsSMS" /></td></tr>
-        <tr><td>chkIsEmail</td><td><asp:CheckBox ID="chkIsEmail" runat="server" ClientIDMode="Static" Text="IsEmail" /></td></tr>
-        <tr><td>chkIsPost</td><td><asp:CheckBox ID="chkIsPost" runat="server" ClientIDMode="Static" Text="IsPost" /></td></tr>
-        <tr><td>chkIsInsta</td><td><asp:CheckBox ID="chkIsInsta" runat="server" ClientIDMode="Static" Text="IsInsta" /></td></tr>
-        <tr><td>chkIsPrint</td><td><asp:CheckBox ID="chkIsPrint" runat="server" ClientIDMode="Static" Text="IsPrint" /></td></tr>
-        <tr><td>lblBarcode</td><td><span id="lblBarcode" runat="server" clientidmode="Static"></span></td></tr>
-        <tr><td>paymentuc1</td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
-        <tr><td>Button1</td><td><input id="Button1" runat="server" clientidmode="Static" type="button" value="Button1" onclick="Button1_click()" /></td></tr>
-        <tr><td>txtFDate</td><td><asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTDate</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtFrom</td><td><asp:TextBox ID="txtFrom" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTo</td><td><asp:TextBox ID="txtTo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtCancelRemark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnCancelOPDProcedure</td><td><input id="btnCancelOPDProcedure" runat="server" clientidmode="Static" type="button" value="CancelOPDProcedure" onclick="btnCancelOPDProcedure_click()" /></td></tr>
-        <tr><td>txtUFDate</td><td><asp:TextBox ID="txtUFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtUTDate</td><td><asp:TextBox ID="txtUTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtIFDate</td><td><asp:TextBox ID="txtIFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtITDate</td><td><asp:TextBox ID="txtITDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Bill series</td><td><asp:DropDownList ID="ddlBillType" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Reg. no</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Date</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Entry type</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static"><asp:ListItem Value="0">General</asp:ListItem><asp:ListItem Value="1">IPD</asp:ListItem><asp:ListItem Value="2">OPD</asp:ListItem></asp:DropDownList></td></tr>
+        <tr><td>Search no</td><td><asp:TextBox ID="txtSearchNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Title</td><td><asp:DropDownList ID="ddlPInitial" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Type</td><td><asp:DropDownList ID="ddlOPDProcedure" runat="server" ClientIDMode="Static"><asp:ListItem>Normal</asp:ListItem><asp:ListItem>Urgent</asp:ListItem></asp:DropDownList></td></tr>
+        <tr><td>Age (years)</td><td><asp:TextBox ID="txtYear" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age (months)</td><td><asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age (days)</td><td><asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static"><asp:ListItem>Male</asp:ListItem><asp:ListItem>Female</asp:ListItem></asp:DropDownList></td></tr>
+        <tr><td>Doctor</td><td><asp:DropDownList ID="ddlDoctor" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Patient type</td><td><asp:DropDownList ID="ddlPType" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Mobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Email</td><td><asp:TextBox ID="txtEmail" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Area</td><td><asp:DropDownList ID="ddlArea" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Address</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sample</td><td><asp:DropDownList ID="ddlSample" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Sample from</td><td><asp:TextBox ID="txtSampleFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Panel</td><td><asp:DropDownList ID="ddlPanel" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>File no</td><td><asp:TextBox ID="txtFileNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Department</td><td><asp:DropDownList ID="ddlDepartment" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Barcode</td><td><asp:TextBox ID="txtBarcode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Amount</td><td><asp:TextBox ID="txtAmount" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Extra by</td><td><asp:DropDownList ID="ddlExtraBy" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Extra amount</td><td><asp:TextBox ID="txtExtraAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Discount by</td><td><asp:DropDownList ID="ddlDiscBy" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Discount %</td><td><asp:TextBox ID="txtDisPer" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Discount amount</td><td><asp:TextBox ID="txtDisAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Net</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Balance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Pay mode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static"></asp:DropDownList></td></tr>
+        <tr><td>Paid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td></td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td></td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkMoveAllColumns" runat="server" ClientIDMode="Static" Text="Move all columns" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkReceipt" runat="server" ClientIDMode="Static" Text="Receipt" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkDeptSlip" runat="server" ClientIDMode="Static" Text="Dept. slip" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsSMS" runat="server" ClientIDMode="Static" Text="SMS" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsEmail" runat="server" ClientIDMode="Static" Text="Email" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsPost" runat="server" ClientIDMode="Static" Text="Post" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsInsta" runat="server" ClientIDMode="Static" Text="Insta" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsPrint" runat="server" ClientIDMode="Static" Text="Print" /></td></tr>
+        <tr><td></td><td><span id="lblBarcode" runat="server" clientidmode="Static"></span></td></tr>
+        <tr><td></td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
+        <tr><td></td><td><input id="Button1" runat="server" clientidmode="Static" type="button" value="New" onclick="Button1_click()" /></td></tr>
+        <tr><td>From</td><td><asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>To</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Bills from</td><td><asp:TextBox ID="txtFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Bills to</td><td><asp:TextBox ID="txtTo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Cancel remark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnCancelOPDProcedure" runat="server" clientidmode="Static" type="button" value="Cancel bill" onclick="btnCancelOPDProcedure_click()" /></td></tr>
+        <tr><td>UHID from</td><td><asp:TextBox ID="txtUFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID to</td><td><asp:TextBox ID="txtUTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>OPD/IPD from</td><td><asp:TextBox ID="txtIFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>OPD/IPD to</td><td><asp:TextBox ID="txtITDate" runat="server" ClientIDMode="Static" /></td></tr>
     </table>
     <p>Item by <select id="selTestBy"><option>TestCode</option><option>TestName</option></select>
        <input id="txtTest" type="text" list="lstTests" /><datalist id="lstTests"></datalist> <input type="button" value="Add" onclick="addTest()" />

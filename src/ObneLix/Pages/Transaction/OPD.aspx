@@ -60,6 +60,7 @@
     function saveOPD() {
         var a = readAll();
         if (!a.pobj.PatientName) { alertify.log('Enter patient name'); return; }
+        if (!a.pobj.DOB) { alertify.log('Enter date of birth'); return; }
         if (!a.opdobj.DoctorID) { alertify.log('Select doctor'); return; }
         ObneLix.call('SaveOPD', a, function (r) {
             if (r && r.MsgID > 0) {

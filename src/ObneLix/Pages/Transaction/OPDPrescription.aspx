@@ -70,61 +70,61 @@
 </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:HiddenField ID="hdfID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfOPDID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfInvID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfMedID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfMedIE" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfDocPath" runat="server" ClientIDMode="Static" Value="0" />
     <table>
-        <tr><td>hdfID</td><td><asp:HiddenField ID="hdfID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfOPDID</td><td><asp:HiddenField ID="hdfOPDID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtUHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatient</td><td><asp:TextBox ID="txtPatient" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtAgeSex</td><td><asp:TextBox ID="txtAgeSex" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtAddress</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDoctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>chkIsActive</td><td><asp:CheckBox ID="chkIsActive" runat="server" ClientIDMode="Static" Text="IsActive" /></td></tr>
-        <tr><td>chkIsAll</td><td><asp:CheckBox ID="chkIsAll" runat="server" ClientIDMode="Static" Text="IsAll" /></td></tr>
-        <tr><td>txtChiefComplaint</td><td><asp:TextBox ID="txtChiefComplaint" runat="server" ClientIDMode="Static" list="dlChief" /></td></tr>
-        <tr><td>txtBP</td><td><asp:TextBox ID="txtBP" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtWt</td><td><asp:TextBox ID="txtWt" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtHt</td><td><asp:TextBox ID="txtHt" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPulse</td><td><asp:TextBox ID="txtPulse" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtSugar</td><td><asp:TextBox ID="txtSugar" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBg</td><td><asp:TextBox ID="txtBg" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPhysicalFinding</td><td><asp:TextBox ID="txtPhysicalFinding" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPastHistory</td><td><asp:TextBox ID="txtPastHistory" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDiagnose</td><td><asp:TextBox ID="txtDiagnose" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfInvID</td><td><asp:HiddenField ID="hdfInvID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtInvCode</td><td><asp:TextBox ID="txtInvCode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtInvName</td><td><asp:TextBox ID="txtInvName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtInvestigation</td><td><asp:TextBox ID="txtInvestigation" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfMedID</td><td><asp:HiddenField ID="hdfMedID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfMedIE</td><td><asp:HiddenField ID="hdfMedIE" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtMCode</td><td><asp:TextBox ID="txtMCode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMName</td><td><asp:TextBox ID="txtMName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMGeneric</td><td><asp:TextBox ID="txtMGeneric" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMType</td><td><asp:TextBox ID="txtMType" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMDosage</td><td><asp:DropDownList ID="txtMDosage" runat="server" ClientIDMode="Static"><asp:ListItem>1-0-1</asp:ListItem><asp:ListItem>1-1-1</asp:ListItem><asp:ListItem>0-0-1</asp:ListItem></asp:DropDownList></td></tr>
-        <tr><td>txtMDays</td><td><asp:TextBox ID="txtMDays" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMQty</td><td><asp:TextBox ID="txtMQty" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMDosageRemark</td><td><asp:TextBox ID="txtMDosageRemark" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtAMedicine</td><td><asp:TextBox ID="txtAMedicine" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtNote</td><td><asp:TextBox ID="txtNote" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
-        <tr><td>btnRefresh</td><td><input id="btnRefresh" runat="server" clientidmode="Static" type="button" value="Refresh" onclick="btnRefresh_click()" /></td></tr>
-        <tr><td>btnSearch</td><td><input id="btnSearch" runat="server" clientidmode="Static" type="button" value="Search" onclick="btnSearch_click()" /></td></tr>
-        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
-        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
-        <tr><td>btnView</td><td><input id="btnView" runat="server" clientidmode="Static" type="button" value="View" onclick="btnView_click()" /></td></tr>
-        <tr><td>hdfDocPath</td><td><asp:HiddenField ID="hdfDocPath" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>btnOKInvest</td><td><input id="btnOKInvest" runat="server" clientidmode="Static" type="button" value="OKInvest" onclick="btnOKInvest_click()" /></td></tr>
-        <tr><td>btnCancel</td><td><input id="btnCancel" runat="server" clientidmode="Static" type="button" value="Cancel" onclick="btnCancel_click()" /></td></tr>
-        <tr><td>OPDSearch</td><td><uc:OPDSearch ID="OPDSearch" runat="server" /></td></tr>
-        <tr><td>btnSearchOPDPOP</td><td><input id="btnSearchOPDPOP" runat="server" clientidmode="Static" type="button" value="SearchOPDPOP" onclick="btnSearchOPDPOP_click()" /></td></tr>
-        <tr><td>btnRefreshOPDPOP</td><td><input id="btnRefreshOPDPOP" runat="server" clientidmode="Static" type="button" value="RefreshOPDPOP" onclick="btnRefreshOPDPOP_click()" /></td></tr>
-        <tr><td>txtPFDate</td><td><asp:TextBox ID="txtPFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPTDate</td><td><asp:TextBox ID="txtPTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnSearchPres</td><td><input id="btnSearchPres" runat="server" clientidmode="Static" type="button" value="SearchPres" onclick="btnSearchPres_click()" /></td></tr>
+        <tr><td>Reg. no</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatient" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age / sex</td><td><asp:TextBox ID="txtAgeSex" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Address</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Mobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Date</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Doctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsActive" runat="server" ClientIDMode="Static" Text="Active" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsAll" runat="server" ClientIDMode="Static" Text="All" /></td></tr>
+        <tr><td>Chief complaint</td><td><asp:TextBox ID="txtChiefComplaint" runat="server" ClientIDMode="Static" list="dlChief" /></td></tr>
+        <tr><td>BP</td><td><asp:TextBox ID="txtBP" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Weight</td><td><asp:TextBox ID="txtWt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Height</td><td><asp:TextBox ID="txtHt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Pulse</td><td><asp:TextBox ID="txtPulse" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sugar</td><td><asp:TextBox ID="txtSugar" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Blood group</td><td><asp:TextBox ID="txtBg" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Physical finding</td><td><asp:TextBox ID="txtPhysicalFinding" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Past history</td><td><asp:TextBox ID="txtPastHistory" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Diagnosis</td><td><asp:TextBox ID="txtDiagnose" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Investigation code</td><td><asp:TextBox ID="txtInvCode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Investigation name</td><td><asp:TextBox ID="txtInvName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Investigations</td><td><asp:TextBox ID="txtInvestigation" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Medicine code</td><td><asp:TextBox ID="txtMCode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Medicine name</td><td><asp:TextBox ID="txtMName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Generic name</td><td><asp:TextBox ID="txtMGeneric" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Type</td><td><asp:TextBox ID="txtMType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Dosage</td><td><asp:DropDownList ID="txtMDosage" runat="server" ClientIDMode="Static"><asp:ListItem>1-0-1</asp:ListItem><asp:ListItem>1-1-1</asp:ListItem><asp:ListItem>0-0-1</asp:ListItem></asp:DropDownList></td></tr>
+        <tr><td>Days</td><td><asp:TextBox ID="txtMDays" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Qty</td><td><asp:TextBox ID="txtMQty" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Dosage remark</td><td><asp:TextBox ID="txtMDosageRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Medicines</td><td><asp:TextBox ID="txtAMedicine" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Note</td><td><asp:TextBox ID="txtNote" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td></td><td><input id="btnRefresh" runat="server" clientidmode="Static" type="button" value="Refresh" onclick="btnRefresh_click()" /></td></tr>
+        <tr><td></td><td><input id="btnSearch" runat="server" clientidmode="Static" type="button" value="Search" onclick="btnSearch_click()" /></td></tr>
+        <tr><td></td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td></td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
+        <tr><td></td><td><input id="btnView" runat="server" clientidmode="Static" type="button" value="View" onclick="btnView_click()" /></td></tr>
+        <tr><td></td><td><input id="btnOKInvest" runat="server" clientidmode="Static" type="button" value="Add investigation" onclick="btnOKInvest_click()" /></td></tr>
+        <tr><td></td><td><input id="btnCancel" runat="server" clientidmode="Static" type="button" value="Cancel" onclick="btnCancel_click()" /></td></tr>
+        <tr><td></td><td><uc:OPDSearch ID="OPDSearch" runat="server" /></td></tr>
+        <tr><td></td><td><input id="btnSearchOPDPOP" runat="server" clientidmode="Static" type="button" value="Search OPD" onclick="btnSearchOPDPOP_click()" /></td></tr>
+        <tr><td></td><td><input id="btnRefreshOPDPOP" runat="server" clientidmode="Static" type="button" value="Clear list" onclick="btnRefreshOPDPOP_click()" /></td></tr>
+        <tr><td>Prescriptions from</td><td><asp:TextBox ID="txtPFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Prescriptions to</td><td><asp:TextBox ID="txtPTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnSearchPres" runat="server" clientidmode="Static" type="button" value="Search prescriptions" onclick="btnSearchPres_click()" /></td></tr>
     </table>
     <p>Prescription image: <input type="file" id="filePres" /> <input type="button" value="Upload" onclick="upload()" /></p>
     <div id="divImages"></div><datalist id="dlChief"></datalist>

@@ -5,12 +5,13 @@
     function el(id) { return document.getElementById(id); }
     function int(id) { return parseInt(el(id).value || '0', 10) || 0; }
     function text(id) { var s = el(id); return s.selectedIndex > 0 ? s.options[s.selectedIndex].text : ''; }
-    function Button1_click() { list(); }
+    function Button1_click() { billList(); }
     function num(id) { return parseFloat(el(id).value || '0') || 0; }
     var items = [];   // the test grid as the session holds it (BOOPDProcItemList)
     function grid(d) {
         if (d) items = d;
         var t = 0; items.forEach(function (x) { t += x.TestAmount; }); el('txtAmount').value = t;
+        el('txtNet').value = t - num('txtDisAmt') + num('txtExtraAmt'); el('txtBalance').value = num('txtNet') - num('txtPaid');
         ObneLix.table('tblItems', items, ['TestCode', 'TestName', 'TestRate', 'Qty', 'TestAmount'], function (item, tr) {
             var i = items.indexOf(item), q = document.createElement('input'), b = document.createElement('input');
             q.size = 3; q.value = item.Qty; q.onchange = function () { ObneLix.call('ModifyTestDetails', { ColName: 'Qty', ColValue: q.value, RowIndex: i }, function () { item.Qty = +q.value; item.TestAmount = item.Qty * item.TestRate; grid(); }); };
@@ -43,9 +44,18 @@
     function load(id) {
         if (!id) return;
         ObneLix.call('GetOPDProcedureByID', { OPDProcedureID: id }, function (o) {
-            el('hdfOPDProcedureID').value = o.OPDProcedure.OPDProcedureID; el('hdfPID').value = o.Patient.PID; el('txtUHID').value = o.Patient.PRN;
-            el('txtPatientName').value = o.Patient.PatientName; el('txtRegNo').value = o.OPDProcedure.RegNo; el('txtBarcode').value = o.OPDProcedure.Barcode;
-            el('hdfReceiptID').value = o.Receipt ? o.Receipt.ReceiptID : 0; grid(o.OPDProcedureItem);
+            var b = o.OPDProcedure, p = o.Patient, r = o.Receipt || {};
+            el('hdfOPDProcedureID').value = b.OPDProcedureID; el('hdfPID').value = p.PID; el('txtUHID').value = p.PRN;
+            el('txtPatientName').value = p.PatientName; el('txtRegNo').value = b.RegNo; el('txtBarcode').value = b.Barcode; el('lblBarcode').textContent = b.Barcode;
+            el('hdfReceiptID').value = r.ReceiptID || 0; el('txtDate').value = b.OPDProcedureDate;
+            ['BillTypeID:ddlBillType', 'OPDProcedureAgeY:txtYear', 'OPDProcedureAgeM:txtMonth', 'OPDProcedureAgeD:txtDay', 'OPDProcedureType:ddlOPDProcedure', 'DoctorID:ddlDoctor',
+             'ProID:ddlPro', 'PatientType:ddlPType', 'SampleID:ddlSample', 'SampleFrom:txtSampleFrom', 'PanelID:ddlPanel', 'FileNo:txtFileNo', 'DisByID:ddlDiscBy', 'DisPer:txtDisPer',
+             'DisAmt:txtDisAmt', 'ExtraByID:ddlExtraBy', 'ExtraAmt:txtExtraAmt', 'Paymode:ddlPayMode', 'RegID:hdfRegID', 'RegType:ddlEntryType'].forEach(function (m) { m = m.split(':'); el(m[1]).value = b[m[0]]; });
+            ['IsSMS', 'IsEmail', 'IsPost', 'IsInsta', 'IsPrint'].forEach(function (c) { el('chk' + c).checked = b[c]; });
+            ['Sex:ddlSex', 'Mobile1:txtMobile', 'EmailID:txtEmail', 'AreaID:ddlArea', 'Address:txtAddress', 'DOB:hdfDOB'].forEach(function (m) { m = m.split(':'); el(m[1]).value = p[m[0]]; });
+            Array.prototype.forEach.call(el('ddlPInitial').options, function (op, k) { if (op.text == p.PInitial) el('ddlPInitial').selectedIndex = k; });
+            ['Paid:txtPaid', 'RefNo:txtRefNo', 'RefDate:txtRefDate', 'RefAmount:txtRefAmount', 'BankId:ddlBank', 'Branch:txtBranch'].forEach(function (m) { m = m.split(':'); el(m[1]).value = r[m[0]] == null ? '' : r[m[0]]; });
+            grid(o.OPDProcedureItem);
         });
     }
     function search() {
@@ -53,7 +63,7 @@
         var a = by == 'GetOPDProcedureIDByBarcode' ? { Barcode: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value } : { RegNo: int('txtSearchNo'), OPDProcedureDate: el('txtDate').value };
         ObneLix.call(by, a, load);
     }
-    function list() {
+    function billList() {
         ObneLix.call('GetOPDProcedureListByDate', { FDate: el('txtFrom').value, TDate: el('txtTo').value }, function (d) {
             ObneLix.table('tblList', d, ['RegNo', 'Barcode', 'Patient', 'Doctor', 'OPDProcedureAmount'], function (item, tr) { tr.onclick = function () { load(item.OPDProcedureID); }; });
         });
@@ -61,80 +71,83 @@
     function btnCancelOPDProcedure_click() { ObneLix.call('CancelOPDProcedure', { OPDProcedureID: int('hdfOPDProcedureID'), Remark: el('txtCancelRemark').value }, alertify.log); }
     function btnDelete_click() { btnCancelOPDProcedure_click(); }
     function btnPrint_click() { ObneLix.call(el('chkDeptSlip').checked ? 'PrintOPDProcedureDeptSlip' : 'PrintOPDProcedureReceipt', { ID: int('hdfOPDProcedureID') }, ObneLix.print); }
-    window.addEventListener('load', function () { ['txtFDate', 'txtTDate', 'txtFrom', 'txtTo', 'txtUFDate', 'txtUTDate', 'txtIFDate', 'txtITDate'].forEach(function (id) { el(id).value = el('txtDate').value; }); });
+    window.addEventListener('load', function () {
+        ['txtFDate', 'txtTDate', 'txtFrom', 'txtTo', 'txtUFDate', 'txtUTDate', 'txtIFDate', 'txtITDate'].forEach(function (id) { el(id).value = el('txtDate').value; });
+        ['txtDisAmt', 'txtExtraAmt', 'txtPaid'].forEach(function (id) { el(id).onchange = function () { grid(); }; });
+    });
 
 </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfOPDProcedureID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfDOB" runat="server" ClientIDMode="Static" Value="0" />
     <table>
-        <tr><td>hdfRegID</td><td><asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfOPDProcedureID</td><td><asp:HiddenField ID="hdfOPDProcedureID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfReceiptID</td><td><asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>ddlBillType</td><td><asp:DropDownList ID="ddlBillType" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtUHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlEntryType</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static"><asp:ListItem Value="0" Text="--Select--" /><asp:ListItem Value="1" Text="IPD" /><asp:ListItem Value="2" Text="OPD" /></asp:DropDownList></td></tr>
-        <tr><td>txtSearchNo</td><td><asp:TextBox ID="txtSearchNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPInitial</td><td><asp:DropDownList ID="ddlPInitial" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlOPDProcedure</td><td><asp:DropDownList ID="ddlOPDProcedure" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtYear</td><td><asp:TextBox ID="txtYear" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfDOB</td><td><asp:HiddenField ID="hdfDOB" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtMonth</td><td><asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDay</td><td><asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlSex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static"><asp:ListItem Value="" Text="--Select--" /><asp:ListItem Text="Male" /><asp:ListItem Text="Female" /><asp:ListItem Text="Other" /></asp:DropDownList></td></tr>
-        <tr><td>ddlDoctor</td><td><asp:DropDownList ID="ddlDoctor" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPro</td><td><asp:DropDownList ID="ddlPro" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPType</td><td><asp:DropDownList ID="ddlPType" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtMobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtEmail</td><td><asp:TextBox ID="txtEmail" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlArea</td><td><asp:DropDownList ID="ddlArea" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtAddress</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlSample</td><td><asp:DropDownList ID="ddlSample" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtSampleFrom</td><td><asp:TextBox ID="txtSampleFrom" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPanel</td><td><asp:DropDownList ID="ddlPanel" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtFileNo</td><td><asp:TextBox ID="txtFileNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlDepartment</td><td><asp:DropDownList ID="ddlDepartment" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBarcode</td><td><asp:TextBox ID="txtBarcode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtAmount</td><td><asp:TextBox ID="txtAmount" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlExtraBy</td><td><asp:DropDownList ID="ddlExtraBy" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtExtraAmt</td><td><asp:TextBox ID="txtExtraAmt" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlDiscBy</td><td><asp:DropDownList ID="ddlDiscBy" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDisPer</td><td><asp:TextBox ID="txtDisPer" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDisAmt</td><td><asp:TextBox ID="txtDisAmt" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtNet</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBalance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
-        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
-        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
-        <tr><td>chkMoveAllColumns</td><td><asp:CheckBox ID="chkMoveAllColumns" runat="server" ClientIDMode="Static" Text="MoveAllColumns" /></td></tr>
-        <tr><td>chkReceipt</td><td><asp:CheckBox ID="chkReceipt" runat="server" ClientIDMode="Static" Text="Receipt" /></td></tr>
-        <tr><td>chkDeptSlip</td><td><asp:CheckBox ID="chkDeptSlip" runat="server" ClientIDMode="Static" Text="DeptSlip" /></td></tr>
-        <tr><td>chkIsSMS</td><td><asp:CheckBox ID="chkIsSMS" runat="server" ClientIDMode="Static" Text="IsSMS" /></td></tr>
-        <tr><td>chkIsEmail</td><td><asp:CheckBox ID="chkIsEmail" runat="server" ClientIDMode="Static" Text="IsEmail" /></td></tr>
-        <tr><td>chkIsPost</td><td><asp:CheckBox ID="chkIsPost" runat="server" ClientIDMode="Static" Text="IsPost" /></td></tr>
-        <tr><td>chkIsInsta</td><td><asp:CheckBox ID="chkIsInsta" runat="server" ClientIDMode="Static" Text="IsInsta" /></td></tr>
-        <tr><td>chkIsPrint</td><td><asp:CheckBox ID="chkIsPrint" runat="server" ClientIDMode="Static" Text="IsPrint" /></td></tr>
-        <tr><td>lblBarcode</td><td><span id="lblBarcode" runat="server" clientidmode="Static"></span></td></tr>
-        <tr><td>paymentuc1</td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
-        <tr><td>Button1</td><td><input id="Button1" runat="server" clientidmode="Static" type="button" value="ton1" onclick="Button1_click()" /></td></tr>
-        <tr><td>txtFDate</td><td><asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTDate</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtFrom</td><td><asp:TextBox ID="txtFrom" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTo</td><td><asp:TextBox ID="txtTo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtCancelRemark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnCancelOPDProcedure</td><td><input id="btnCancelOPDProcedure" runat="server" clientidmode="Static" type="button" value="CancelOPDProcedure" onclick="btnCancelOPDProcedure_click()" /></td></tr>
-        <tr><td>txtUFDate</td><td><asp:TextBox ID="txtUFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtUTDate</td><td><asp:TextBox ID="txtUTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtIFDate</td><td><asp:TextBox ID="txtIFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtITDate</td><td><asp:TextBox ID="txtITDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Bill series</td><td><asp:DropDownList ID="ddlBillType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reg. no</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Date</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID</td><td><asp:TextBox ID="txtUHID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Entry type</td><td><asp:DropDownList ID="ddlEntryType" runat="server" ClientIDMode="Static"><asp:ListItem Value="0" Text="--Select--" /><asp:ListItem Value="1" Text="IPD" /><asp:ListItem Value="2" Text="OPD" /></asp:DropDownList></td></tr>
+        <tr><td>Search no</td><td><asp:TextBox ID="txtSearchNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Title</td><td><asp:DropDownList ID="ddlPInitial" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Procedure type</td><td><asp:DropDownList ID="ddlOPDProcedure" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age (years)</td><td><asp:TextBox ID="txtYear" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age (months)</td><td><asp:TextBox ID="txtMonth" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age (days)</td><td><asp:TextBox ID="txtDay" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sex</td><td><asp:DropDownList ID="ddlSex" runat="server" ClientIDMode="Static"><asp:ListItem Value="" Text="--Select--" /><asp:ListItem Text="Male" /><asp:ListItem Text="Female" /><asp:ListItem Text="Other" /></asp:DropDownList></td></tr>
+        <tr><td>Doctor</td><td><asp:DropDownList ID="ddlDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>PRO</td><td><asp:DropDownList ID="ddlPro" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient type</td><td><asp:DropDownList ID="ddlPType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Mobile</td><td><asp:TextBox ID="txtMobile" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Email</td><td><asp:TextBox ID="txtEmail" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Area</td><td><asp:DropDownList ID="ddlArea" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Address</td><td><asp:TextBox ID="txtAddress" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sample</td><td><asp:DropDownList ID="ddlSample" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sample from</td><td><asp:TextBox ID="txtSampleFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Panel</td><td><asp:DropDownList ID="ddlPanel" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>File no</td><td><asp:TextBox ID="txtFileNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Department</td><td><asp:DropDownList ID="ddlDepartment" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Barcode</td><td><asp:TextBox ID="txtBarcode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Amount</td><td><asp:TextBox ID="txtAmount" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Extra by</td><td><asp:DropDownList ID="ddlExtraBy" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Extra amount</td><td><asp:TextBox ID="txtExtraAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Discount by</td><td><asp:DropDownList ID="ddlDiscBy" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Discount %</td><td><asp:TextBox ID="txtDisPer" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Discount amount</td><td><asp:TextBox ID="txtDisAmt" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Net</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Balance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Pay mode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Paid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td></td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td></td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkMoveAllColumns" runat="server" ClientIDMode="Static" Text="Move all columns" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkReceipt" runat="server" ClientIDMode="Static" Text="Receipt" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkDeptSlip" runat="server" ClientIDMode="Static" Text="Dept. slip" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsSMS" runat="server" ClientIDMode="Static" Text="SMS" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsEmail" runat="server" ClientIDMode="Static" Text="Email" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsPost" runat="server" ClientIDMode="Static" Text="Post" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsInsta" runat="server" ClientIDMode="Static" Text="Insta" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsPrint" runat="server" ClientIDMode="Static" Text="Print" /></td></tr>
+        <tr><td></td><td><span id="lblBarcode" runat="server" clientidmode="Static"></span></td></tr>
+        <tr><td></td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
+        <tr><td></td><td><input id="Button1" runat="server" clientidmode="Static" type="button" value="Bill list" onclick="Button1_click()" /></td></tr>
+        <tr><td>From</td><td><asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>To</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Bills from</td><td><asp:TextBox ID="txtFrom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Bills to</td><td><asp:TextBox ID="txtTo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Cancel remark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnCancelOPDProcedure" runat="server" clientidmode="Static" type="button" value="Cancel bill" onclick="btnCancelOPDProcedure_click()" /></td></tr>
+        <tr><td>UHID from</td><td><asp:TextBox ID="txtUFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID to</td><td><asp:TextBox ID="txtUTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>OPD/IPD from</td><td><asp:TextBox ID="txtIFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>OPD/IPD to</td><td><asp:TextBox ID="txtITDate" runat="server" ClientIDMode="Static" /></td></tr>
     </table>
     <p>Test code <input id="txtTestCode" type="text" /> <input type="button" value="Add test" onclick="addTest()" />
-       Search by <select id="selSearchBy"><option>RegNo</option><option>Barcode</option></select> <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="list()" /></p>
+       Search by <select id="selSearchBy"><option>RegNo</option><option>Barcode</option></select> <input type="button" value="Find" onclick="search()" /> <input type="button" value="List" onclick="billList()" /></p>
     <table id="tblItems" border="1"></table>
     <table id="tblList" border="1"></table>
 </asp:Content>

@@ -10,20 +10,20 @@ function btnSave_click() { alertify.log("Patient payment is taken on the OPD scr
 </script></head>
 <body><form id="form1" runat="server">
     <table>
-        <tr><td>txtOPDNo</td><td><asp:TextBox ID="txtOPDNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatientID</td><td><asp:TextBox ID="txtPatientID" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlDisease</td><td><asp:DropDownList ID="ddlDisease" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtConsultant</td><td><asp:TextBox ID="txtConsultant" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlFeeType</td><td><asp:DropDownList ID="ddlFeeType" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtCharges</td><td><asp:TextBox ID="txtCharges" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBalance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>CheckBox1</td><td><asp:CheckBox ID="CheckBox1" runat="server" ClientIDMode="Static" Text="ckBox1" /></td></tr>
-        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
-        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
-        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
+        <tr><td>OPD no</td><td><asp:TextBox ID="txtOPDNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Date</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID</td><td><asp:TextBox ID="txtPatientID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Disease</td><td><asp:DropDownList ID="ddlDisease" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Consultant</td><td><asp:TextBox ID="txtConsultant" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Fee type</td><td><asp:DropDownList ID="ddlFeeType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Pay mode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Charges</td><td><asp:TextBox ID="txtCharges" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Paid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Balance</td><td><asp:TextBox ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="CheckBox1" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td></td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td></td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
     </table>
 </form></body></html>

@@ -53,42 +53,42 @@
 </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfReceiptKey" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfModal" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfSearch" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfSearchR" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfSearchRID" runat="server" ClientIDMode="Static" Value="0" />
     <table>
-        <tr><td>hdfRegID</td><td><asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfReceiptID</td><td><asp:HiddenField ID="hdfReceiptID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfReceiptKey</td><td><asp:HiddenField ID="hdfReceiptKey" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtReceiptNo</td><td><asp:TextBox ID="txtReceiptNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlEntryMode</td><td><asp:DropDownList ID="ddlEntryMode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlDept</td><td><asp:DropDownList ID="ddlDept" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRegDate</td><td><asp:TextBox ID="txtRegDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlReceiptType</td><td><asp:DropDownList ID="ddlReceiptType" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPRN</td><td><asp:TextBox ID="txtPRN" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPAgeSex</td><td><asp:TextBox ID="txtPAgeSex" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDoctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDRoom</td><td><asp:TextBox ID="txtDRoom" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPayable</td><td><asp:TextBox ID="txtPayable" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPaid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" onchange="el('txtBalance').textContent = readReceipt().Balance" /></td></tr>
-        <tr><td>txtBalance</td><td><asp:Label ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
-        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
-        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
-        <tr><td>hdfModal</td><td><asp:HiddenField ID="hdfModal" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>Receipt no</td><td><asp:TextBox ID="txtReceiptNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Date</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Entry mode</td><td><asp:DropDownList ID="ddlEntryMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Department</td><td><asp:DropDownList ID="ddlDept" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reg. no</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reg. date</td><td><asp:TextBox ID="txtRegDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Receipt type</td><td><asp:DropDownList ID="ddlReceiptType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID</td><td><asp:TextBox ID="txtPRN" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age / sex</td><td><asp:TextBox ID="txtPAgeSex" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Doctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Room</td><td><asp:TextBox ID="txtDRoom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Payable</td><td><asp:TextBox ID="txtPayable" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Pay mode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Paid</td><td><asp:TextBox ID="txtPaid" runat="server" ClientIDMode="Static" onchange="el('txtBalance').textContent = readReceipt().Balance" /></td></tr>
+        <tr><td>Balance</td><td><asp:Label ID="txtBalance" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td></td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td></td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
         <tr><td>Patients from/to</td><td><input type="button" value="Patients" onclick="showPatients()" /> <asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTDate</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfSearch</td><td><asp:HiddenField ID="hdfSearch" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfSearchR</td><td><asp:HiddenField ID="hdfSearchR" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtSFDate</td><td><asp:TextBox ID="txtSFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtSTDate</td><td><asp:TextBox ID="txtSTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfSearchRID</td><td><asp:HiddenField ID="hdfSearchRID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>paymentuc1</td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
-        <tr><td>btnOK</td><td><input id="btnOK" runat="server" clientidmode="Static" type="button" value="OK" onclick="btnOK_click()" /></td></tr>
-        <tr><td>txtCancelRemark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnCancelReceipt</td><td><input id="btnCancelReceipt" runat="server" clientidmode="Static" type="button" value="CancelReceipt" onclick="btnCancelReceipt_click()" /></td></tr>
+        <tr><td>Patients to</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Receipts from</td><td><asp:TextBox ID="txtSFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Receipts to</td><td><asp:TextBox ID="txtSTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
+        <tr><td></td><td><input id="btnOK" runat="server" clientidmode="Static" type="button" value="OK" onclick="btnOK_click()" /></td></tr>
+        <tr><td>Cancel remark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnCancelReceipt" runat="server" clientidmode="Static" type="button" value="Cancel receipt" onclick="btnCancelReceipt_click()" /></td></tr>
     </table>
     <table id="tblList" border="1"></table>
 </asp:Content>

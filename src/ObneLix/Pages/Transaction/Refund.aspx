@@ -48,45 +48,45 @@
 </script>
 </asp:Content>
 <asp:Content ContentPlaceHolderID="ContentPlaceHolder1" runat="server">
+    <asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfRefundID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfRefundKey" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfModal" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfSearch" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="HiddenField1" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="HiddenField2" runat="server" ClientIDMode="Static" Value="0" />
     <table>
-        <tr><td>hdfRegID</td><td><asp:HiddenField ID="hdfRegID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfPID</td><td><asp:HiddenField ID="hdfPID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfRefundID</td><td><asp:HiddenField ID="hdfRefundID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfRefundKey</td><td><asp:HiddenField ID="hdfRefundKey" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtRefundNo</td><td><asp:TextBox ID="txtRefundNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDate</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlEntryMode</td><td><asp:DropDownList ID="ddlEntryMode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlDept</td><td><asp:DropDownList ID="ddlDept" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRegDate</td><td><asp:TextBox ID="txtRegDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPRN</td><td><asp:TextBox ID="txtPRN" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPAgeSex</td><td><asp:TextBox ID="txtPAgeSex" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDoctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDRoom</td><td><asp:TextBox ID="txtDRoom" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlPayMode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtNet</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRefundAmount</td><td><asp:TextBox ID="txtRefundAmount" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlReason</td><td><asp:DropDownList ID="ddlReason" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDetail</td><td><asp:TextBox ID="txtDetail" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRemark</td><td><asp:TextBox ID="txtRemark" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlRefundBy</td><td><asp:DropDownList ID="ddlRefundBy" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlAuthority</td><td><asp:DropDownList ID="ddlAuthority" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnSave</td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
-        <tr><td>btnPrint</td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
-        <tr><td>btnDelete</td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
-        <tr><td>hdfModal</td><td><asp:HiddenField ID="hdfModal" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
+        <tr><td>Refund no</td><td><asp:TextBox ID="txtRefundNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Date</td><td><asp:TextBox ID="txtDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Entry mode</td><td><asp:DropDownList ID="ddlEntryMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Department</td><td><asp:DropDownList ID="ddlDept" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reg. no</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reg. date</td><td><asp:TextBox ID="txtRegDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>UHID</td><td><asp:TextBox ID="txtPRN" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Age / sex</td><td><asp:TextBox ID="txtPAgeSex" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Doctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Room</td><td><asp:TextBox ID="txtDRoom" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Pay mode</td><td><asp:DropDownList ID="ddlPayMode" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Net refundable</td><td><asp:TextBox ID="txtNet" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Refund amount</td><td><asp:TextBox ID="txtRefundAmount" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reason</td><td><asp:DropDownList ID="ddlReason" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Detail</td><td><asp:TextBox ID="txtDetail" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Remark</td><td><asp:TextBox ID="txtRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Refund by</td><td><asp:DropDownList ID="ddlRefundBy" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Authority</td><td><asp:DropDownList ID="ddlAuthority" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnSave" runat="server" clientidmode="Static" type="button" value="Save" onclick="btnSave_click()" /></td></tr>
+        <tr><td></td><td><input id="btnPrint" runat="server" clientidmode="Static" type="button" value="Print" onclick="btnPrint_click()" /></td></tr>
+        <tr><td></td><td><input id="btnDelete" runat="server" clientidmode="Static" type="button" value="Delete" onclick="btnDelete_click()" /></td></tr>
         <tr><td>Patients from/to</td><td><input type="button" value="Patients" onclick="showPatients()" /> <asp:TextBox ID="txtFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTDate</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfSearch</td><td><asp:HiddenField ID="hdfSearch" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>paymentuc1</td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
-        <tr><td>btnOK</td><td><input id="btnOK" runat="server" clientidmode="Static" type="button" value="OK" onclick="btnOK_click()" /></td></tr>
-        <tr><td>HiddenField1</td><td><asp:HiddenField ID="HiddenField1" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtRFDate</td><td><asp:TextBox ID="txtRFDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRTDate</td><td><asp:TextBox ID="txtRTDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>HiddenField2</td><td><asp:HiddenField ID="HiddenField2" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtCancelRemark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>btnCancelRefund</td><td><input id="btnCancelRefund" runat="server" clientidmode="Static" type="button" value="CancelRefund" onclick="btnCancelRefund_click()" /></td></tr>
+        <tr><td>Patients to</td><td><asp:TextBox ID="txtTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><uc:Payment ID="paymentuc1" runat="server" /></td></tr>
+        <tr><td></td><td><input id="btnOK" runat="server" clientidmode="Static" type="button" value="OK" onclick="btnOK_click()" /></td></tr>
+        <tr><td>Refunds from</td><td><asp:TextBox ID="txtRFDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Refunds to</td><td><asp:TextBox ID="txtRTDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Cancel remark</td><td><asp:TextBox ID="txtCancelRemark" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><input id="btnCancelRefund" runat="server" clientidmode="Static" type="button" value="Cancel refund" onclick="btnCancelRefund_click()" /></td></tr>
     </table>
     <table id="tblList" border="1"></table>
 </asp:Content>

@@ -59,41 +59,41 @@
 <div id="Div1" runat="server">
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:HiddenField ID="hdfCentreID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfBookingID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfLoginID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfFormID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfValidateById" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfTestGroupID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfTestID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfItemID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfIsHelp" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdffulllength" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfisdescriptive" runat="server" ClientIDMode="Static" Value="0" />
     <table>
-        <tr><td>hdfCentreID</td><td><asp:HiddenField ID="hdfCentreID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfBookingID</td><td><asp:HiddenField ID="hdfBookingID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfLoginID</td><td><asp:HiddenField ID="hdfLoginID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfFormID</td><td><asp:HiddenField ID="hdfFormID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfValidateById</td><td><asp:HiddenField ID="hdfValidateById" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfTestGroupID</td><td><asp:HiddenField ID="hdfTestGroupID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfTestID</td><td><asp:HiddenField ID="hdfTestID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfItemID</td><td><asp:HiddenField ID="hdfItemID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfIsHelp</td><td><asp:HiddenField ID="hdfIsHelp" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdffulllength</td><td><asp:HiddenField ID="hdffulllength" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfisdescriptive</td><td><asp:HiddenField ID="hdfisdescriptive" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtResultDate</td><td><asp:TextBox ID="txtResultDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTime</td><td><asp:TextBox ID="txtTime" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBookingDate</td><td><asp:TextBox ID="txtBookingDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBookingTime</td><td><asp:TextBox ID="txtBookingTime" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtCentreNo</td><td><asp:TextBox ID="txtCentreNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRecordNo</td><td><asp:TextBox ID="txtRecordNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDoctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlCellType</td><td><asp:DropDownList ID="ddlCellType" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtInfID</td><td><asp:TextBox ID="txtInfID" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtSampleDate</td><td><asp:TextBox ID="txtSampleDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>chkCaptured</td><td><asp:CheckBox ID="chkCaptured" runat="server" ClientIDMode="Static" Text="Captured" /></td></tr>
-        <tr><td>chkPOPUP</td><td><asp:CheckBox ID="chkPOPUP" runat="server" ClientIDMode="Static" Text="POPUP" /></td></tr>
-        <tr><td>btnGetCellData</td><td><asp:Button ID="btnGetCellData" runat="server" ClientIDMode="Static" Text="GetCellData" OnClientClick="btnGetCellData_click(); return false;" /></td></tr>
-        <tr><td>btnGetBioData</td><td><asp:Button ID="btnGetBioData" runat="server" ClientIDMode="Static" Text="GetBioData" OnClientClick="btnGetBioData_click(); return false;" /></td></tr>
-        <tr><td>txtChiefComplaint</td><td><asp:TextBox ID="txtChiefComplaint" runat="server" ClientIDMode="Static" list="lstComplaint" /></td></tr>
-        <tr><td>chkValidate</td><td><asp:CheckBox ID="chkValidate" runat="server" ClientIDMode="Static" Text="Validate" /></td></tr>
-        <tr><td>chksms</td><td><asp:CheckBox ID="chksms" runat="server" ClientIDMode="Static" Text="sms" /></td></tr>
-        <tr><td>btnSave</td><td><asp:Button ID="btnSave" runat="server" ClientIDMode="Static" Text="Save" OnClientClick="btnSave_click(); return false;" /></td></tr>
-        <tr><td>btnPrint</td><td><asp:Button ID="btnPrint" runat="server" ClientIDMode="Static" Text="Print" OnClientClick="btnPrint_click(); return false;" /></td></tr>
-        <tr><td>btnDelete</td><td><asp:Button ID="btnDelete" runat="server" ClientIDMode="Static" Text="Delete" OnClientClick="btnDelete_click(); return false;" /></td></tr>
-        <tr><td>btnExit</td><td><input id="btnExit" runat="server" clientidmode="Static" type="button" value="Exit" onclick="btnExit_click()" /></td></tr>
+        <tr><td>Result date</td><td><asp:TextBox ID="txtResultDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Time</td><td><asp:TextBox ID="txtTime" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Booking date</td><td><asp:TextBox ID="txtBookingDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Booking time</td><td><asp:TextBox ID="txtBookingTime" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reg. no</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Centre no</td><td><asp:TextBox ID="txtCentreNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Record no</td><td><asp:TextBox ID="txtRecordNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Doctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Cell type</td><td><asp:DropDownList ID="ddlCellType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Interface ID</td><td><asp:TextBox ID="txtInfID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sample date</td><td><asp:TextBox ID="txtSampleDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkCaptured" runat="server" ClientIDMode="Static" Text="Captured" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkPOPUP" runat="server" ClientIDMode="Static" Text="Popup" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnGetCellData" runat="server" ClientIDMode="Static" Text="Get cell data" OnClientClick="btnGetCellData_click(); return false;" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnGetBioData" runat="server" ClientIDMode="Static" Text="Get bio data" OnClientClick="btnGetBioData_click(); return false;" /></td></tr>
+        <tr><td>Chief complaint</td><td><asp:TextBox ID="txtChiefComplaint" runat="server" ClientIDMode="Static" list="lstComplaint" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkValidate" runat="server" ClientIDMode="Static" Text="Validate" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chksms" runat="server" ClientIDMode="Static" Text="SMS" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnSave" runat="server" ClientIDMode="Static" Text="Save" OnClientClick="btnSave_click(); return false;" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnPrint" runat="server" ClientIDMode="Static" Text="Print" OnClientClick="btnPrint_click(); return false;" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnDelete" runat="server" ClientIDMode="Static" Text="Delete" OnClientClick="btnDelete_click(); return false;" /></td></tr>
+        <tr><td></td><td><input id="btnExit" runat="server" clientidmode="Static" type="button" value="Exit" onclick="btnExit_click()" /></td></tr>
     </table>
     <datalist id="lstComplaint"></datalist>
     <table id="tblResult" border="1"></table>

@@ -71,44 +71,44 @@
 <div id="Div1" runat="server">
 <form id="form1" runat="server">
     <asp:ScriptManager ID="ScriptManager1" runat="server" />
+    <asp:HiddenField ID="hdfCentreID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfBookingID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfLoginID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfFormID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfValidateById" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfTestGroupID" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfTestIDPop" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfItemIDPop" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfTypeePop" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfTypee" runat="server" ClientIDMode="Static" Value="0" />
+    <asp:HiddenField ID="hdfInfIDD" runat="server" ClientIDMode="Static" Value="0" />
     <table>
-        <tr><td>hdfCentreID</td><td><asp:HiddenField ID="hdfCentreID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfBookingID</td><td><asp:HiddenField ID="hdfBookingID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfLoginID</td><td><asp:HiddenField ID="hdfLoginID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfFormID</td><td><asp:HiddenField ID="hdfFormID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfValidateById</td><td><asp:HiddenField ID="hdfValidateById" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfTestGroupID</td><td><asp:HiddenField ID="hdfTestGroupID" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtResultDate</td><td><asp:TextBox ID="txtResultDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtTime</td><td><asp:TextBox ID="txtTime" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBookingDate</td><td><asp:TextBox ID="txtBookingDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtBookingTime</td><td><asp:TextBox ID="txtBookingTime" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRegNo</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtCentreNo</td><td><asp:TextBox ID="txtCentreNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtRecordNo</td><td><asp:TextBox ID="txtRecordNo" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtPatientName</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtDoctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>ddlCellType</td><td><asp:DropDownList ID="ddlCellType" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtInfID</td><td><asp:TextBox ID="txtInfID" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>txtSampleDate</td><td><asp:TextBox ID="txtSampleDate" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>chkCaptured</td><td><asp:CheckBox ID="chkCaptured" runat="server" ClientIDMode="Static" Text="Captured" /></td></tr>
-        <tr><td>chkPOPUP</td><td><asp:CheckBox ID="chkPOPUP" runat="server" ClientIDMode="Static" Text="POPUP" /></td></tr>
-        <tr><td>btnGetCellData</td><td><asp:Button ID="btnGetCellData" runat="server" ClientIDMode="Static" Text="GetCellData" OnClientClick="btnGetCellData_click(); return false;" /></td></tr>
-        <tr><td>btnGetBioData</td><td><asp:Button ID="btnGetBioData" runat="server" ClientIDMode="Static" Text="GetBioData" OnClientClick="btnGetBioData_click(); return false;" /></td></tr>
-        <tr><td>chkValidate</td><td><asp:CheckBox ID="chkValidate" runat="server" ClientIDMode="Static" Text="Validate" /></td></tr>
-        <tr><td>chksms</td><td><asp:CheckBox ID="chksms" runat="server" ClientIDMode="Static" Text="sms" /></td></tr>
-        <tr><td>btnSave</td><td><asp:Button ID="btnSave" runat="server" ClientIDMode="Static" Text="Save" OnClientClick="btnSave_click(); return false;" /></td></tr>
-        <tr><td>btnPrint</td><td><asp:Button ID="btnPrint" runat="server" ClientIDMode="Static" Text="Print" OnClientClick="btnPrint_click(); return false;" /></td></tr>
-        <tr><td>btnDelete</td><td><asp:Button ID="btnDelete" runat="server" ClientIDMode="Static" Text="Delete" OnClientClick="btnDelete_click(); return false;" /></td></tr>
-        <tr><td>btnExit</td><td><input id="btnExit" runat="server" clientidmode="Static" type="button" value="Exit" onclick="btnExit_click()" /></td></tr>
-        <tr><td>hdfTestIDPop</td><td><asp:HiddenField ID="hdfTestIDPop" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfItemIDPop</td><td><asp:HiddenField ID="hdfItemIDPop" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfTypeePop</td><td><asp:HiddenField ID="hdfTypeePop" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtTestHelp</td><td><asp:TextBox ID="txtTestHelp" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>chkIsFullLength</td><td><asp:CheckBox ID="chkIsFullLength" runat="server" ClientIDMode="Static" Text="IsFullLength" /></td></tr>
-        <tr><td>txtHelpInsert</td><td><asp:TextBox ID="txtHelpInsert" runat="server" ClientIDMode="Static" /></td></tr>
-        <tr><td>hdfTypee</td><td><asp:HiddenField ID="hdfTypee" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>hdfInfIDD</td><td><asp:HiddenField ID="hdfInfIDD" runat="server" ClientIDMode="Static" Value="0" /></td></tr>
-        <tr><td>txtInfIDD</td><td><asp:TextBox ID="txtInfIDD" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Result date</td><td><asp:TextBox ID="txtResultDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Time</td><td><asp:TextBox ID="txtTime" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Booking date</td><td><asp:TextBox ID="txtBookingDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Booking time</td><td><asp:TextBox ID="txtBookingTime" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Reg. no</td><td><asp:TextBox ID="txtRegNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Centre no</td><td><asp:TextBox ID="txtCentreNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Record no</td><td><asp:TextBox ID="txtRecordNo" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Patient</td><td><asp:TextBox ID="txtPatientName" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Doctor</td><td><asp:TextBox ID="txtDoctor" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Cell type</td><td><asp:DropDownList ID="ddlCellType" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Interface ID</td><td><asp:TextBox ID="txtInfID" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Sample date</td><td><asp:TextBox ID="txtSampleDate" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkCaptured" runat="server" ClientIDMode="Static" Text="Captured" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkPOPUP" runat="server" ClientIDMode="Static" Text="Popup" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnGetCellData" runat="server" ClientIDMode="Static" Text="Get cell data" OnClientClick="btnGetCellData_click(); return false;" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnGetBioData" runat="server" ClientIDMode="Static" Text="Get bio data" OnClientClick="btnGetBioData_click(); return false;" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkValidate" runat="server" ClientIDMode="Static" Text="Validate" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chksms" runat="server" ClientIDMode="Static" Text="SMS" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnSave" runat="server" ClientIDMode="Static" Text="Save" OnClientClick="btnSave_click(); return false;" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnPrint" runat="server" ClientIDMode="Static" Text="Print" OnClientClick="btnPrint_click(); return false;" /></td></tr>
+        <tr><td></td><td><asp:Button ID="btnDelete" runat="server" ClientIDMode="Static" Text="Delete" OnClientClick="btnDelete_click(); return false;" /></td></tr>
+        <tr><td></td><td><input id="btnExit" runat="server" clientidmode="Static" type="button" value="Exit" onclick="btnExit_click()" /></td></tr>
+        <tr><td>Help</td><td><asp:TextBox ID="txtTestHelp" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td></td><td><asp:CheckBox ID="chkIsFullLength" runat="server" ClientIDMode="Static" Text="Full length" /></td></tr>
+        <tr><td>Help detail</td><td><asp:TextBox ID="txtHelpInsert" runat="server" ClientIDMode="Static" /></td></tr>
+        <tr><td>Interface ID</td><td><asp:TextBox ID="txtInfIDD" runat="server" ClientIDMode="Static" /></td></tr>
     </table>
     <p><input type="button" value="Previous" onclick="move('<', 'DESC')" /> <input type="button" value="Next" onclick="move('>', 'ASC')" />
        <input type="button" value="Insert help" onclick="insertHelp()" /></p>
