@@ -344,7 +344,7 @@ namespace Common
             try
             {
 
-                String now = DateTime.Now.Date.ToString("dd/MM/yyyy");
+                String now = DateTime.Now.Date.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                 return now;
 
             }
