@@ -5,8 +5,8 @@ using Security.BusinessObjects;
 namespace Common
 {
     /// <summary>
-    /// Per-user login state lives in Session; the date fields below are plain statics shared by all
-    /// users.
+    /// Per-user login state lives in Session, and so do FromDate and ToDate; NRFDate and NRTDate
+    /// are plain statics shared by all users.
     /// </summary>
     public static class GlobalProperties
     {
@@ -38,21 +38,25 @@ namespace Common
 
         public static System.DateTime NRTDate { get; set; }
 
-        /// <summary>
-        /// Static field: a FromDate set by one user replaces it for every other user.
-        /// </summary>
-        private static System.DateTime _fromDate;   
-        public static System.DateTime FromDate
+        private static System.DateTime GetSessionDate(string key)
         {
-            get { return _fromDate; }
-            set { _fromDate = value; }
+            object value = HttpContext.Current.Session[key];
+            return value == null ? default(System.DateTime) : (System.DateTime)value;
         }
 
-        private static System.DateTime _toDate;
+        /// <summary>
+        /// FromDate is stored in Session, so each user keeps their own value.
+        /// </summary>
+        public static System.DateTime FromDate
+        {
+            get { return GetSessionDate("FromDate"); }
+            set { HttpContext.Current.Session["FromDate"] = value; }
+        }
+
         public static System.DateTime ToDate
         {
-            get { return _toDate; }
-            set { _toDate = value; }
+            get { return GetSessionDate("ToDate"); }
+            set { HttpContext.Current.Session["ToDate"] = value; }
         }
     }
 }
