@@ -650,9 +650,9 @@ namespace Masters.DataAccessLayer
                     // Dates are written back as dd/MM/yyyy so they round-trip through the
                     // ParseExact calls in Add and Update.
                     oBObj.Booking.BookingDate = Convert.ToDateTime(ds.Tables[0].Rows[0]["BookingDate"]).ToString("dd/MM/yyyy");
-                    // "hh" is the 12-hour clock with no AM/PM marker. For example, 14:30 is stored
-                    // as "02:30".
-                    oBObj.Booking.BookingTime = Convert.ToDateTime(ds.Tables[0].Rows[0]["BookingTime"]).ToString("hh:mm");
+                    // "HH" is the 24-hour clock. For example, 14:30 is stored
+                    // as "14:30".
+                    oBObj.Booking.BookingTime = Convert.ToDateTime(ds.Tables[0].Rows[0]["BookingTime"]).ToString("HH:mm");
                     oBObj.Booking.BillTypeID = Convert.ToInt32(ds.Tables[0].Rows[0]["BillTypeID"]);
                     oBObj.Booking.SessionID = Convert.ToInt32(ds.Tables[0].Rows[0]["SessionID"]);
                     oBObj.Booking.RegNo = Convert.ToInt64(ds.Tables[0].Rows[0]["RegNo"]);
@@ -735,7 +735,7 @@ namespace Masters.DataAccessLayer
                         oBObj.Receipt.ReceiptKey = Convert.ToInt32(ds.Tables[2].Rows[0]["ReceiptKey"]);
                         oBObj.Receipt.ReceiptNo = ds.Tables[2].Rows[0]["ReceiptNo"].ToString();
                         oBObj.Receipt.ReceiptDate = Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptDate"]).ToString("dd/MM/yyyy");
-                        oBObj.Receipt.ReceiptTime = Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptTime"]).ToString("hh:mm");
+                        oBObj.Receipt.ReceiptTime = Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptTime"]).ToString("HH:mm");
                         oBObj.Receipt.ReceiptType = ds.Tables[2].Rows[0]["ReceiptType"].ToString();
                         oBObj.Receipt.EntryMode = ds.Tables[2].Rows[0]["EntryMode"].ToString();
                         oBObj.Receipt.DeptID = Convert.ToInt32(ds.Tables[2].Rows[0]["DeptID"]);
@@ -759,7 +759,7 @@ namespace Masters.DataAccessLayer
                     // Table 3 is assumed to have a row whenever table 0 does. An empty table
                     // throws IndexOutOfRangeException.
                     oBObj.Patient.PID = Convert.ToInt32(ds.Tables[3].Rows[0]["PID"]);
-                    oBObj.Patient.RTime = Convert.ToDateTime(ds.Tables[3].Rows[0]["RTime"]).ToString("hh:mm");
+                    oBObj.Patient.RTime = Convert.ToDateTime(ds.Tables[3].Rows[0]["RTime"]).ToString("HH:mm");
                     oBObj.Patient.Dated = Convert.ToDateTime(ds.Tables[3].Rows[0]["Dated"]).ToString("dd/MM/yyyy");
                     oBObj.Patient.PRN = ds.Tables[3].Rows[0]["PRN"].ToString();
                     oBObj.Patient.PInitial = ds.Tables[3].Rows[0]["PInitial"].ToString();
