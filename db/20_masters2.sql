@@ -663,7 +663,7 @@ END$$
 DROP PROCEDURE IF EXISTS usp_MASTERS_GetShiftDetailsByDoctorId$$
 CREATE PROCEDURE usp_MASTERS_GetShiftDetailsByDoctorId(IN DoctorId INT)
 BEGIN
-  SELECT s.DayId, s.IsDayOff, IFNULL(s.ShiftFrom,'') AS ShiftFrom, IFNULL(s.ShiftTo,'') AS ShiftTo, s.ShiftCharges
+  SELECT s.ShiftId, s.DayId, s.IsDayOff, IFNULL(s.ShiftFrom,'') AS ShiftFrom, IFNULL(s.ShiftTo,'') AS ShiftTo, s.ShiftCharges
   FROM tbDoctorShift s WHERE s.DoctorId=DoctorId ORDER BY s.ShiftId, s.DayId;
 END$$
 

@@ -239,6 +239,7 @@ namespace Masters.DataAccessLayer
                 while (objSqlDataReader.Read())
                 {
                     objBODoctorShiftt = new BODoctorShift();
+                    objBODoctorShiftt.ShiftId = Convert.ToInt32(objSqlDataReader["ShiftId"]);
 
                     objBODoctorShiftt.DayId = Convert.ToInt32(objSqlDataReader["DayId"]);
                     objBODoctorShiftt.IsDayOff = Convert.ToBoolean(objSqlDataReader["IsDayOff"]);
