@@ -93,15 +93,15 @@ namespace Masters.DataAccessLayer
                     // 1 Jan 1900 is treated as "no date" and shown as an empty string. This
                     // round-trips with Add and Update, which send an empty string when there is no
                     // date. A NULL DOB makes Convert.ToDateTime throw.
-                    if (("01/01/1900") == (Convert.ToDateTime(dr["DOB"]).ToString("dd/MM/yyyy")))
+                    if (("01/01/1900") == (Convert.ToDateTime(dr["DOB"]).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)))
                         oBObj.DOB = "";
                     else
-                        oBObj.DOB = Convert.ToDateTime(dr["DOB"]).ToString("dd/MM/yyyy");
+                        oBObj.DOB = Convert.ToDateTime(dr["DOB"]).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
-                    if (("01/01/1900") == (Convert.ToDateTime(dr["DOJ"]).ToString("dd/MM/yyyy")))
+                    if (("01/01/1900") == (Convert.ToDateTime(dr["DOJ"]).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)))
                         oBObj.DOJ = "";
                     else
-                        oBObj.DOJ = Convert.ToDateTime(dr["DOJ"]).ToString("dd/MM/yyyy");
+                        oBObj.DOJ = Convert.ToDateTime(dr["DOJ"]).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
 
                     oBObj.IsLock = Convert.ToBoolean(dr["IsLock"]);
                 }
