@@ -644,9 +644,8 @@ namespace Masters.DataAccessLayer
                     list.IPD.IPDID = Convert.ToInt32(ds.Tables[0].Rows[0]["IPDID"]);
                     list.IPD.IPDNo = ds.Tables[0].Rows[0]["IPDNo"].ToString();
                     list.IPD.IPDDate = System.Convert.ToDateTime(ds.Tables[0].Rows[0]["IPDDate"]).ToString("dd/MM/yyyy");
-                    // "hh" is a 12-hour clock with no AM/PM marker, so 14:30 comes back as
-                    // "02:30".
-                    list.IPD.IPDTime = System.Convert.ToDateTime(ds.Tables[0].Rows[0]["IPDTime"]).ToString("hh:mm");
+                    // "HH" is a 24-hour clock, so 14:30 comes back as "14:30".
+                    list.IPD.IPDTime = System.Convert.ToDateTime(ds.Tables[0].Rows[0]["IPDTime"]).ToString("HH:mm");
                     list.IPD.PID = Convert.ToInt32(ds.Tables[0].Rows[0]["PID"]);
                     list.IPD.AgeY = Convert.ToInt32(ds.Tables[0].Rows[0]["AgeY"]);
                     list.IPD.AgeM = Convert.ToInt32(ds.Tables[0].Rows[0]["AgeM"]);
@@ -688,7 +687,7 @@ namespace Masters.DataAccessLayer
                     // table 0 does.
                     list.Patient.PID = Convert.ToInt32(ds.Tables[1].Rows[0]["PID"]);
 
-                    list.Patient.RTime = System.Convert.ToDateTime(ds.Tables[1].Rows[0]["RTime"]).ToString("hh:mm");
+                    list.Patient.RTime = System.Convert.ToDateTime(ds.Tables[1].Rows[0]["RTime"]).ToString("HH:mm");
                     list.Patient.Dated = System.Convert.ToDateTime(ds.Tables[1].Rows[0]["Dated"]).ToString("dd/MM/yyyy");
                     list.Patient.PRN = ds.Tables[1].Rows[0]["PRN"].ToString();
                     list.Patient.PInitial = ds.Tables[1].Rows[0]["PInitial"].ToString();
@@ -730,7 +729,7 @@ namespace Masters.DataAccessLayer
                             list.Receipt.ReceiptKey = System.Convert.ToInt32(ds.Tables[2].Rows[0]["ReceiptKey"]);
                             list.Receipt.ReceiptNo = ds.Tables[2].Rows[0]["ReceiptNo"].ToString();
                             list.Receipt.ReceiptDate = System.Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptDate"]).ToString("dd/MM/yyyy");
-                            list.Receipt.ReceiptTime = System.Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptTime"]).ToString("hh:mm");
+                            list.Receipt.ReceiptTime = System.Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptTime"]).ToString("HH:mm");
                             list.Receipt.ReceiptType = ds.Tables[2].Rows[0]["ReceiptType"].ToString();
                             list.Receipt.EntryMode = ds.Tables[2].Rows[0]["EntryMode"].ToString();
                             list.Receipt.DeptID = Convert.ToInt32(ds.Tables[2].Rows[0]["DeptID"]);
