@@ -407,9 +407,8 @@ namespace Masters.DataAccessLayer
                          // Charge dates use "dd/MMM/yyyy" with a month name (e.g. 05/Mar/2024), a
                          // different format from the bill dates.
                          oPCharge.Dated = Convert.ToDateTime(ds.Tables[2].Rows[i]["Dated"]).ToString("dd/MMM/yyyy");
-                         // "hh" is a 12-hour clock with no AM/PM marker, so 14:30 and 02:30 both
-                         // show as "02:30".
-                         oPCharge.Timed = Convert.ToDateTime(ds.Tables[2].Rows[i]["Timed"]).ToString("hh:mm");
+                         // "HH" is a 24-hour clock, so 14:30 and 02:30 stay distinct.
+                         oPCharge.Timed = Convert.ToDateTime(ds.Tables[2].Rows[i]["Timed"]).ToString("HH:mm");
                          oPCharge.Rate = Convert.ToDouble(ds.Tables[2].Rows[i]["Rate"]);
                          oPCharge.Qty = Convert.ToInt32(ds.Tables[2].Rows[i]["Qty"]);
                          oPCharge.Amt = Convert.ToDouble(ds.Tables[2].Rows[i]["Amt"]);
