@@ -604,8 +604,8 @@ namespace Masters.DataAccessLayer
 
                     oBObj.Patient = new BusinessObjects.BOPatient();
                     oBObj.Patient.PID = Convert.ToInt32(oDS.Tables[1].Rows[0]["PID"]);
-                    // "hh" is a 12-hour clock with no AM/PM marker, so 14:30 is shown as "02:30".
-                    oBObj.Patient.RTime = Convert.ToDateTime(oDS.Tables[1].Rows[0]["RTime"]).ToString("hh:mm");
+                    // "HH" is a 24-hour clock, so 14:30 is shown as "14:30".
+                    oBObj.Patient.RTime = Convert.ToDateTime(oDS.Tables[1].Rows[0]["RTime"]).ToString("HH:mm");
                     oBObj.Patient.Dated = Convert.ToDateTime(oDS.Tables[1].Rows[0]["Dated"]).ToString("dd/MM/yyyy");
                     oBObj.Patient.PRN = Convert.ToString(oDS.Tables[1].Rows[0]["PRN"]);
                     oBObj.Patient.PInitial = Convert.ToString(oDS.Tables[1].Rows[0]["PInitial"]);
@@ -645,7 +645,7 @@ namespace Masters.DataAccessLayer
                         oBObj.Receipt.ReceiptNo = Convert.ToString(oDS.Tables[2].Rows[0]["ReceiptNo"]);
 
                         oBObj.Receipt.ReceiptDate =Convert.ToDateTime(oDS.Tables[2].Rows[0]["ReceiptDate"]).ToString("dd/MM/yyyy");
-                        oBObj.Receipt.ReceiptTime = Convert.ToDateTime(oDS.Tables[2].Rows[0]["ReceiptTime"]).ToString("hh:mm");
+                        oBObj.Receipt.ReceiptTime = Convert.ToDateTime(oDS.Tables[2].Rows[0]["ReceiptTime"]).ToString("HH:mm");
                         oBObj.Receipt.ReceiptType = Convert.ToString(oDS.Tables[2].Rows[0]["ReceiptType"]);
                         oBObj.Receipt.EntryMode = Convert.ToString(oDS.Tables[2].Rows[0]["EntryMode"]);
                         oBObj.Receipt.DeptID = Convert.ToInt32(oDS.Tables[2].Rows[0]["DeptID"]);
