@@ -639,9 +639,9 @@ namespace Masters.DataAccessLayer
                     // Dates come back as dd/MM/yyyy strings, the same format that Add and Update
                     // parse. This lets a loaded object be saved again without conversion.
                     OPDProcObject.OPDProcedure.OPDProcedureDate = Convert.ToDateTime(ds.Tables[0].Rows[0]["OPDProcedureDate"]).ToString("dd/MM/yyyy");
-                    // The "hh" pattern gives a 12-hour clock with no AM/PM marker, so 14:30 is
-                    // read back as "02:30".
-                    OPDProcObject.OPDProcedure.OPDProcedureTime = Convert.ToDateTime(ds.Tables[0].Rows[0]["OPDProcedureTime"]).ToString("hh:mm");
+                    // The "HH" pattern gives a 24-hour clock, so 14:30 is
+                    // read back as "14:30".
+                    OPDProcObject.OPDProcedure.OPDProcedureTime = Convert.ToDateTime(ds.Tables[0].Rows[0]["OPDProcedureTime"]).ToString("HH:mm");
                     OPDProcObject.OPDProcedure.BillTypeID = Convert.ToInt32(ds.Tables[0].Rows[0]["BillTypeID"]);
                     OPDProcObject.OPDProcedure.SessionID = Convert.ToInt32(ds.Tables[0].Rows[0]["SessionID"]);
                     OPDProcObject.OPDProcedure.RegNo = Convert.ToInt64(ds.Tables[0].Rows[0]["RegNo"]);
@@ -730,7 +730,7 @@ namespace Masters.DataAccessLayer
                         OPDProcObject.Receipt.ReceiptKey = Convert.ToInt32(ds.Tables[2].Rows[0]["ReceiptKey"]);
                         OPDProcObject.Receipt.ReceiptNo = ds.Tables[2].Rows[0]["ReceiptNo"].ToString();
                         OPDProcObject.Receipt.ReceiptDate = Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptDate"]).ToString("dd/MM/yyyy");
-                        OPDProcObject.Receipt.ReceiptTime = Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptTime"]).ToString("hh:mm");
+                        OPDProcObject.Receipt.ReceiptTime = Convert.ToDateTime(ds.Tables[2].Rows[0]["ReceiptTime"]).ToString("HH:mm");
                         OPDProcObject.Receipt.ReceiptType = ds.Tables[2].Rows[0]["ReceiptType"].ToString();
                         OPDProcObject.Receipt.EntryMode = ds.Tables[2].Rows[0]["EntryMode"].ToString();
                         OPDProcObject.Receipt.DeptID = Convert.ToInt32(ds.Tables[2].Rows[0]["DeptID"]);
@@ -754,7 +754,7 @@ namespace Masters.DataAccessLayer
                     // Tables 3 and 4 are read without a row check, so a procedure with no patient
                     // row throws here.
                     OPDProcObject.Patient.PID = Convert.ToInt32(ds.Tables[3].Rows[0]["PID"]);
-                    OPDProcObject.Patient.RTime = Convert.ToDateTime(ds.Tables[3].Rows[0]["RTime"]).ToString("hh:mm");
+                    OPDProcObject.Patient.RTime = Convert.ToDateTime(ds.Tables[3].Rows[0]["RTime"]).ToString("HH:mm");
                     OPDProcObject.Patient.Dated = Convert.ToDateTime(ds.Tables[3].Rows[0]["Dated"]).ToString("dd/MM/yyyy");
                     OPDProcObject.Patient.PRN = ds.Tables[3].Rows[0]["PRN"].ToString();
                     OPDProcObject.Patient.PInitial = ds.Tables[3].Rows[0]["PInitial"].ToString();
