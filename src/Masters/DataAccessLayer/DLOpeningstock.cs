@@ -59,7 +59,7 @@ namespace Masters.DataAccessLayer
                 {
                     oBObj = new BOOpeningStock();
                     oBObj.OpeningID = Convert.ToInt32(oDs.Tables[0].Rows[0]["OpeningID"]);
-                    oBObj.Dated = Convert.ToDateTime(oDs.Tables[0].Rows[0]["Dated"]).ToString("dd/MM/yyyy");
+                    oBObj.Dated = Convert.ToDateTime(oDs.Tables[0].Rows[0]["Dated"]).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     oBObj.CompanyID = Convert.ToInt32(oDs.Tables[0].Rows[0]["CompanyID"]);
                     oBObj.ItemID = Convert.ToInt32(oDs.Tables[0].Rows[0]["ItemID"]);
                     oBObj.ItemName = oDs.Tables[0].Rows[0]["ItemName"].ToString();
@@ -86,7 +86,7 @@ namespace Masters.DataAccessLayer
                         oBO.MinStock = Convert.ToInt32(oDs.Tables[1].Rows[i]["NetQty"]);
                         oBO.PRate = Convert.ToDecimal(oDs.Tables[1].Rows[i]["Rate"]);
                         oBO.TotalAmount = Convert.ToDecimal(oDs.Tables[1].Rows[i]["Amount"]);
-                        oBO.TotalQty = Convert.ToDecimal(oDs.Tables[1].Rows[i]["Total"]);
+                        oBO.TotalQty = Convert.ToDecimal(oDs.Tables[1].Rows[i]["NetQty"]);
                         oBObj.Item.Add(oBO);
                     }
                 }
