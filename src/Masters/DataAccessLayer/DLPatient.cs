@@ -168,7 +168,7 @@ namespace Masters.DataAccessLayer
                     // Dated and DOB are reformatted to "dd/MM/yyyy" so they can be sent back
                     // unchanged through Add or Update, which parse exactly that pattern. A NULL
                     // DOB throws here.
-                    oBObj.Dated = Convert.ToDateTime(objReader["Dated"]).ToString("dd/MM/yyyy");
+                    oBObj.Dated = Convert.ToDateTime(objReader["Dated"]).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     // RTime keeps only the time of day in 24-hour "HH:mm" form, for example 14:05,
                     // and drops the date part.
                     oBObj.RTime = Convert.ToDateTime(objReader["RTime"]).ToString("HH:mm");
@@ -180,7 +180,7 @@ namespace Masters.DataAccessLayer
                     oBObj.AgeY = objReader["AgeY"].ToString();
                     oBObj.AgeM = objReader["AgeM"].ToString();
                     oBObj.AgeD = objReader["AgeD"].ToString();
-                    oBObj.DOB = Convert.ToDateTime(objReader["DOB"]).ToString("dd/MM/yyyy");
+                    oBObj.DOB = Convert.ToDateTime(objReader["DOB"]).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
                     oBObj.Mobile1 = objReader["Mobile1"].ToString();
                     oBObj.Mobile2 = objReader["Mobile2"].ToString();
                     oBObj.Address = objReader["Address"].ToString();
