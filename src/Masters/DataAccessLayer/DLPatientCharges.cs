@@ -38,9 +38,9 @@ namespace Masters.DataAccessLayer
                     // becomes an empty string and Convert.ToDateTime throws; a null there fails
                     // the whole list.
                     oOBJ.Dated = Convert.ToDateTime(dbDataReader["Dated"].ToString()).ToString("dd/MM/yyyy");
-                    // "hh" is the 12-hour clock with no AM/PM marker, so 14:30 and 02:30 both come
-                    // out as "02:30"; callers cannot tell morning from afternoon.
-                    oOBJ.Timed = Convert.ToDateTime(dbDataReader["Timed"].ToString()).ToString("hh:mm");
+                    // "HH" is the 24-hour clock, so 14:30 and 02:30 come out distinct and callers
+                    // can tell morning from afternoon.
+                    oOBJ.Timed = Convert.ToDateTime(dbDataReader["Timed"].ToString()).ToString("HH:mm");
                     oOBJ.Rate = Convert.ToDouble(dbDataReader["Rate"]);
                     oOBJ.Qty = Convert.ToInt32(dbDataReader["Qty"]);
                     oOBJ.Amt = Convert.ToDouble(dbDataReader["Amt"]);
@@ -122,8 +122,8 @@ namespace Masters.DataAccessLayer
                     oOBJ.HeadDetailID = Convert.ToInt32(dbDataReader["HeadDetailID"]);
                     oOBJ.HeadDetail = dbDataReader["HeadDetail"].ToString();
                     oOBJ.HeadTable = dbDataReader["HeadTable"].ToString();
-                    oOBJ.Dated = Convert.ToDateTime(dbDataReader["Dated"].ToString()).ToString("dd/MM/yyyy");
-                    oOBJ.Timed = Convert.ToDateTime(dbDataReader["Timed"].ToString()).ToString("hh:mm");
+                    oOBJ.Dated = Convert.ToDateTime(dbDataReader["Dated"].ToString()).ToString("dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture);
+                    oOBJ.Timed = Convert.ToDateTime(dbDataReader["Timed"].ToString()).ToString("HH:mm");
                     oOBJ.Rate = Convert.ToDouble(dbDataReader["Rate"]);
                     oOBJ.Qty = Convert.ToInt32(dbDataReader["Qty"]);
                     oOBJ.Amt = Convert.ToDouble(dbDataReader["Amt"]);
@@ -164,7 +164,7 @@ namespace Masters.DataAccessLayer
                 // the format GetObjectList and GetObject produce.
                 oParameterList.Add(new SQLParameter("@Dated", DateTime.ParseExact(oBObj.Dated, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)));
                 // Timed is passed as the raw string, so a value read back through GetObject
-                // arrives in the 12-hour "hh:mm" form without AM/PM.
+                // arrives in the 24-hour "HH:mm" form.
                 oParameterList.Add(new SQLParameter("@Timed", oBObj.Timed));
                 oParameterList.Add(new SQLParameter("@IPDID", oBObj.IPDID));
                 oParameterList.Add(new SQLParameter("@BillTypeID", oBObj.BillTypeID));
