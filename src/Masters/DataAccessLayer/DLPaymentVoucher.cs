@@ -68,7 +68,7 @@ namespace Masters.DataAccessLayer
                     oOBJ.AccountID = Convert.ToInt32(dbDataReader["AccountID"]);
                     oOBJ.PayType = dbDataReader["PayType"].ToString();
                     oOBJ.PayMode = dbDataReader["PayMode"].ToString();
-                    oOBJ.Amount = Convert.ToInt32(dbDataReader["Amount"]);
+                    oOBJ.Amount = Convert.ToDouble(dbDataReader["Amount"]);
                     oOBJ.Narration = dbDataReader["Narration"].ToString();
                     oOBJ.VType = dbDataReader["VType"].ToString();
                     oOBJ.IsClear = Convert.ToInt16(dbDataReader["IsClear"]);
