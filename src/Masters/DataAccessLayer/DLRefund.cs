@@ -110,9 +110,7 @@ namespace Masters.DataAccessLayer
                         ob.AgeSex = dr["AgeSex"].ToString();
                         ob.RoomNo = dr["Room"].ToString();
                         ob.DoctorName = dr["DoctorName"].ToString();
-                        // Only mode 1 keeps the fractional part of the refundable amount. Modes 2
-                        // and 3 convert through Convert.ToInt32, which rounds to even, so 10.5
-                        // becomes 10 and 11.5 becomes 12.
+                        // The refundable amount keeps its fractional part in every mode.
                         ob.NetRefundableAmt =Convert.ToDouble(dr["NetRefundable"]);
                         ob.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                         list.Add(ob);
@@ -130,7 +128,7 @@ namespace Masters.DataAccessLayer
                         ob.AgeSex = dr["AgeSex"].ToString();
                         ob.RoomNo = dr["RoomNo"].ToString();
                         ob.DoctorName = dr["DoctorName"].ToString();
-                        ob.NetRefundableAmt = Convert.ToInt32(dr["NetRefundable"]);
+                        ob.NetRefundableAmt = Convert.ToDouble(dr["NetRefundable"]);
                         ob.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                         list.Add(ob);
                     }
@@ -146,7 +144,7 @@ namespace Masters.DataAccessLayer
                         ob.PatientName = dr["PatientName"].ToString();
                         ob.AgeSex = dr["AgeSex"].ToString();
                         ob.DoctorName = dr["DoctorName"].ToString();
-                        ob.NetRefundableAmt = Convert.ToInt32(dr["NetRefundable"]);
+                        ob.NetRefundableAmt = Convert.ToDouble(dr["NetRefundable"]);
                         ob.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                         ob.RoomNo = "";
                         list.Add(ob);
@@ -191,8 +189,7 @@ namespace Masters.DataAccessLayer
                         ob.AgeSex = dr["AgeSex"].ToString();
                         ob.RoomNo = dr["Room"].ToString();
                         ob.DoctorName = dr["DoctorName"].ToString();
-                        // As in the list method, only mode 1 keeps decimals here. The other modes
-                        // round the amount to a whole number.
+                        // As in the list method, every mode keeps decimals here.
                         ob.NetRefundableAmt = Convert.ToDouble(dr["NetRefundable"]);
                         ob.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                     }
@@ -209,7 +206,7 @@ namespace Masters.DataAccessLayer
                         ob.AgeSex = dr["AgeSex"].ToString();
                         ob.RoomNo = dr["RoomNo"].ToString();
                         ob.DoctorName = dr["DoctorName"].ToString();
-                        ob.NetRefundableAmt = Convert.ToInt32(dr["NetRefundable"]);
+                        ob.NetRefundableAmt = Convert.ToDouble(dr["NetRefundable"]);
                         ob.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                     }
                 }
@@ -224,7 +221,7 @@ namespace Masters.DataAccessLayer
                         ob.PatientName = dr["PatientName"].ToString();
                         ob.AgeSex = dr["AgeSex"].ToString();
                         ob.DoctorName = dr["DoctorName"].ToString();
-                        ob.NetRefundableAmt =Convert.ToInt32(dr["NetRefundable"]);
+                        ob.NetRefundableAmt =Convert.ToDouble(dr["NetRefundable"]);
                         ob.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                     }
                 }
@@ -321,8 +318,7 @@ namespace Masters.DataAccessLayer
                         obj.AgeSex = dr["AgeSex"].ToString();
                         obj.RoomNo = dr["RoomNo"].ToString();
                         obj.DoctorName = dr["DoctorName"].ToString();
-                        // Mode 1 keeps the decimal refundable amount. Modes 2 and 3 round it to a
-                        // whole number, while RefundAmt keeps its decimals in every mode.
+                        // The refundable amount and RefundAmt keep their decimals in every mode.
                         obj.NetRefundableAmt = Convert.ToDouble(dr["NetRefundable"]);
                         obj.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                         obj.Remark = dr["Remark"].ToString();
@@ -355,7 +351,7 @@ namespace Masters.DataAccessLayer
                         obj.AgeSex = dr["AgeSex"].ToString();
                         obj.RoomNo = dr["RoomNo"].ToString();
                         obj.DoctorName = dr["DoctorName"].ToString();
-                        obj.NetRefundableAmt = Convert.ToInt32(dr["NetRefundable"]);
+                        obj.NetRefundableAmt = Convert.ToDouble(dr["NetRefundable"]);
                         obj.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                         obj.Remark = dr["Remark"].ToString();
                         obj.Reason = dr["Reason"].ToString();
@@ -384,7 +380,7 @@ namespace Masters.DataAccessLayer
                         obj.PatientName = dr["PatientName"].ToString();
                         obj.AgeSex = dr["AgeSex"].ToString();
                         obj.DoctorName = dr["DoctorName"].ToString();
-                        obj.NetRefundableAmt = Convert.ToInt32(dr["NetRefundable"]);
+                        obj.NetRefundableAmt = Convert.ToDouble(dr["NetRefundable"]);
                         obj.RegDate = Convert.ToDateTime(dr["RegDate"]).ToString("dd/MM/yyyy");
                         obj.Remark = dr["Remark"].ToString();
                         obj.Reason = dr["Reason"].ToString();
