@@ -840,7 +840,7 @@ END $$
 DROP PROCEDURE IF EXISTS GetSMSDetails $$
 CREATE PROCEDURE GetSMSDetails()
 BEGIN
-    SELECT s.SMSSetupID, s.SMSType, s.SMSTo, s.Body, s.Prefix, s.Suffix, CAST(s.IsLock AS SIGNED) AS IsLock
+    SELECT s.SMSSetupID, s.SMSType, s.SMSTo, s.Body, s.Prefix, s.Suffix, s.IsLock
       FROM tbSMSSetup s WHERE s.IsDeleted = 0 AND s.IsLock = 0 ORDER BY s.SMSSetupID;
 END $$
 

@@ -288,10 +288,9 @@ namespace Masters.DataAccessLayer
                     oBSMSSetup.Body = Dr["Body"].ToString();
                     oBSMSSetup.Prefix = Dr["Prefix"].ToString();
                     oBSMSSetup.Suffix = Dr["Suffix"].ToString();
-                    // Here IsLock is converted directly, with no "False" mapping, so a text value
-                    // such as "True" or "False" would throw a FormatException, unlike the reads
-                    // above.
-                    oBSMSSetup.IsLock = Convert.ToInt16(Dr["IsLock"].ToString());
+                    // Same text mapping as the reads above: only "False" gives 0, every other
+                    // value gives 1.
+                    oBSMSSetup.IsLock = Convert.ToInt16(Dr["IsLock"].ToString() == "False" ? "0" : "1");
                 }
 
                 return oBSMSSetup;
