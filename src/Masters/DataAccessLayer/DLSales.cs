@@ -362,19 +362,19 @@ namespace Masters.DataAccessLayer
                         oTraq.SQLParameters.Add(new SQLParameter("@ItemID", oBObj.SalesItemList[i].ItemID));
                         oTraq.SQLParameters.Add(new SQLParameter("@CompanyID ", oBObj.CompanyID));
                         oTraq.SQLParameters.Add(new SQLParameter("@Batch  ", oBObj.SalesItemList[i].Batch));
-                        String[] date = oBObj.SalesItemList[i].ExpDate.Split('/');
+                        String[] date = oBObj.SalesItemList[i].MfgDate.Split('/');
                         if (date[1].ToString().Length == 2)
                         {
                             date[1] = DateTime.Now.Date.ToString("yyyy").Substring(0, 2) + date[1];
                         }
                         Name = "01/" + date[0] + "/" + date[1];
                         oTraq.SQLParameters.Add(new SQLParameter("@MfgDate", DateTime.ParseExact(Name, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)));
-                        String[] date1 = oBObj.SalesItemList[i].MfgDate.Split('/');
-                        if (date[1].ToString().Length == 2)
+                        String[] date1 = oBObj.SalesItemList[i].ExpDate.Split('/');
+                        if (date1[1].ToString().Length == 2)
                         {
-                            date[1] = DateTime.Now.Date.ToString("yyyy").Substring(0, 2) + date[1];
+                            date1[1] = DateTime.Now.Date.ToString("yyyy").Substring(0, 2) + date1[1];
                         }
-                        Name = "01/" + date[0] + "/" + date[1];
+                        Name = "01/" + date1[0] + "/" + date1[1];
                         oTraq.SQLParameters.Add(new SQLParameter("@ExpDate", DateTime.ParseExact(Name, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)));
                         // Only the sale quantity varies. The other stock movement columns are sent
                         // as zero-like strings, and @PQty is sent as an empty string.
@@ -501,9 +501,8 @@ namespace Masters.DataAccessLayer
                             IsTax = 0;
                         }
                         oTraq.SQLParameters.Add(new SQLParameter("@IsTax", IsTax));
-                        // TaxType here is the invoice GST total as text, while Add sends the
-                        // line's own TaxType.
-                        oTraq.SQLParameters.Add(new SQLParameter("@TaxType", oBObj.GST.ToString()));
+                        // TaxType here is the line's own TaxType, as in Add.
+                        oTraq.SQLParameters.Add(new SQLParameter("@TaxType", oBObj.SalesItemList[i].TaxType!=null? oBObj.SalesItemList[i].TaxType:""));
                     
                         oTraq.SQLParameters.Add(new SQLParameter("@SessionID", oBObj.SessionID));
                         oTraq.SQLParameters.Add(new SQLParameter("@LoginID", oBObj.LoginID));
@@ -525,19 +524,19 @@ namespace Masters.DataAccessLayer
                         oTraq.SQLParameters.Add(new SQLParameter("@ItemID", oBObj.SalesItemList[i].ItemID));
                         oTraq.SQLParameters.Add(new SQLParameter("@CompanyID ", oBObj.CompanyID));
                         oTraq.SQLParameters.Add(new SQLParameter("@Batch  ", oBObj.SalesItemList[i].Batch));
-                        String[] date = oBObj.SalesItemList[i].ExpDate.Split('/');
+                        String[] date = oBObj.SalesItemList[i].MfgDate.Split('/');
                         if (date[1].ToString().Length == 2)
                         {
                             date[1] = DateTime.Now.Date.ToString("yyyy").Substring(0, 2) + date[1];
                         }
                         Name = "01/" + date[0] + "/" + date[1];
                         oTraq.SQLParameters.Add(new SQLParameter("@MfgDate", DateTime.ParseExact(Name, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)));
-                        String[] date1 = oBObj.SalesItemList[i].MfgDate.Split('/');
-                        if (date[1].ToString().Length == 2)
+                        String[] date1 = oBObj.SalesItemList[i].ExpDate.Split('/');
+                        if (date1[1].ToString().Length == 2)
                         {
-                            date[1] = DateTime.Now.Date.ToString("yyyy").Substring(0, 2) + date[1];
+                            date1[1] = DateTime.Now.Date.ToString("yyyy").Substring(0, 2) + date1[1];
                         }
-                        Name = "01/" + date[0] + "/" + date[1];
+                        Name = "01/" + date1[0] + "/" + date1[1];
                         oTraq.SQLParameters.Add(new SQLParameter("@ExpDate", DateTime.ParseExact(Name, "dd/MM/yyyy", System.Globalization.CultureInfo.InvariantCulture)));
 
                         oTraq.SQLParameters.Add(new SQLParameter("@Opening  ", "0"));
