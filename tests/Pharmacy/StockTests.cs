@@ -292,7 +292,7 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual(3, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "3", RowIndex = 0 })[0]["NetQty"]);
             object ret = new { SRID = 0, SalesID = sale, SRDate = Today, InvoiceDate = Today, VoucherNo = "SR-1", LedgerID = 0, CompanyID = 1, SubTotal = 27m, NetAmount = 27m };
             JToken saved = site.Call(SR, "SaveSales", new { bobj = ret });
-            Assert.AreEqual(sale, (int)saved["MsgID"]);
+            Assert.AreEqual(Convert.ToInt32(Site.Sql("SELECT MAX(SRID) FROM tbSalesReturn WHERE SalesID = " + sale).Rows[0][0]), (int)saved["MsgID"], "the new return's key");
             Assert.AreEqual("Save Successfully", (string)saved["Msg"], "a new return");
             Assert.AreEqual(9, Left(site, item.name, "TB1"));
 

@@ -210,6 +210,7 @@ namespace Masters.DataAccessLayer
                 {
                     SalesNo = objSqlDataReader[0].ToString();
                 }
+                objSqlDataReader.Close();
                 return SalesNo;
             }
             catch
@@ -421,7 +422,7 @@ namespace Masters.DataAccessLayer
                 // the order of execution.
                 Database.DatabaseHelper.ExecuteQuery.ExecuteNonQuery(transactionQueryList);
 
-                int PoId = Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SalesID").ParameterValue);
+                int PoId = Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SRID").ParameterValue);
 
                 int returnVal = PoId;
                 return returnVal;
@@ -597,7 +598,7 @@ namespace Masters.DataAccessLayer
                 primaryKeyIndex = 1;
                 Database.DatabaseHelper.ExecuteQuery.ExecuteNonQuery(transactionQueryList);
 
-                int PoId = Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SalesID").ParameterValue);
+                int PoId = Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SRID").ParameterValue);
 
                 int returnVal = PoId;
                 return returnVal;
