@@ -209,7 +209,7 @@ namespace Masters.DataAccessLayer
                     oBObj.PatientCellDataID = Convert.ToInt32(dataReader["PatientCellDataID"]);
                     oBObj.INFID = dataReader["InfID"].ToString();
                     oBObj.Dated = Convert.ToDateTime(dataReader["Dated"]).ToString("dd-MMM-yyyy");
-                    oBObj.Times = Convert.ToDateTime(dataReader["Times"]).ToString("hh:mm");
+                    oBObj.Times = Convert.ToDateTime(dataReader["Times"]).ToString("HH:mm");
                     oBList.Add(oBObj);
                 }
                 return oBList;
