@@ -78,9 +78,11 @@ namespace ObneLix
                                 // This will be executed only
                                 // 1) after logout the user.
                                 // 2) when url is directly typed.
-                                if (!String.IsNullOrEmpty(Context.Request.QueryString["ReturnUrl"]))
+                                string returnUrl = Context.Request.QueryString["ReturnUrl"];
+                                if (!String.IsNullOrEmpty(returnUrl) && Uri.IsWellFormedUriString(returnUrl, UriKind.Relative)
+                                    && !returnUrl.StartsWith("//") && !returnUrl.StartsWith("/\\") && !returnUrl.StartsWith("\\"))
                                 {
-                                    url = Context.Request.QueryString["ReturnUrl"];
+                                    url = returnUrl;
                                 }
 
                                 loggingSuccess = true;
