@@ -11,6 +11,8 @@ namespace ObneLix
     /// </summary>
     public class FileUploadHandler : IHttpHandler
     {
+        private static readonly string[] AllowedExtensions = { ".jpg", ".jpeg", ".png", ".gif", ".bmp", ".tif", ".tiff", ".pdf", ".doc", ".docx" };
+
         /// <summary>
         /// This is the process method of the http handler.
         /// </summary>
@@ -38,6 +40,7 @@ namespace ObneLix
                         {
                             string name = file.FileName.Substring(0, file.FileName.LastIndexOf('.'));
                             string extension = Path.GetExtension(file.FileName);
+                            bool allowedExtension = Array.IndexOf(AllowedExtensions, extension.ToLowerInvariant()) >= 0;
 
                             returnstring = Regex.Replace(name, "[^a-zA-Z0-9_]+", String.Empty);
                             returnstring = returnstring + extension;
@@ -49,7 +52,7 @@ namespace ObneLix
                             }
                             string path = basePath + uhid + "/" + cdate + "/";
                             string fullPath = Path.GetFullPath(path);
-                            if (fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
+                            if (allowedExtension && fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase))
                             {
                           if (!Directory.Exists(path))
                         {
