@@ -43,6 +43,8 @@ namespace ObneLix.Pages.Admin
         private void validateFormOnLoad(short formid)
         {
             FormID = formid;
+            HttpContext.Current.Session["RoleAuthorityCanAdd"] = FormAuthority.CanAdd;
+            HttpContext.Current.Session["RoleAuthorityCanDelete"] = FormAuthority.CanDelete;
             if (FormAuthority.CanAdd == false)
             {
                 btnSave.Visible = false;
@@ -207,6 +209,7 @@ namespace ObneLix.Pages.Admin
         public static int SaveData(int RoleID)
         {
             if (Security.BusinessLogic.UserAccess.UserSession.CheckSession() == false) return 0;
+            if (!Convert.ToBoolean(HttpContext.Current.Session["RoleAuthorityCanAdd"])) return 0;
             List<BOForms> lstForm = (List<BOForms>)HttpContext.Current.Session["FormList"];
             BLRoleAuthority BLObj = new BLRoleAuthority();
             string msg = BLObj.SaveData(lstForm, RoleID);
@@ -243,6 +246,7 @@ namespace ObneLix.Pages.Admin
         public static string Delete(int RoleID)
         {
             if (Security.BusinessLogic.UserAccess.UserSession.CheckSession() == false) return null;
+            if (!Convert.ToBoolean(HttpContext.Current.Session["RoleAuthorityCanDelete"])) return null;
             BLRoleAuthority BLObj = new BLRoleAuthority();
             try
             {
