@@ -139,6 +139,12 @@ namespace ObneLix.Pages.Master
             }
             try
             {
+                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                if (obj.ComplimentID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                {
+                    return "You do not have permission to save this record";
+                }
                 BLCompliment oBLCompliment = new BLCompliment();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 oBLCompliment.SaveData(obj);
@@ -164,7 +170,12 @@ namespace ObneLix.Pages.Master
 
             try
             {
-
+                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                if (!objAuthority.CanDelete)
+                {
+                    return "You do not have permission to delete this record";
+                }
                 bool IsExist = oBLCompliment.Delete(ComplementID, GlobalProperties.UserLogin.UserID);
                 if (!IsExist)
                 {
