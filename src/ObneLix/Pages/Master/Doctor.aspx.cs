@@ -208,6 +208,10 @@ namespace ObneLix.Pages.Master
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
             try
             {
+                //get form authority
+                string fid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority formAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(fid));
+                if (docobj.ID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify) return null;
                 Masters.BusinessLogic.BLDoctor oblObj = new Masters.BusinessLogic.BLDoctor();
                 docobj.LoginID = Common.GlobalProperties.UserLogin.UserID;
                 //Save data
@@ -246,6 +250,10 @@ namespace ObneLix.Pages.Master
             Masters.BusinessLogic.BLDoctor oblObj = new Masters.BusinessLogic.BLDoctor();
             try
             {
+                //get form authority
+                string fid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority formAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(fid));
+                if (!formAuthority.CanDelete) return null;
                 //Delete record
                 oblObj.Delete(Id, Common.GlobalProperties.UserLogin.UserID);
                 //Show success message
