@@ -67,7 +67,7 @@ namespace ObneLix.Pages.Master
 
             FormID = formid;
 
-            if (FormAuthority.CanAdd == false)
+            if ((btnSave.Text == "Update" ? FormAuthority.CanModify : FormAuthority.CanAdd) == false)
                 btnSave.Visible = false;
             else
                 btnSave.Visible = true;
