@@ -276,6 +276,10 @@ namespace ObneLix.Pages.Master
             BLEmployee oBLEmployee = new BLEmployee();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (objAuthority.CanDelete == false)
+                    return null;
                 oBLEmployee.Delete(EmployeeID, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
