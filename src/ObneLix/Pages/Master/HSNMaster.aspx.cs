@@ -175,6 +175,10 @@ namespace ObneLix.Pages.Master
             BLHSNMaster objBLHSNMaster = new BLHSNMaster();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority obj = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (obj.CanDelete == false)
+                    return "You do not have authority to delete";
                 objBLHSNMaster.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
