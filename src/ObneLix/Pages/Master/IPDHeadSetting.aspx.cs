@@ -200,6 +200,9 @@ namespace ObneLix.Pages.Master
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (obj.HeadSettingID == 0 ? !oFormAuthority.CanAdd : !oFormAuthority.CanModify) return null;
                 BLHeadSetting oBL = new BLHeadSetting();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 oBL.SaveData(obj);
@@ -225,6 +228,9 @@ namespace ObneLix.Pages.Master
             BLHeadSetting oBLDepartment = new BLHeadSetting();
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (!oFormAuthority.CanDelete) return null;
                 bool bo = oBLDepartment.Delete(HeadSettingID, GlobalProperties.UserLogin.UserID);
                 if (bo == false)
                 {
