@@ -141,6 +141,12 @@ namespace ObneLix.Pages.Master
             }
         }
 
+        private static UserFormAuthority GetFormAuthority()
+        {
+            string FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+        }
+
         [WebMethod]
         public static string SaveGroupTest(BOTestGroup obj)
         {
@@ -150,6 +156,9 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                UserFormAuthority obFormAuth = GetFormAuthority();
+                if (obj.GroupID == 0 ? !obFormAuth.CanAdd : !obFormAuth.CanModify)
+                    return null;
                 BLTestGroup BL = new BLTestGroup();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 BL.SaveData(obj);
@@ -176,6 +185,8 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                if (!GetFormAuthority().CanDelete)
+                    return null;
                 bool Result = obj.Delete(GroupID, GlobalProperties.UserLogin.UserID);
                 if (!Result)
                     return "FALSE";
@@ -230,6 +241,8 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                if (!GetFormAuthority().CanModify)
+                    return null;
                 obj.UpdateTestSNo(GroupID, GlobalProperties.UserLogin.UserID);
 
 
