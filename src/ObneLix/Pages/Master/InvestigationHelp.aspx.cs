@@ -175,7 +175,7 @@ namespace ObneLix.Pages.Master
             {
               txtHelp.Text = "";
                 btnSave.Text = "Save";
-                TestID = Convert.ToInt32(hdfTestId.Value.ToString());
+                TestID = string.IsNullOrEmpty(hdfTestId.Value) ? 0 : Convert.ToInt32(hdfTestId.Value.ToString());
                SetControls(true,true);
 
                 BLTest objBLTest = new BLTest();
@@ -317,7 +317,7 @@ namespace ObneLix.Pages.Master
         protected void btnSave_Click(object sender, EventArgs e)
         {
             
-            TestID = Convert.ToInt32(hdfTestId.Value);
+            TestID = string.IsNullOrEmpty(hdfTestId.Value) ? 0 : Convert.ToInt32(hdfTestId.Value);
             SaveTestHelp();
             BindValues();
         }
