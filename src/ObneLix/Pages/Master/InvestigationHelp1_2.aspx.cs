@@ -550,6 +550,7 @@ namespace ObneLix.Pages.Master
             try
             {
                 oBLObj.DeleteTestHelp(ID);
+                ID = 0;
                 gvTestHelpList.DataSource = oBLObj.GetObjectList(TestID, Convert.ToInt32(ddlTestItem.SelectedValue));
                 gvTestHelpList.DataBind();
 
