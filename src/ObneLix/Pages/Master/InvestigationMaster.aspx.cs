@@ -186,6 +186,8 @@ namespace ObneLix.Pages.Master
                         tempTestItemList.Insert(Index, new BOTestItem());
                         break;
                     case "Delete":
+                        if (Index - 1 >= tempTestItemList.Count)
+                            break;
                         deleteitem(tempTestItemList[Index - 1].TestID, tempTestItemList[Index - 1].ItemID);
                         tempTestItemList.RemoveAt(Index - 1);
                         break;
