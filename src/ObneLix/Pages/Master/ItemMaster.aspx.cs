@@ -377,6 +377,10 @@ namespace ObneLix.Pages.Master
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (Itemobj.ItemID != 0 && !oFormAuthority.CanModify)
+                    return "2";
                 BLItem BLItem = new BLItem();
                 Itemobj.LoginID = Common.GlobalProperties.UserLogin.UserID;
                 BLItem.SaveData(Itemobj);
@@ -398,6 +402,10 @@ namespace ObneLix.Pages.Master
             BLItem BLUOM = new BLItem();
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (!oFormAuthority.CanDelete)
+                    return "You do not have rights to delete";
                 BLUOM.Delete(Id, Common.GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
