@@ -120,10 +120,16 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                UserFormAuthority FormAuth = GetReferrerAuthority();
+                if (obj.MasterDetailID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
+                {
+                    return 0;
+                }
+
                 BLMasterList blmaster = new BLMasterList();
 
 
-                obj.LoginID = 0;
+                obj.LoginID = Common.GlobalProperties.UserLogin.UserID;
 
                 blmaster.SaveData(obj);
                 return 1;
@@ -145,6 +151,11 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                if (!GetReferrerAuthority().CanDelete)
+                {
+                    return 0;
+                }
+
                 BLMasterList blmaster = new BLMasterList();
 
                 blmaster.Delete(MasterDetailId, 0);
@@ -155,6 +166,12 @@ namespace ObneLix.Pages.Master
                 GlobalMethods.WriteError(ex.Message);
                 return 0;
             }
+        }
+
+        private static UserFormAuthority GetReferrerAuthority()
+        {
+            string urlquery = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+            return new UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(urlquery));
         }
         #endregion
         #region Properties
