@@ -84,6 +84,13 @@ namespace ObneLix.Pages.Master
             {
 
 
+                string urlquery = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority F1 = new UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(urlquery));
+                if (!F1.CanModify)
+                {
+                    return null;
+                }
+
                 BLOwner blowner = new BLOwner();
 
                 blowner.SaveData(ownerobj);
