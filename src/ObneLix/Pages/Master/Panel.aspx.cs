@@ -140,6 +140,14 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                string path = HttpContext.Current.Request.UrlReferrer.Query;
+                int i = path.LastIndexOf("=");
+                string FormID = path.Substring(i + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (obj.PanelId == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
+                {
+                    return null;
+                }
                 Masters.BusinessLogic.BLPanel oBL = new Masters.BusinessLogic.BLPanel();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 oBL.SaveData(obj);
@@ -173,6 +181,14 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                string path = HttpContext.Current.Request.UrlReferrer.Query;
+                int i = path.LastIndexOf("=");
+                string FormID = path.Substring(i + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (!FormAuth.CanDelete)
+                {
+                    return null;
+                }
                 bool result = oBL.Delete(PanelId, GlobalProperties.UserLogin.UserID);
                 if (result == false)
                     return "FALSE";
