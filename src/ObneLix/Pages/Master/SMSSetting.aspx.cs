@@ -59,6 +59,17 @@ namespace ObneLix.Pages.Master
             try
             {
                 BLSMSSetting oBLSMSSetting = new BLSMSSetting();
+                if (obj.SMSSettingID != 0)
+                {
+                    string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
+                    Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                    if (FormAuthority.CanModify == false)
+                    {
+                        oResMsg.MsgID = 0;
+                        oResMsg.Msg = "You do not have permission to modify";
+                        return oResMsg;
+                    }
+                }
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 oResMsg.MsgID = oBLSMSSetting.SaveData(obj);
                 if (obj.SMSSettingID == 0)
