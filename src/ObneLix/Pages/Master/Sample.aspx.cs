@@ -128,6 +128,12 @@ namespace ObneLix.Pages.Master
             }
         }
 
+        private static UserFormAuthority GetFormAuthority()
+        {
+            string path = HttpContext.Current.Request.UrlReferrer.Query;
+            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(path.Substring(path.LastIndexOf("=") + 1)));
+        }
+
         [System.Web.Services.WebMethod]
         public static string SaveSample(Masters.BusinessObjects.BOSample obj)
         {
@@ -139,6 +145,9 @@ namespace ObneLix.Pages.Master
             try
             {
                 Masters.BusinessLogic.BLSample oBL = new Masters.BusinessLogic.BLSample();
+                UserFormAuthority FormAuth = GetFormAuthority();
+                if (obj.SampleId == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
+                    return null;
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 oBL.SaveData(obj);
                 if (obj.SampleId == 0)
@@ -171,6 +180,8 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                if (!GetFormAuthority().CanDelete)
+                    return null;
                 bool result = oBL.Delete(SampleID, GlobalProperties.UserLogin.UserID);
                 if (result == false)
                     return "FALSE";
