@@ -284,8 +284,8 @@ namespace ObneLix.Pages.Master
                         }
                         txtUserName.Text = oUser.UserName;
                         txtLoginName.Text = oUser.LoginName;
-                        txtPassword.Text = oUser.Password;
-                        txtConfirmPassword.Text = oUser.Password;
+                        txtPassword.Text = "";
+                        txtConfirmPassword.Text = "";
                         txtMobile.Text = oUser.Mobile;
                         txtEmail.Text = oUser.Email;
 
