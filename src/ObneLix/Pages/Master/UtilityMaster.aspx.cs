@@ -82,7 +82,7 @@ namespace ObneLix.Pages.Master
                 file.SaveAs(Server.MapPath(this.Page.ResolveClientUrl("~/Files/")) + filename);
                 string filepath = Server.MapPath(this.Page.ResolveClientUrl("~/Files/")) + filename;
                 //Importing Item in Database
-                OleDbConnection excelCon = new OleDbConnection("Provider = Microsoft.ACE.OLEDB.12.0; Data Source = " + filepath + "; Extended Properties=Excel 8.0; Persist Security Info = False");
+                OleDbConnection excelCon = new OleDbConnection("Provider = Microsoft.ACE.OLEDB.12.0; Data Source = " + filepath + "; Extended Properties=" + ExcelVersion(filename) + "; Persist Security Info = False");
                 excelCon.Open();
                 OleDbCommand oda = new OleDbCommand("select * from [item$]", excelCon);
 
@@ -93,9 +93,14 @@ namespace ObneLix.Pages.Master
                     itemcode = dr[1].ToString();
                     String itemname = dr[2].ToString();
 
-                    if (!itemexist(itemname, "tbitem", "itemcode", "ItemName"))
+                    if (itemname.Length > 0 && !itemexist(itemname, "tbitem", "itemcode", "ItemName"))
                     {
-                        itemcode = itemname.Substring(0, 3) + id;
+                        itemcode = itemname.Substring(0, Math.Min(3, itemname.Length)) + id;
+                        while (itemexist(itemcode, "tbitem", "itemcode", "itemcode"))
+                        {
+                            id = id + 1;
+                            itemcode = itemname.Substring(0, Math.Min(3, itemname.Length)) + id;
+                        }
                         saveTest(itemcode, itemname);
                         id = id + 1;
                     }
@@ -107,14 +112,14 @@ namespace ObneLix.Pages.Master
 
                 //Reading Vendor From Excel Sheet and dumping in Database
 
-                OleDbConnection excelCon2 = new OleDbConnection("Provider = Microsoft.ACE.OLEDB.12.0; Data Source = " + filepath + "; Extended Properties=Excel 8.0; Persist Security Info = False");
+                OleDbConnection excelCon2 = new OleDbConnection("Provider = Microsoft.ACE.OLEDB.12.0; Data Source = " + filepath + "; Extended Properties=" + ExcelVersion(filename) + "; Persist Security Info = False");
                 excelCon2.Open();
                 OleDbCommand oda2 = new OleDbCommand("select * from [vendor$]", excelCon2);
                 OleDbDataReader drl = oda2.ExecuteReader();
                 while (drl.Read())
                 {
                     String loggername = drl[2].ToString();
-                    if (!itemexist(loggername, "tbvendor", "vendorid", "VendorName"))
+                    if (loggername.Length > 0 && !itemexist(loggername, "tbvendor", "vendorid", "VendorName"))
                     {
                         string loggercode = loggername.Substring(0, 1) + loggerint;
                         SaveVendor(loggername, loggercode);
@@ -132,6 +137,17 @@ namespace ObneLix.Pages.Master
             }
             catch (Exception ex)
             {
+                Response.Write("<script>alertify.error('" + HttpUtility.JavaScriptStringEncode(ex.Message) + "')</script>");
+            }
+        }
+        private static string ExcelVersion(string filename)
+        {
+            switch (Path.GetExtension(filename ?? "").ToLowerInvariant())
+            {
+                case ".xlsx": return "Excel 12.0 Xml";
+                case ".xlsm": return "Excel 12.0 Macro";
+                case ".xlsb": return "Excel 12.0";
+                default: return "Excel 8.0";
             }
         }
         private static bool IsSpreadsheetFile(string filename)
@@ -211,7 +227,7 @@ namespace ObneLix.Pages.Master
 
 
 
-            cmd.Parameters.AddWithValue("@LoginID", 1);
+            cmd.Parameters.AddWithValue("@LoginID", LoginID);
 
 
             con.Open();
@@ -255,7 +271,7 @@ namespace ObneLix.Pages.Master
 
 
             cmd.Parameters.AddWithValue("@IsLock", 0);
-            cmd.Parameters.AddWithValue("@LoginId", 1);
+            cmd.Parameters.AddWithValue("@LoginId", LoginID);
 
 
             con.Open();
