@@ -254,6 +254,15 @@ namespace ObneLix.Pages.Master
             {
                 BLVendor _BLVendor = new BLVendor();
 
+                string url = HttpContext.Current.Request.UrlReferrer.Query;
+                string Id = url.Substring(url.LastIndexOf("=") + 1).ToString();
+
+                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(Id));
+                if (venobj.VendorID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify)
+                {
+                    return null;
+                }
+
                 venobj.LoginID = GlobalProperties.UserLogin.UserID;
 
                 _BLVendor.SaveData(venobj);
@@ -282,6 +291,14 @@ namespace ObneLix.Pages.Master
             BLVendor _BLVendor = new BLVendor();
             try
             {
+                string url = HttpContext.Current.Request.UrlReferrer.Query;
+                string formId = url.Substring(url.LastIndexOf("=") + 1).ToString();
+
+                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formId));
+                if (!formAuthority.CanDelete)
+                {
+                    return null;
+                }
                 _BLVendor.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
