@@ -162,13 +162,13 @@ namespace ObneLix.Pages.Master
             }
             else
             {
-                string[] Arr = txtWardName.Text.Split(' ');
-                string Abbr = Arr[0].Substring(0, 1);
+                string[] Arr = txtWardName.Text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+                string Abbr = Arr.Length > 0 ? Arr[0].Substring(0, 1) : "";
                 if (Arr.Length > 1)
                 {
                     Abbr += Arr[1].Substring(0, 1);
                 }
-                else
+                else if (Arr.Length > 0 && Arr[0].Length > 1)
                 {
                     Abbr += Arr[0].Substring(1, 1);
                 }
@@ -298,7 +298,8 @@ namespace ObneLix.Pages.Master
                 listOrd = new List<BORoom>();
                 objQty = new BORoom();
             }
-            objQty.Rate = Convert.ToDouble(txtBox.Text);
+            double rate;
+            objQty.Rate = double.TryParse(txtBox.Text, out rate) ? rate : 0;
             Session["WardRoomList"] = listOrd;
             gvRooms.DataSource = listOrd;
             gvRooms.DataBind();
@@ -329,7 +330,8 @@ namespace ObneLix.Pages.Master
                 listOrd = new List<BOWardCharges>();
                 objAmt = new BOWardCharges();
             }
-            objAmt.ChargeAmount = Convert.ToDouble(txtBox.Text);
+            double amount;
+            objAmt.ChargeAmount = double.TryParse(txtBox.Text, out amount) ? amount : 0;
             Session["WardChargesList"] = listOrd;
             gvCharges.DataSource = listOrd;
             gvCharges.DataBind();
@@ -390,7 +392,7 @@ namespace ObneLix.Pages.Master
                 scriptManager.SetFocus(txtCharges);
                 return false;
             }
-            if (gvRooms.Rows.Count < 2 || gvRooms.Rows[0].Cells[2].ToString() == "")
+            if (gvRooms.Rows.Count < 1 || gvRooms.Rows.Cast<GridViewRow>().Any(r => ((TextBox)r.FindControl("txtRoom")).Text.Trim() == ""))
             {
                 ScriptManager.RegisterStartupScript(this, this.GetType(), "alertgrid", "alertify.log('Ward Rooms are required.')", true);
                 scriptManager.SetFocus(gvRooms);
@@ -430,11 +432,12 @@ namespace ObneLix.Pages.Master
         }
         protected void btnOK_Click(object sender, EventArgs e)
         {
-            if ((txtRoomNo.Text != "") && (Convert.ToInt32(txtRoomNo.Text) > 0))
+            int roomCount;
+            if ((txtRoomNo.Text != "") && int.TryParse(txtRoomNo.Text, out roomCount) && (roomCount > 0))
             {
                 if (txtWardName.Text != "")
                 {
-                    GridStructureRoom(Convert.ToInt32(txtRoomNo.Text));
+                    GridStructureRoom(roomCount);
                 }
                 else
                 {
