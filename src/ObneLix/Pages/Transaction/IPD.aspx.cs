@@ -36,7 +36,9 @@ namespace ObneLix.Pages.Transaction
                 Master.SetPageTitle("IPD");
                 Common.Message.ShowMessage(Master.MasterMessageControl, "", Common.MessageType.Normal);
                 LoginID = Common.GlobalProperties.UserLogin.UserID;
-                FormID = Convert.ToInt16(Request.QueryString["ID"].ToString());
+                short formId;
+                if (!Int16.TryParse(Request.QueryString["ID"], out formId)) Response.Redirect(Page.ResolveClientUrl("~/Default.aspx"));
+                FormID = formId;
                 if (!FormAuthority.CanBrowse) Response.Redirect(Page.ResolveClientUrl("~/Default.aspx"));
                 if (!IsPostBack)
                 {
@@ -296,7 +298,7 @@ namespace ObneLix.Pages.Transaction
                 BOIPDRegistration objOPDR = new BOIPDRegistration();
                 objOPDR.Patient = new BOPatient();
                 objOPDR.Patient = pobj;
-                objOPDR.Patient.RTime = System.DateTime.Now.ToString("hh:mm");
+                objOPDR.Patient.RTime = System.DateTime.Now.ToString("HH:mm");
                 objOPDR.IPD = new BOIPD();
                 objOPDR.IPD = Ipdobj;
                 objOPDR.Receipt = new BOReceipt();
