@@ -58,7 +58,7 @@ namespace ObneLix.Pages.Transaction
             try
             {
                 DataTable dt = new DataTable();
-                dt = GlobalMethods.GetDataTableByQuery("select IPDID,IsActive from tbIPD where IPDNo='" + (IPDNo ?? "").Replace("'", "''") + "' and IPDDate='" + DateTime.ParseExact(IPDDate, "dd/MM/yyyy", CultureInfo.InvariantCulture) + "' and SessionID=" + GlobalProperties.UserLogin.SessionID);
+                dt = GlobalMethods.GetDataTableByQuery("select IPDID,IsActive from tbIPD where IPDNo='" + (IPDNo ?? "").Replace("'", "''") + "' and IPDDate='" + DateTime.ParseExact(IPDDate, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' and SessionID=" + GlobalProperties.UserLogin.SessionID);
                 if (dt.Rows.Count > 0)
                 {
                     objresult.MsgID = Convert.ToInt32(dt.Rows[0]["IPDID"]);
@@ -223,6 +223,10 @@ namespace ObneLix.Pages.Transaction
         [WebMethod]
         public static string GetObjectList(string tbName)
         {
+            if (!UserSession.CheckSession())
+            {
+                return null;
+            }
             string str = "";
             DataTable dt = new DataTable();
             try
@@ -237,7 +241,7 @@ namespace ObneLix.Pages.Transaction
                         str = "<thead><tr><th style='width:15px' class='center'>Sr.No</th><th style='width:15px' class='center'>Code</th><th>Name</th><th>Print Name</th><th>Phone 1</th><th>Phone 2</th><th>Mobile 1</th><th>Mobile 2</th><th class='center'>Select</th></tr></thead>";
                         for (int i = 0; i < list.Count; i++)
                         {
-                            str += "<tr><td class='center'>" + (i + 1) + "</td><td class='center'>" + list[i].DoctorCode + "</td><td>" + list[i].DoctorName + "</td><td>" + list[i].PrintName + "</td><td>" + list[i].Phone1 + "</td><td>" + list[i].Phone2 + "</td><td>" + list[i].Mobile1 + "</td><td>" + list[i].Mobile2 + "</td><td><a class='lnkeditlist' data-id='" + list[i].ID + "' data-rate='" + 100 + "' data-text='" + list[i].DoctorName + "' data-showonbill='" + list[i].IPDShowOnBill + "' href='javascript:void(0);' title='Edit' class='close' data-dismiss='modal'><i style='font-size: large;' class='fa fa-edit'></i></a></td></tr>";
+                            str += "<tr><td class='center'>" + (i + 1) + "</td><td class='center'>" + HttpUtility.HtmlEncode(list[i].DoctorCode) + "</td><td>" + HttpUtility.HtmlEncode(list[i].DoctorName) + "</td><td>" + HttpUtility.HtmlEncode(list[i].PrintName) + "</td><td>" + HttpUtility.HtmlEncode(list[i].Phone1) + "</td><td>" + HttpUtility.HtmlEncode(list[i].Phone2) + "</td><td>" + HttpUtility.HtmlEncode(list[i].Mobile1) + "</td><td>" + HttpUtility.HtmlEncode(list[i].Mobile2) + "</td><td><a class='lnkeditlist' data-id='" + list[i].ID + "' data-rate='" + 100 + "' data-text='" + HttpUtility.HtmlEncode(list[i].DoctorName) + "' data-showonbill='" + list[i].IPDShowOnBill + "' href='javascript:void(0);' title='Edit' class='close' data-dismiss='modal'><i style='font-size: large;' class='fa fa-edit'></i></a></td></tr>";
                         }
                     }
                     else
@@ -621,6 +625,10 @@ namespace ObneLix.Pages.Transaction
         [WebMethod]
         public static List<BORoom> GetActiveAvailableRoomsByIPDID(int IPDID, string BindFor)
         {
+            if (!UserSession.CheckSession())
+            {
+                return null;
+            }
             BLPatientCharges bl = new BLPatientCharges();
             BORoom bo = new BORoom();
             bo.RoomId = 0;
