@@ -656,15 +656,17 @@ namespace ObneLix.Pages.Transaction
                         return objtResult;
                     }
                 }
-                bool t = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT MOBILE MANDATORY").Value;
-                if (t == true && pobj.Mobile1.Trim() == "")
+                var oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT MOBILE MANDATORY");
+                bool t = oSetting != null && oSetting.Value;
+                if (t == true && string.IsNullOrWhiteSpace(pobj.Mobile1))
                 {
                     objtResult.Msg = "Mobile Mandatory";
                     objtResult.MsgID = 1;
                     return objtResult;
                 }
-                t = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT EMAIL MANDATORY").Value;
-                if (t == true && pobj.EmailID.Trim() == "")
+                oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT EMAIL MANDATORY");
+                t = oSetting != null && oSetting.Value;
+                if (t == true && string.IsNullOrWhiteSpace(pobj.EmailID))
                 {
                     objtResult.Msg = "Email Mandatory";
                     objtResult.MsgID = 1;
@@ -672,8 +674,13 @@ namespace ObneLix.Pages.Transaction
                 }
 
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                GlobalMethods.WriteError(ex.Message);
+                objtResult.MsgID = 0;
+                objtResult.Msg = ex.Message;
+                return objtResult;
+            }
             try
             {
                 string s = "";
@@ -698,7 +705,7 @@ namespace ObneLix.Pages.Transaction
                 //Patient
                 objOP.Patient = new BOPatient();
                 objOP.Patient = pobj;
-                objOP.Patient.RTime = DateTime.Now.ToString("hh:mm");
+                objOP.Patient.RTime = DateTime.Now.ToString("HH:mm");
                 
                 objOP.MedicineBillingItem = (List<BOMedicineBillingItem>)HttpContext.Current.Session["BOMedicineBillingItemList"];
 
