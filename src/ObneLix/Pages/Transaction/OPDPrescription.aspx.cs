@@ -246,11 +246,11 @@ namespace ObneLix.Pages.Transaction
                 string Criteria = "";
                 if (ALL)
                 {
-                    Criteria += " and o.OPDDate between '" + DateTime.ParseExact(FDate, "dd/MM/yyyy", CultureInfo.InvariantCulture) + "' and '" + DateTime.ParseExact(TDate, "dd/MM/yyyy", CultureInfo.InvariantCulture) + "'";
+                    Criteria += " and o.OPDDate between '" + DateTime.ParseExact(FDate, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "' and '" + DateTime.ParseExact(TDate, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "'";
                 }
                 else
                 {
-                    Criteria += " and o.ValidTill >= '" + DateTime.ParseExact(FDate, "dd/MM/yyyy", CultureInfo.InvariantCulture) + "'";
+                    Criteria += " and o.ValidTill >= '" + DateTime.ParseExact(FDate, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("yyyyMMdd", CultureInfo.InvariantCulture) + "'";
                 }
                 if (OPDNo.Trim() != "")
                 {
@@ -423,6 +423,10 @@ namespace ObneLix.Pages.Transaction
             BLOPDPrescription objBL = new BLOPDPrescription();
             try
             {
+                var FormID = HttpContext.Current.Request.UrlReferrer.Query
+                .Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objUserFormAuthorityCollection = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (!objUserFormAuthorityCollection.CanDelete) { return "FALSE"; }
                 bool output = objBL.Delete(ID, GlobalProperties.UserLogin.UserID);
                 if (output == false) { return "FALSE"; }
                 return "Delete Successfully";
