@@ -738,11 +738,9 @@ DROP PROCEDURE IF EXISTS OPDProcedure_InsertOPDProcItem $$
 CREATE PROCEDURE OPDProcedure_InsertOPDProcItem(IN OPDProcedureID INT, IN PItemOrder INT, IN TestID INT, IN TestRate DECIMAL(18,2),
   IN Qty INT, IN TestAmount DECIMAL(18,2), IN DeliveryDate VARCHAR(40), IN OutsourceLabID INT, IN DeptID INT)
 BEGIN
-  -- DeliveryDate comes as the grid holds it: dd/MMM/yyyy (a test added or loaded) or as DateTime.ToString() writes
-  -- it under en-US, M/d/yyyy h:mm:ss AM (a date changed through ModifyTestDetails)
+  -- DeliveryDate comes as the grid holds it: dd/MMM/yyyy (a test added, loaded or changed)
   DECLARE vDate DATE;
   IF DeliveryDate REGEXP '^[0-9]{1,2}/[A-Za-z]{3}/[0-9]{4}' THEN SET vDate = STR_TO_DATE(LEFT(DeliveryDate, 11), '%d/%b/%Y');
-  ELSEIF DeliveryDate REGEXP '^[0-9]{1,2}/[0-9]{1,2}/[0-9]{4} ' THEN SET vDate = STR_TO_DATE(SUBSTRING_INDEX(DeliveryDate, ' ', 1), '%m/%d/%Y');
   ELSE SET vDate = fn_TextDate(DeliveryDate);
   END IF;
   INSERT INTO tbOPDProcedureItem (OPDProcedureID, PItemOrder, TestID, TestRate, Qty, TestAmount, DeliveryDate, OutsourceLabID, DeptID)

@@ -508,7 +508,7 @@ namespace ObneLix.Pages.Transaction
                 List<BOOPDProcedureItem> oBOBookingItemList = (List<BOOPDProcedureItem>)HttpContext.Current.Session["BOOPDProcItemList"];
                 if (ColName == "DeliveryDate")
                 {
-                    oBOBookingItemList[RowIndex].DeliveryDate = DateTime.ParseExact(ColValue, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString();
+                    oBOBookingItemList[RowIndex].DeliveryDate = DateTime.ParseExact(ColValue, "dd/MM/yyyy", CultureInfo.InvariantCulture).ToString("dd/MMM/yyyy");
                 }
                 else if (ColName == "TestRate")
                 {
@@ -614,16 +614,18 @@ namespace ObneLix.Pages.Transaction
                 }
                 bool IsMandatory;
 
-                IsMandatory = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT MOBILE MANDATORY").Value;
-                if (IsMandatory == true && pobj.Mobile1.Trim()=="")
+                var oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT MOBILE MANDATORY");
+                IsMandatory = oSetting != null && oSetting.Value;
+                if (IsMandatory == true && string.IsNullOrWhiteSpace(pobj.Mobile1))
                 {
                     oBOResultMsg.Msg = "Mobile Mandatory";
                     oBOResultMsg.MsgID = 1;
                     return oBOResultMsg;
                 }
 
-                IsMandatory = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT EMAIL MANDATORY").Value;
-                if (IsMandatory == true && pobj.EmailID.Trim() == "")
+                oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT EMAIL MANDATORY");
+                IsMandatory = oSetting != null && oSetting.Value;
+                if (IsMandatory == true && string.IsNullOrWhiteSpace(pobj.EmailID))
                 {
                     oBOResultMsg.Msg = "Email Mandatory";
                     oBOResultMsg.MsgID = 1;
@@ -631,7 +633,13 @@ namespace ObneLix.Pages.Transaction
                 }
 
             }
-            catch { }
+            catch (Exception ex)
+            {
+                GlobalMethods.WriteError(ex.Message);
+                oBOResultMsg.MsgID = 0;
+                oBOResultMsg.Msg = ex.Message;
+                return oBOResultMsg;
+            }
             try
             {
                 string strReceiptExist = "";
