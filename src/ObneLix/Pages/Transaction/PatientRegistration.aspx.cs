@@ -53,7 +53,10 @@ namespace ObneLix.Pages.Transaction
                 ScriptManager = this.Master.MasterScriptManager;
                 this.Master.SetPageTitle("Patient Registeration");
                 LoginID = Common.GlobalProperties.UserLogin.UserID;
-                FormID = Convert.ToInt16(Request.QueryString["ID"].ToString());
+                short formId;
+                if (!short.TryParse(Request.QueryString["ID"], out formId))
+                    Response.Redirect(this.Page.ResolveClientUrl("~/Default.aspx"));
+                FormID = formId;
                 if (!FormAuthority.CanBrowse)
                     Response.Redirect(this.Page.ResolveClientUrl("~/Default.aspx"));
                 Common.Message.ShowMessage(this.Master.MasterMessageControl, "", Common.MessageType.Normal);
