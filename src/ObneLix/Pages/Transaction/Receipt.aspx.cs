@@ -77,6 +77,13 @@ namespace ObneLix.Pages.Transaction
             ddlReceiptType.DataValueField = "SortID";
             ddlReceiptType.DataBind();
         }
+
+        private static Security.BusinessLogic.UserAccess.UserFormAuthority GetFormAuthority()
+        {
+            var MenuID = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+            Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(MenuID));
+            return oFAuth;
+        }
         #endregion
 
         #region [ WebMethod ]
@@ -298,6 +305,10 @@ namespace ObneLix.Pages.Transaction
 
             try
             {
+                if (!GetFormAuthority().CanModify)
+                {
+                    return "You do not have rights to modify this form";
+                }
                 oBLObj.CancelReceipt(ReceiptID, RegID, Remark, Common.GlobalProperties.UserLogin.UserID, EntryMode);
                 return "Cancel Successfully";
             }
@@ -320,6 +331,13 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessObjects.BOResultMsg oResultMsg = new Masters.BusinessObjects.BOResultMsg();
             try
             {
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = GetFormAuthority();
+                if (obj.ReceiptID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
+                {
+                    oResultMsg.MsgID = 0;
+                    oResultMsg.Msg = "You do not have rights to modify this form";
+                    return oResultMsg;
+                }
                 int BillTypeID = Convert.ToInt32(Common.GlobalMethods.GetColumnValue("tbDepartment", "BillTypeID", "DeptID=" + obj.DeptID));
                 if (obj.ReceiptID == 0)
                 {
