@@ -25,6 +25,8 @@ namespace ObneLix.Pages.Transaction
                 Response.Redirect(this.Page.ResolveClientUrl("~/Default.aspx"));
             }
 
+            Session["RefundFormID"] = FormID;
+
             if (!IsPostBack)
             {
                 txtDate.Text = DateTime.Now.ToString("dd/MM/yyyy");
@@ -37,6 +39,13 @@ namespace ObneLix.Pages.Transaction
 
 
             }
+        }
+
+        private static Security.BusinessLogic.UserAccess.UserFormAuthority GetRefundFormAuthority()
+        {
+            object id = HttpContext.Current.Session["RefundFormID"];
+            if (id == null) return null;
+            return new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(id));
         }
 
         private void BindAllCombobox()
@@ -269,6 +278,10 @@ namespace ObneLix.Pages.Transaction
                 return null;
             #endregion
 
+            Security.BusinessLogic.UserAccess.UserFormAuthority SaveAuth = GetRefundFormAuthority();
+            if (SaveAuth == null || (obj.RefundID == 0 ? !SaveAuth.CanAdd : !SaveAuth.CanModify))
+                return "You do not have permission to perform this action";
+
             try
             {
                 int DeptType = Convert.ToInt32(GlobalMethods.GetColumnValue("tbDepartment", "BillTypeID", "DeptID=" + obj.DeptID));
@@ -340,6 +353,10 @@ namespace ObneLix.Pages.Transaction
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession())
                 return null;
             #endregion
+
+            Security.BusinessLogic.UserAccess.UserFormAuthority CancelAuth = GetRefundFormAuthority();
+            if (CancelAuth == null || !CancelAuth.CanModify)
+                return "You do not have permission to perform this action";
 
             BLRefund objBLObj = new BLRefund();
             try
