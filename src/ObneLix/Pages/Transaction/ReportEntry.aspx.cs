@@ -79,9 +79,10 @@ namespace ObneLix.Pages.Transaction
             FormID = formid;
 
             string ReportID = "";
-            if (hdfBookingID.Value != "0")
+            int bookingID;
+            if (int.TryParse(hdfBookingID.Value, out bookingID) && bookingID != 0)
             {
-                ReportID = GlobalMethods.GetColumnValue("tbTestResult", "BookingID", " BookingID=" + hdfBookingID.Value);
+                ReportID = GlobalMethods.GetColumnValue("tbTestResult", "BookingID", " BookingID=" + bookingID.ToString());
             }
 
             if (ReportID != "")
@@ -93,7 +94,7 @@ namespace ObneLix.Pages.Transaction
             }
 
 
-            if (!this.FormAuthority.CanAdd)
+            else if (!this.FormAuthority.CanAdd)
             {
                 btnSave.Visible = false;
             }
@@ -191,7 +192,7 @@ namespace ObneLix.Pages.Transaction
                         BoUser.RecordNo = dt.Rows[0]["RecordNo"].ToString();
                         BoUser.Patient = dt.Rows[0]["Name"].ToString();
                         BoUser.Doctor = dt.Rows[0]["DoctorName"].ToString();
-                        BoUser.DoctorID = Convert.ToInt32(dt.Rows[0]["ValidateDocID"].ToString());
+                        BoUser.DoctorID = Convert.ToInt32(dt.Rows[0]["ValidateDocID"].ToString() == "" ? "0" : dt.Rows[0]["ValidateDocID"].ToString());
                         BoUser.ValidateByID = Convert.ToInt32(dt.Rows[0]["ValidateById"].ToString() == "" ? "0" : dt.Rows[0]["ValidateById"].ToString());                     
                     }
                 }
