@@ -90,7 +90,7 @@ namespace ObneLix.Pages.Transaction
 
                     if (obj.Patient != "")
                     {
-                        v = v + "<td class='designfill' title='" + obj.Title + "'>" + obj.RoomNo + "<br/>" + obj.Patient + "</td>";
+                        v = v + "<td class='designfill' title='" + HttpUtility.HtmlEncode(obj.Title) + "'>" + HttpUtility.HtmlEncode(obj.RoomNo) + "<br/>" + HttpUtility.HtmlEncode(obj.Patient) + "</td>";
                     }
                     else
                     {
