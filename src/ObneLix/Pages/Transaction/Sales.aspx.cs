@@ -541,7 +541,7 @@ namespace ObneLix.Pages.Transaction
                         int remainqty = CheckQty(Convert.ToInt32(objSalesitemlist[RowIndex].ItemID), ColValue);
                         if (objSalesitemlist[RowIndex].Qty < remainqty)
                         {
-                            objSalesitemlist[RowIndex].Qty = remainqty;
+                            objSalesitemlist[RowIndex].Qty = objSalesitemlist[RowIndex].Qty;
                         }
                         else
                         {
@@ -553,6 +553,9 @@ namespace ObneLix.Pages.Transaction
                         objSalesitemlist[RowIndex].Rate = Convert.ToDecimal(ColValue);
 
                         objSalesitemlist[RowIndex].Amount = Convert.ToDecimal(Convert.ToInt32(objSalesitemlist[RowIndex].Qty) * Convert.ToDecimal(objSalesitemlist[RowIndex].Rate));
+                        objSalesitemlist[RowIndex].CGSTAmt = 0;
+                        objSalesitemlist[RowIndex].SGSTAmt = 0;
+                        objSalesitemlist[RowIndex].IGSTAmt = 0;
                         if (Convert.ToInt32(HttpContext.Current.Session["CompanyState"]) == Convert.ToInt32(HttpContext.Current.Session["CustomerState"]))
                         {
                             if (objSalesitemlist[RowIndex].CGST != 0)
@@ -607,6 +610,9 @@ namespace ObneLix.Pages.Transaction
                         }
                         objSalesitemlist[RowIndex].Amount = Convert.ToDecimal(Convert.ToInt32(objSalesitemlist[RowIndex].Qty) * Convert.ToDecimal(objSalesitemlist[RowIndex].Rate));
                         objSalesitemlist[RowIndex].NetQty = Convert.ToInt32(objSalesitemlist[RowIndex].Qty) + Convert.ToInt32(objSalesitemlist[RowIndex].Deal);
+                        objSalesitemlist[RowIndex].CGSTAmt = 0;
+                        objSalesitemlist[RowIndex].SGSTAmt = 0;
+                        objSalesitemlist[RowIndex].IGSTAmt = 0;
                         if (Convert.ToInt32(HttpContext.Current.Session["CompanyState"]) == Convert.ToInt32(HttpContext.Current.Session["CustomerState"]))
                         {
                             if (objSalesitemlist[RowIndex].CGST != 0)
@@ -883,6 +889,10 @@ namespace ObneLix.Pages.Transaction
         [WebMethod]
         public static BOResultMsg CancelSales(int SalesID)
         {
+            if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession())
+            {
+                return null;
+            }
             string spName = "";
             BOResultMsg objResult = new BOResultMsg();
             Database.Common.ParameterList objParamList = new Database.Common.ParameterList();
