@@ -501,7 +501,7 @@ namespace ObneLix.Pages.Transaction
             {
                 objBOHSNlist = new Masters.BusinessObjects.BOStockINList();
                 Masters.BusinessObjects.BOStockIN objHSHbasetax = new Masters.BusinessObjects.BOStockIN();
-                objBOHSNlist.Insert(RowIndex, objHSHbasetax);
+                objBOHSNlist.Insert(0, objHSHbasetax);
                 HttpContext.Current.Session["BOHSNList"] = objBOHSNlist;
             }
             int cnt = objBOHSNlist.Count;
@@ -651,6 +651,7 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessObjects.BOSalesReturn objSales1 = new Masters.BusinessObjects.BOSalesReturn();
             Masters.BusinessLogic.BLSalesReturn objBO = new Masters.BusinessLogic.BLSalesReturn();
             objSales = objBO.GetSalesObject(POID);
+            HttpContext.Current.Session["BOSalesReturn"] = objSales;
             HttpContext.Current.Session["BOSalesReturnItemList"] = objSales.SalesItemList;
             return objSales;
         }
