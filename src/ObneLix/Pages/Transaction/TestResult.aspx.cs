@@ -133,7 +133,7 @@ namespace ObneLix.Pages.Transaction
                 }
             }
 
-            if (!FormAuthority.CanAdd)
+            else if (!FormAuthority.CanAdd)
             {
                 btnSave.Visible = false;
             }
@@ -321,7 +321,7 @@ namespace ObneLix.Pages.Transaction
                                 cntr = false;
 
                             j = FormulaStr.IndexOf(')');
-                            k = FormulaStr.LastIndexOf('(');
+                            k = FormulaStr.LastIndexOf('(', j);
                             TempColValue = FormulaStr.Substring(k + 1, j - k - 1);
 
                             if (cntr)
@@ -348,7 +348,7 @@ namespace ObneLix.Pages.Transaction
                             else
                             {
                                 string tempNote = "";
-                                if (Convert.ToInt32(resultB.ToString()) > Convert.ToInt32(TempColValue.ToString()))
+                                if (Convert.ToDouble(resultB.ToString()) > Convert.ToDouble(TempColValue.ToString()))
                                     tempNote = "Your Input " + resultB + " > 100";
                                 else
                                     tempNote = "Your Input " + resultB + " < 100";
@@ -1160,6 +1160,16 @@ namespace ObneLix.Pages.Transaction
             return oblObj.GetCellDataDetList(PatientCellDataID);
         }
 
+        private static bool HasTestCode(DataTable dt, string code)
+        {
+            foreach (DataRow row in dt.Rows)
+            {
+                if (row["TestCode"].ToString() == code)
+                    return true;
+            }
+            return false;
+        }
+
         [WebMethod]
         public static object GetBioData(string InfID, string captured, string SampleDate)
         {
@@ -1229,7 +1239,7 @@ namespace ObneLix.Pages.Transaction
                             for (int j = 0; j < rDt.Count; j++)
                             {
                                 int testid = rDt[j].TestID;
-                                if (n == testid && dtINT.Rows[i]["TestCode"].ToString() == rDt[j].INTCode)
+                                if (n == testid && HasTestCode(dtINT, rDt[j].INTCode))
                                 {
                                     FillResult(j, rDt[j].DefaultResult, rDt[j].NormalRange, rDt[j].FormatResult, "",0,"");
                                 }
