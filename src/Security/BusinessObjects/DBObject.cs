@@ -35,7 +35,7 @@ namespace Security.BusinessObjects
                     return Convert.ToDateTime(_toDate.Month.ToString()
                         + "/" + _toDate.Day.ToString()
                         + "/" + _toDate.Year.ToString()
-                        + " 23:59:59.998");
+                        + " 23:59:59.998", System.Globalization.CultureInfo.InvariantCulture);
                 else
                     return _toDate;
             }
