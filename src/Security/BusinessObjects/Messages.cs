@@ -29,10 +29,7 @@ namespace Security.BusinessObjects
         {
             get {
                 if (_ValidTo != DateTime.MinValue)
-                    return Convert.ToDateTime(_ValidTo.Month.ToString()
-                        + "/" + _ValidTo.Day.ToString()
-                        + "/" + _ValidTo.Year.ToString()
-                        + " 23:59:59.998");
+                    return new DateTime(_ValidTo.Year, _ValidTo.Month, _ValidTo.Day, 23, 59, 59, 998);
                 else
                     return _ValidTo;
             }
