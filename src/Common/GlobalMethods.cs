@@ -355,14 +355,14 @@ namespace Common
         }
         public static string GetServerTime()
         {
-            // "hh" is a 12-hour clock with no AM/PM marker, so 14:30 shows as "02:30".
-            string servertime = DateTime.Now.ToString("hh:mm");
+            // "HH" is a 24-hour clock, so 14:30 shows as "14:30".
+            string servertime = DateTime.Now.ToString("HH:mm");
             return servertime;
         }
         public static string GetServerDateTime1()
         {
-            // Example: "07/03/2024 02:30" at 14:30; same 12-hour caveat as GetServerTime.
-            return DateTime.Now.Date.ToString("dd/MM/yyyy") + ' ' + DateTime.Now.ToString("hh:mm");
+            // Example: "07/03/2024 14:30" at 14:30, on the 24-hour clock as GetServerTime.
+            return DateTime.Now.Date.ToString("dd/MM/yyyy") + ' ' + DateTime.Now.ToString("HH:mm");
         }
         public static string GetResult(string sp_Name, string paramName, string paramValue)
         {

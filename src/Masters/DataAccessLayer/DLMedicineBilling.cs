@@ -649,9 +649,8 @@ namespace Masters.DataAccessLayer
                     oBObj.MedicineBilling = new BOMedicineBilling();
                     oBObj.MedicineBilling.MedicineID = Convert.ToInt32(oDataSet.Tables[0].Rows[0]["MedicineBillingID"]);
                     oBObj.MedicineBilling.MedicineDate = Convert.ToDateTime(oDataSet.Tables[0].Rows[0]["MedicineBillingDate"]).ToString("dd/MM/yyyy");
-                    // "hh" is the 12-hour clock, so 14:30 is read back as "02:30" with no AM/PM
-                    // marker.
-                    oBObj.MedicineBilling.MedicineTime = Convert.ToDateTime(oDataSet.Tables[0].Rows[0]["MedicineBillingTime"]).ToString("hh:mm");
+                    // "HH" is the 24-hour clock, so 14:30 is read back as "14:30".
+                    oBObj.MedicineBilling.MedicineTime = Convert.ToDateTime(oDataSet.Tables[0].Rows[0]["MedicineBillingTime"]).ToString("HH:mm");
                     oBObj.MedicineBilling.BillTypeID = Convert.ToInt32(oDataSet.Tables[0].Rows[0]["BillTypeID"]);
                     oBObj.MedicineBilling.SessionID = Convert.ToInt32(oDataSet.Tables[0].Rows[0]["SessionID"]);
                     oBObj.MedicineBilling.RegNo = Convert.ToInt64(oDataSet.Tables[0].Rows[0]["RegNo"]);
@@ -734,7 +733,7 @@ namespace Masters.DataAccessLayer
                         oBObj.Receipt.ReceiptKey = Convert.ToInt32(oDataSet.Tables[2].Rows[0]["ReceiptKey"]);
                         oBObj.Receipt.ReceiptNo = oDataSet.Tables[2].Rows[0]["ReceiptNo"].ToString();
                         oBObj.Receipt.ReceiptDate = Convert.ToDateTime(oDataSet.Tables[2].Rows[0]["ReceiptDate"]).ToString("dd/MM/yyyy");
-                        oBObj.Receipt.ReceiptTime = Convert.ToDateTime(oDataSet.Tables[2].Rows[0]["ReceiptTime"]).ToString("hh:mm");
+                        oBObj.Receipt.ReceiptTime = Convert.ToDateTime(oDataSet.Tables[2].Rows[0]["ReceiptTime"]).ToString("HH:mm");
                         oBObj.Receipt.ReceiptType = oDataSet.Tables[2].Rows[0]["ReceiptType"].ToString();
                         oBObj.Receipt.EntryMode = oDataSet.Tables[2].Rows[0]["EntryMode"].ToString();
                         oBObj.Receipt.DeptID = Convert.ToInt32(oDataSet.Tables[2].Rows[0]["DeptID"]);
@@ -756,7 +755,7 @@ namespace Masters.DataAccessLayer
                     // Result sets 3 and 4 are read without checking their row counts, so the
                     // procedure must return a patient row and a count row for every bill it finds.
                     oBObj.Patient.PID = Convert.ToInt32(oDataSet.Tables[3].Rows[0]["PID"]);
-                    oBObj.Patient.RTime = Convert.ToDateTime(oDataSet.Tables[3].Rows[0]["RTime"]).ToString("hh:mm");
+                    oBObj.Patient.RTime = Convert.ToDateTime(oDataSet.Tables[3].Rows[0]["RTime"]).ToString("HH:mm");
                     oBObj.Patient.Dated = Convert.ToDateTime(oDataSet.Tables[3].Rows[0]["Dated"]).ToString("dd/MM/yyyy");
                     oBObj.Patient.PRN = oDataSet.Tables[3].Rows[0]["PRN"].ToString();
                     oBObj.Patient.PInitial = oDataSet.Tables[3].Rows[0]["PInitial"].ToString();

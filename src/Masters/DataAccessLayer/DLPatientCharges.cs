@@ -274,11 +274,11 @@ namespace Masters.DataAccessLayer
                     oOBJ.AdmitRoomID = Convert.ToInt32(dbDataReader["AdmitRoomID"].ToString());
                     oOBJ.AdmitRoom = dbDataReader["AdmitRoom"].ToString();
                     oOBJ.AdmitRoomDate = Convert.ToDateTime(dbDataReader["AdmitRoomDate"].ToString()).ToString("dd/MM/yyyy");
-                    oOBJ.AdmitRoomTime = Convert.ToDateTime(dbDataReader["AdmitRoomTime"].ToString()).ToString("hh:mm");
+                    oOBJ.AdmitRoomTime = Convert.ToDateTime(dbDataReader["AdmitRoomTime"].ToString()).ToString("HH:mm");
                     oOBJ.CurrentRoomID = Convert.ToInt32(dbDataReader["CurrentRoomID"].ToString());
                     oOBJ.CurrentRoom = dbDataReader["CurrentRoom"].ToString();
                     oOBJ.CurrentRoomDate = Convert.ToDateTime(dbDataReader["CurrentRoomDate"].ToString()).ToString("dd/MM/yyyy");
-                    oOBJ.CurrentRoomTime = Convert.ToDateTime(dbDataReader["CurrentRoomTime"].ToString()).ToString("hh:mm");
+                    oOBJ.CurrentRoomTime = Convert.ToDateTime(dbDataReader["CurrentRoomTime"].ToString()).ToString("HH:mm");
                     oOBJ.AdmitRoom_Ward = dbDataReader["AdmitRoom_Ward"].ToString();
                     oOBJ.CurrentRoom_Ward = dbDataReader["CurrentRoom_Ward"].ToString();
                     oOBJ.HeadID = Convert.ToInt32(dbDataReader["HeadID"].ToString());

@@ -805,7 +805,7 @@ namespace ObneLix.Pages.Transaction
                 }
                 regBobj.Patient = new Masters.BusinessObjects.BOPatient();
                 regBobj.Patient = pobj;
-                regBobj.Patient.RTime = DateTime.Now.ToString("hh:mm");
+                regBobj.Patient.RTime = DateTime.Now.ToString("HH:mm");
 
                 #region BookingItem
                 regBobj.BookingItem = ((List<Masters.BusinessObjects.BOBookingItem>)System.Web.HttpContext.Current.Session["BOBookingItemList"]).OrderBy(c => c.DeptSNo).ToList();

@@ -449,7 +449,7 @@ namespace ObneLix.Pages.Transaction
                 }
                 oBOOPDRegistration.Patient = new BOPatient();
                 oBOOPDRegistration.Patient = pobj;
-                oBOOPDRegistration.Patient.RTime = System.DateTime.Now.ToString("hh:mm");
+                oBOOPDRegistration.Patient.RTime = System.DateTime.Now.ToString("HH:mm");
                 oBOOPDRegistration.OPD = new BOOPD();
                 oBOOPDRegistration.OPD = opdobj;
                 oBOOPDRegistration.Receipt = new BOReceipt();

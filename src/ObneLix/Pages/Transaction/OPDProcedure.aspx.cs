@@ -661,7 +661,7 @@ namespace ObneLix.Pages.Transaction
                 }
                 oBOOPDProcedureRegistration.Patient = new BOPatient();
                 oBOOPDProcedureRegistration.Patient = pobj;
-                oBOOPDProcedureRegistration.Patient.RTime = DateTime.Now.ToString("hh:mm");
+                oBOOPDProcedureRegistration.Patient.RTime = DateTime.Now.ToString("HH:mm");
                 oBOOPDProcedureRegistration.OPDProcedureItem = (((List<BOOPDProcedureItem>)(HttpContext.Current.Session["BOOPDProcItemList"])).OrderBy(c => c.DeptSNo)).ToList();
 
                 oBOOPDProcedureRegistration.OPDProcedure = new BOOPDProcedure();
