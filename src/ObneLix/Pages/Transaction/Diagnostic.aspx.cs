@@ -743,20 +743,22 @@ namespace ObneLix.Pages.Transaction
             bool IsMobVisible;
             try
             {
-                IsMobVisible = GlobalProperties.Settings.Find(c => c.SettingName == "DIAGNOSTIC PATIENT MOBILE MANDATORY").Value;
+                var oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "DIAGNOSTIC PATIENT MOBILE MANDATORY");
+                IsMobVisible = oSetting != null && oSetting.Value;
                 if (IsMobVisible)
                 {
-                    if (pobj.Mobile1.Trim() == "")
+                    if (string.IsNullOrWhiteSpace(pobj.Mobile1))
                     {
                         resObj.Msg = "Mobile Mandatory";
                         resObj.MsgID = 1;
                         return resObj;
                     }
                 }
-                IsMobVisible = GlobalProperties.Settings.Find(c => c.SettingName == "DIAGNOSTIC PATIENT EMAIL MANDATORY").Value;
+                oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "DIAGNOSTIC PATIENT EMAIL MANDATORY");
+                IsMobVisible = oSetting != null && oSetting.Value;
                 if (IsMobVisible)
                 {
-                    if (pobj.EmailID.Trim() == "")
+                    if (string.IsNullOrWhiteSpace(pobj.EmailID))
                     {
                         resObj.Msg = "Email Mandatory";
                         resObj.MsgID = 1;
@@ -764,8 +766,12 @@ namespace ObneLix.Pages.Transaction
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                GlobalMethods.WriteError(ex.Message);
+                resObj.MsgID = 0;
+                resObj.Msg = ex.Message;
+                return resObj;
             }
 
             try
