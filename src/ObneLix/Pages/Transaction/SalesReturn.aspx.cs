@@ -374,7 +374,7 @@ namespace ObneLix.Pages.Transaction
                         int qty = CheckQty(Convert.ToInt32(objBOSalesitemlist[RowIndex].ItemID), ColValue);
                         if (objBOSalesitemlist[RowIndex].Qty < qty)
                         {
-                            objBOSalesitemlist[RowIndex].Qty = qty;
+                            objBOSalesitemlist[RowIndex].Qty = objBOSalesitemlist[RowIndex].Qty;
                         }
                         else
                         {
@@ -387,6 +387,9 @@ namespace ObneLix.Pages.Transaction
                         objBOSalesitemlist[RowIndex].Rate = Convert.ToDecimal(ColValue);
                         objBOSalesitemlist[RowIndex].Amount = Convert.ToDecimal(Convert.ToInt32(objBOSalesitemlist[RowIndex].Qty) * Convert.ToDecimal(objBOSalesitemlist[RowIndex].Rate));
 
+                        objBOSalesitemlist[RowIndex].CGSTAmt = 0;
+                        objBOSalesitemlist[RowIndex].SGSTAmt = 0;
+                        objBOSalesitemlist[RowIndex].IGSTAmt = 0;
                         if (Convert.ToInt32(HttpContext.Current.Session["CompanyState"]) == Convert.ToInt32(HttpContext.Current.Session["CustomerState"]))
                         {
 
@@ -437,6 +440,9 @@ namespace ObneLix.Pages.Transaction
                         
                         objBOSalesitemlist[RowIndex].Amount = Convert.ToDecimal(Convert.ToInt32(objBOSalesitemlist[RowIndex].Qty) * Convert.ToDecimal(objBOSalesitemlist[RowIndex].Rate));
                         objBOSalesitemlist[RowIndex].NetQty = Convert.ToInt32(objBOSalesitemlist[RowIndex].Qty) + Convert.ToInt32(objBOSalesitemlist[RowIndex].Deal);
+                        objBOSalesitemlist[RowIndex].CGSTAmt = 0;
+                        objBOSalesitemlist[RowIndex].SGSTAmt = 0;
+                        objBOSalesitemlist[RowIndex].IGSTAmt = 0;
                         if (Convert.ToInt32(HttpContext.Current.Session["CompanyState"]) == Convert.ToInt32(HttpContext.Current.Session["CustomerState"]))
                         {
 
