@@ -49,7 +49,10 @@ namespace ObneLix.Pages.Master
                 Message.ShowMessage(Master.MasterMessageControl, "", MessageType.Normal);
                 LoginID = GlobalProperties.UserLogin.UserID;
 
-                FormID = Convert.ToInt16(Request.QueryString["ID"].ToString());
+                short formId;
+                if (!short.TryParse(Request.QueryString["ID"], out formId))
+                    Response.Redirect(this.Page.ResolveClientUrl("~/Default.aspx"));
+                FormID = formId;
                 if (FormAuthority.CanBrowse == false)
                 {
                     Response.Redirect(this.Page.ResolveClientUrl("~/Default.aspx"));
