@@ -217,9 +217,10 @@ namespace ObneLix.Pages.Master
                 //Save data
                 try
                 {
-                    if (Common.GlobalProperties.Settings.Find(c => c.SettingName == "DOCTOR MOBILE MANDATORY").Value)
+                    var oSetting = Common.GlobalProperties.Settings.Find(c => c.SettingName == "DOCTOR MOBILE MANDATORY");
+                    if (oSetting != null && oSetting.Value)
                     {
-                        if (docobj.Mobile1.Trim() == "") return "Mobile No. Manadatory";
+                        if (string.IsNullOrWhiteSpace(docobj.Mobile1)) return "Mobile No. Manadatory";
                     }
                 }
                 catch{}
