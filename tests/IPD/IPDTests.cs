@@ -30,7 +30,7 @@ namespace ObneLix.Tests.IPD
         {
             return new
             {
-                Ipdobj = new { IPDID = ipdId, IPDNo = "", IPDDate = Today, IPDTime = "10:30", AgeY = 40, AgeM = 0, AgeD = 0, DoctorID = 0, ProID = 0,
+                Ipdobj = new { IPDID = ipdId, IPDNo = "", IPDDate = Today, IPDTime = "14:30", AgeY = 40, AgeM = 0, AgeD = 0, DoctorID = 0, ProID = 0,
                     AdmitRoomID = roomId, AdmitRoomNo = roomNo, RoomID = roomId, Room = roomNo, Rate = rate, CaseType = 0, RefByID = 0, PanelID = 0,
                     Panel = "", CareName = "Care", CareContact = "1", CareAddress = "", CareRelation = 0, PatientType = "General", FileNumber = "F1",
                     PatientBillType = "Cash", MLCType = "No", MLCNo = "", AccidentPalace = "", PoliceStation = 0, Identification = "", RegCharges = 100,
@@ -72,6 +72,7 @@ namespace ObneLix.Tests.IPD
             JToken got = site.Call(Ipd, "GetIPDById", new { ID = ida });
             Assert.AreEqual(a, (string)got["Patient"]["PatientName"]);
             Assert.AreEqual(r1, (string)got["IPD"]["Room"]);
+            Assert.AreEqual("14:30", (string)got["IPD"]["IPDTime"], "an afternoon admission keeps its time");
             Assert.AreEqual(1000.0, (double)got["Receipt"]["Paid"]);
             Assert.AreEqual(got["Receipt"]["ReceiptID"].ToString(), (string)site.Call(Ipd, "GetIPDReceiptID", new { ID = ida }));
             // the room is taken now: no longer offered, and a second admission into it is refused

@@ -27,6 +27,9 @@ namespace ObneLix.Tests.Investigations
             Site site = new Site();
             string code = Site.Unique("H");
             const string page = "Pages/Master/InvestigationHelp.aspx";
+            Form blank = site.Form(page);
+            blank.Click("btnCancel");
+            StringAssert.Contains("Test is required.", blank.Click("btnSave"), "Save after Cancel, before a test is chosen");
             Form f = LoadTest(site, page, InvestigationMasterTests.NewTest(site, code));
             Assert.AreEqual(code, f.Value("txtcode"));
             StringAssert.Contains(">TLC</option>", f.Html);

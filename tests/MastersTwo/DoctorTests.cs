@@ -8,7 +8,7 @@ namespace ObneLix.Tests.MastersTwo
     {
         const string Page = "Pages/Master/Doctor.aspx";
 
-        static JObject Doctor(int id, string code, string name, string mobile) =>
+        internal static JObject Doctor(int id, string code, string name, string mobile) =>
             JObject.FromObject(new { ID = id, DoctorCode = code, DoctorName = name, PrintName = name, Degree = "MBBS", Mobile1 = mobile,
                 Birthday = "05-03-1980", Anniversary = "", IsHOD = true, SpecialityId = 0 });
 

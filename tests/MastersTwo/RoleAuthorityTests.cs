@@ -42,6 +42,15 @@ namespace ObneLix.Tests.MastersTwo
             var right = Site.Sql("CALL usp_SECURITY_GetFormAuthorities(" + user + ", 118)").Rows[0];
             Assert.IsTrue(Convert.ToBoolean(right["CanAdd"]));
             Assert.IsFalse(Convert.ToBoolean(right["CanDelete"]));
+            // the role's user adds a doctor, but the page methods refuse to change or delete one
+            var member = new Site(true, login, "pw");
+            const string Doctor = "Pages/Master/Doctor.aspx";
+            string code = Site.Unique("RD");
+            Assert.AreEqual("0", (string)member.Call(Doctor, "SaveDoctor", new { docobj = DoctorTests.Doctor(0, code, "Dr " + code, "9000000003") }));
+            int doctor = (int)member.Call(Doctor, "GetDoctorByCode", new { Code = code })["ID"];
+            Assert.IsNull((string)member.Call(Doctor, "SaveDoctor", new { docobj = DoctorTests.Doctor(doctor, code, "Changed", "9000000003") }));
+            Assert.IsNull((string)member.Call(Doctor, "Delete", new { Id = doctor }));
+            Assert.AreEqual("Dr " + code, (string)site.Call(Doctor, "GetDoctorByCode", new { Code = code })["DoctorName"]);
 
             Assert.AreEqual("Deleted", (string)site.Call(Page, "Delete", new { RoleID = role }));
             Assert.AreEqual(0, Site.Sql("CALL usp_SECURITY_GetSubMenuList(" + user + ")").Rows.Count);

@@ -36,6 +36,7 @@ namespace ObneLix.Tests.MastersTwo
             f = site.Form(Page);
             f.Set("hdfUserID", idA.ToString()).Click("btnClose");
             Assert.AreEqual(a, f.Value("txtLoginName"));
+            StringAssert.DoesNotContain("pw" + a, f.Html, "the stored password does not reach the page");
             StringAssert.Contains("Record save successfully", f.Set("txtPassword", "new" + a).Set("txtConfirmPassword", "new" + a).Set("txtRemark", "changed").Click("btnSave"));
             Assert.AreEqual(1, Site.Sql("CALL usp_SECURITY_GetUserDetails('" + a + "', 'new" + a + "')").Rows.Count, "the new password logs in");
 

@@ -30,6 +30,7 @@ namespace ObneLix.Tests.MastersTwo
             StringAssert.Contains("Nursing Charges", f.Html);
             StringAssert.Contains("Save Successfully", f.Click("btnSave"));
             StringAssert.Contains("Save Successfully", NewWard(site, b, 2).Click("btnSave"));
+            StringAssert.Contains("Save Successfully", NewWard(site, "Ward " + Site.Unique("C"), 1).Click("btnSave"), "a ward of one room");
 
             var wards = site.Call(Page, "GetWardList").ToList();
             int idA = (int)wards.Single(w => (string)w["WardName"] == a)["WardID"];

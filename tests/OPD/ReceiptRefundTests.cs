@@ -91,7 +91,7 @@ namespace ObneLix.Tests.OPD
             site.Open(Refund);
             int opd = (int)PatientAndOPDTests.NewVisit(site, Site.Unique("RF"))["OPDID"];
             int ipd = Admission(Site.Unique("AD"), 1000);
-            Site.Sql("INSERT INTO tbReceipt (ReceiptNo, ReceiptDate, ReceiptType, EntryMode, RegID, Paid, SessionID) VALUES ('x', CURDATE(), 'IPD Receipt', '1', " + ipd + ", 600, 1)");
+            Site.Sql("INSERT INTO tbReceipt (ReceiptNo, ReceiptDate, ReceiptType, EntryMode, RegID, Paid, SessionID) VALUES ('x', CURDATE(), 'IPD Receipt', '1', " + ipd + ", 600.5, 1)");
 
             JToken visit = site.Call(Refund, "GetPatientById", new { EntryMode = "1", RegID = opd }), stay = site.Call(Refund, "GetPatientById", new { EntryMode = "2", RegID = ipd });
             Assert.AreEqual("Save Successfully", (string)site.Call(Refund, "SaveDetails", NewRefund(1, visit, Dept(site, "1"), 100, Today)));
@@ -101,11 +101,11 @@ namespace ObneLix.Tests.OPD
             Assert.AreEqual(100.0, (double)r1["RefundAmt"]);
             JToken got = site.Call(Refund, "GetRefundById", new { EntryMode = "2", RefundID = (int)r2["RefundID"] });
             Assert.AreEqual("R-" + (string)stay["RegNo"], (string)got["RoomNo"]);
-            Assert.AreEqual(350.0, Refundable(site, "2", ipd));
+            Assert.AreEqual(350.5, Refundable(site, "2", ipd), "an admission's refundable amount keeps its paise");
             Assert.AreEqual(200.0, Refundable(site, "1", opd));
 
             Assert.AreEqual("Cancel Successfully", (string)site.Call(Refund, "CancelRefund", new { RefundID = (int)r2["RefundID"], Remark = "undo" }));
-            Assert.AreEqual(600.0, Refundable(site, "2", ipd));
+            Assert.AreEqual(600.5, Refundable(site, "2", ipd));
             StringAssert.Contains("procName=usp_REPORT_Refund", (string)site.Call(Refund, "PrintRefund", new { ID = (int)r1["RefundID"], EntryMode = 1 }));
             // a refund without its reference date is refused and nothing is saved
             Assert.AreNotEqual("Save Successfully", (string)site.Call(Refund, "SaveDetails", NewRefund(1, visit, Dept(site, "1"), 50, "")));

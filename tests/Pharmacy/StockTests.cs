@@ -88,6 +88,7 @@ namespace ObneLix.Tests.Pharmacy
             JToken back = site.Call(Opening, "GetItemDetail", new { ItemID = item.id });
             Assert.AreEqual(openingId, (int)back["OpeningID"]);
             Assert.AreEqual("12/28", (string)back["Item"][0]["expDate"]);
+            Assert.AreEqual(12m, (decimal)back["Item"][0]["TotalQty"], "the batch's net quantity, not its amount");
             Assert.AreEqual(0, (int)site.Call(Opening, "GetBatch", new { batch = "OB1" }), "saved batches are not new ones");
             site.Call(Opening, "GetDetail", new { RowIndex = 2, ItemID = item.id, Batch = "OB3", mfg = "03/26", Exp = "03/29", Qty = 7, Deal = 0, Free = 0, NetQty = 7, Rate = 5m, Total = 35m });
             Assert.AreEqual("Update Successfully", (string)site.Call(Opening, "SaveOpening", new { obj = new { OpeningID = openingId, Dated = Today, ItemID = item.id, CompanyID = 1 } })["Msg"]);
