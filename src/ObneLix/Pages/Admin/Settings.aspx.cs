@@ -42,6 +42,10 @@ namespace ObneLix.Pages.Admin
             if (Security.BusinessLogic.UserAccess.UserSession.CheckSession() == false) return null;
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanModify)
+                    return null;
                 BLSettings BLObj = new BLSettings();
                 BLObj.SaveData(obj);
                 return "Update Successfully";

@@ -124,6 +124,10 @@ namespace ObneLix.Pages.Master
             if (Security.BusinessLogic.UserAccess.UserSession.CheckSession() == false) return null;
             try
             {
+                string Cfrm = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(Cfrm));
+                if (obj.BillTypeId == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
+                    return null;
                 BLBillType BLObj = new BLBillType();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 BLObj.SaveData(obj);
@@ -168,6 +172,10 @@ namespace ObneLix.Pages.Master
             BLBillType ObjBLRecpt = new BLBillType();
             try
             {
+                string Cfrm = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(Cfrm));
+                if (!FormAuth.CanDelete)
+                    return null;
                 ObjBLRecpt.Delete(ID, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }

@@ -133,6 +133,10 @@ namespace ObneLix.Pages.Master
             BOResultMsg oRetMsg = new BOResultMsg();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (obj.CityID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
+                    return null;
                 Cities objState = new Cities();
                 oRetMsg.MsgID = objState.Save(obj);
                 if (obj.CityID == 0)
@@ -161,6 +165,10 @@ namespace ObneLix.Pages.Master
             Cities obj = new Cities();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!FormAuth.CanDelete)
+                    return null;
                 obj.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }

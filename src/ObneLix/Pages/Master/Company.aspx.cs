@@ -102,6 +102,12 @@ namespace ObneLix.Pages.Master
             }
             try
             {
+                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                if (companyobj.CompanyID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                {
+                    return null;
+                }
                 BLCompanyMaster objCom = new BLCompanyMaster();
                 companyobj.LoginId = GlobalProperties.UserLogin.UserID;
                 objCom.SaveData(companyobj);
@@ -196,6 +202,12 @@ namespace ObneLix.Pages.Master
             BLCompanyMaster objBL = new BLCompanyMaster();
             try
             {
+                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                if (!objAuthority.CanDelete)
+                {
+                    return null;
+                }
                 objBL.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }

@@ -60,6 +60,10 @@ namespace ObneLix.Pages.Master
             
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (obj.EmailSetupID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                    return null;
                 BLEmailSetup BLObj = new BLEmailSetup();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 objResult.MsgID = BLObj.SaveData(obj);
@@ -148,6 +152,10 @@ namespace ObneLix.Pages.Master
             BLEmailSetup bo = new BLEmailSetup();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanDelete)
+                    return null;
                 bo.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }

@@ -248,6 +248,10 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (obj.EmpId == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                    return null;
                 BLEmployee BLObj = new BLEmployee();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 BLObj.SaveData(obj);

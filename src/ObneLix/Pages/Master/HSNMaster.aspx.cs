@@ -79,6 +79,10 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority obj = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (hsnobj.HSNID == 0 ? !obj.CanAdd : !obj.CanModify)
+                    return null;
 
                 BLHSNMaster objBLHSNMaster = new BLHSNMaster();
                 hsnobj.CreatedBy = GlobalProperties.UserLogin.UserID;
