@@ -1,4 +1,4 @@
--- Masters I (issue 3): owner, companies, compliments, bill types, HSN, salts, samples, panels, vendors,
+-- Masters I: owner, companies, compliments, bill types, HSN, salts, samples, panels, vendors,
 -- e-mail and SMS setups, master lists and cities. Tables first, then procedures, then seed rows.
 
 CREATE TABLE tbOwner (

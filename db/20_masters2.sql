@@ -1,4 +1,4 @@
--- ObneLix, Masters II (issue 4): departments, doctors (+ shifts, IPD rates, shares), employees,
+-- ObneLix, Masters II: departments, doctors (+ shifts, IPD rates, shares), employees,
 -- wards, rooms, ward charges, IPD head settings; procedures of those screens and of RoleAuthority,
 -- Settings (other than the login's list), UserProfile; seed rows.
 

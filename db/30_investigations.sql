@@ -1,4 +1,4 @@
--- Investigations (issue 5): laboratory masters. Tables, then procedures, then seed rows.
+-- Investigations: laboratory masters. Tables, then procedures, then seed rows.
 
 -- Tests and profiles (a profile is a tbTest row with IsProfile=1). DeptID follows the test's group.
 CREATE TABLE IF NOT EXISTS tbTest (

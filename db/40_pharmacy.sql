@@ -1,4 +1,4 @@
--- Pharmacy (issue 6): items, item companies and types, medicines, opening stock, purchase orders,
+-- Pharmacy: items, item companies and types, medicines, opening stock, purchase orders,
 -- purchases, purchase returns, sales and sales returns, and the stock they move.
 -- Stock: every document writes its lines to tbStockIn / tbStockOut and adds its quantity to the
 -- batch's row of tbCurrentStock (Opening, PQty, PReturnQty, SaleQty, SaleReturnQty); the batch lists

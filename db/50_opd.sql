@@ -1,4 +1,4 @@
--- OPD and patients (issue 7): patients, OPD visits, receipts, refunds, prescriptions, OPD procedures.
+-- OPD and patients: patients, OPD visits, receipts, refunds, prescriptions, OPD procedures.
 -- Also the shared patient / receipt procedures that OPD, OPDProcedure, Diagnostic, MedicineBilling and IPD call:
 -- each declares the union of the parameters of all its callers in the repo.
 

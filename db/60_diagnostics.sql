@@ -1,4 +1,4 @@
--- Diagnostics (issue 8): test bookings (Diagnostic), medicine bills (MedicineBilling), test results
+-- Diagnostics: test bookings (Diagnostic), medicine bills (MedicineBilling), test results
 -- (TestResult, ReportEntry) and the workload list (Workload). Tables, then procedures, then seed rows.
 -- Patients and receipts are OPD's (usp_TRANSACTIONS_InsertPatient / UpdatePatient / ReceiptInsertReceipt /
 -- UpdateReceipt / ReceiptCancelReceipt / InsertLogEvent); tests are investigations'; departments masters2's.

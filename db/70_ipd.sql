@@ -1,4 +1,4 @@
--- ObneLix, IPD (issue 9): admissions (tbIPD), patient charges (tbPatientCharges: room shifts are the room head's
+-- ObneLix, IPD: admissions (tbIPD), patient charges (tbPatientCharges: room shifts are the room head's
 -- charge rows), IPD bills (tbBill); procedures of IPD, IPDBill, RoomStatus and Test1; seed rows.
 -- Receipts and refunds of an admission are OPD's tbReceipt / tbRefund rows whose RegID is the IPDID.
 

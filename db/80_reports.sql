@@ -1,4 +1,4 @@
--- Reports and printing (issue 10): the report list (MIS and the report list/authority procedures), and the
+-- Reports and printing: the report list (MIS and the report list/authority procedures), and the
 -- usp_REPORT_* procedures that the screens' Print methods link through Report/DisplayReport.aspx
 -- (?@FormID=..&@ID=..&procName=usp_REPORT_x: DisplayReport sends every query-string value but procName as a
 -- parameter, without '@'; procedures declare only what they use, the rest is ignored).

@@ -1,4 +1,4 @@
--- Masters II (issue 4): columns its screens need on tables other areas create.
+-- Masters II: columns its screens need on tables other areas create.
 -- UserProfile keeps a user's e-mail, mobile and remark on the foundation's mLogin.
 ALTER TABLE mLogin ADD COLUMN IF NOT EXISTS Email VARCHAR(150) NULL;
 ALTER TABLE mLogin ADD COLUMN IF NOT EXISTS Mobile VARCHAR(30) NULL;
