@@ -173,6 +173,10 @@ namespace ObneLix.Pages.Master
             BOResultMsg oBOResultMsg = new BOResultMsg();
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (obj.ID == 0 ? !oFormAuthority.CanAdd : !oFormAuthority.CanModify)
+                    return null;
                 BLItemCompany BLBRand = new BLItemCompany();
                 obj.LoginID = Common.GlobalProperties.UserLogin.UserID;
                 oBOResultMsg.MsgID = BLBRand.SaveCompany(obj);
@@ -213,6 +217,10 @@ namespace ObneLix.Pages.Master
             BLItemCompany oBL = new BLItemCompany();
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (!oFormAuthority.CanDelete)
+                    return null;
                 oBL.Delete(CompanyID, GlobalProperties.UserLogin.UserID);
                 return "Deleted Successfully";
             }
@@ -246,6 +254,10 @@ namespace ObneLix.Pages.Master
             BOResultMsg oBOResultMsg = new BOResultMsg();
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (obj.ID == 0 ? !oFormAuthority.CanAdd : !oFormAuthority.CanModify)
+                    return null;
                 BLItemCompany BLBRand = new BLItemCompany();
                 obj.LoginID = Common.GlobalProperties.UserLogin.UserID;
                 oBOResultMsg.MsgID = BLBRand.SaveType(obj);
@@ -285,6 +297,10 @@ namespace ObneLix.Pages.Master
             BLItemCompany oBL = new BLItemCompany();
             try
             {
+                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                if (!oFormAuthority.CanDelete)
+                    return null;
                 oBL.DeleteType(TypeID, GlobalProperties.UserLogin.UserID);
                 return "Deleted Successfully";
             }

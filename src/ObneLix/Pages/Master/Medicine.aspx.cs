@@ -189,6 +189,10 @@ namespace ObneLix.Pages.Master
 
             try
             {
+                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                if (obj.MedID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify)
+                    return null;
                 BLMedicine blmed = new BLMedicine();
 
                 obj.LoginID = Common.GlobalProperties.UserLogin.UserID;
@@ -240,6 +244,10 @@ namespace ObneLix.Pages.Master
             BLMedicine blmedicine = new BLMedicine();
             try
             {
+                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                if (!formAuthority.CanDelete)
+                    return null;
                 blmedicine.Delete(MedID, Common.GlobalProperties.UserLogin.UserID);
                 return "Deleted Successfully";
             }
@@ -316,6 +324,10 @@ namespace ObneLix.Pages.Master
             BOResultMsg res = new BOResultMsg();
             try
             {
+                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                if (obj.SaltID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify)
+                    return null;
                 BLSalt blsalt = new BLSalt();
                 obj.LoginID = Common.GlobalProperties.UserLogin.UserID;
                 res.MsgID = blsalt.SaveSalt(obj);
@@ -368,6 +380,10 @@ namespace ObneLix.Pages.Master
             BLSalt objSalt = new BLSalt();
             try
             {
+                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                if (!formAuthority.CanDelete)
+                    return null;
                 objSalt.Delete(SaltID, Common.GlobalProperties.UserLogin.UserID);
                 return "Deleted Successfully";
             }

@@ -144,6 +144,10 @@ namespace ObneLix.Pages.Master
             BLSMSSetting oBLSMSSetting = new BLSMSSetting();
             try
             {
+                string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                if (FormAuthority.CanDelete == false)
+                    return null;
                 oBLSMSSetting.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }

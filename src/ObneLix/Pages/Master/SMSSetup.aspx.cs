@@ -90,6 +90,10 @@ namespace ObneLix.Pages.Master
             BOResultMsg oResMsg = new BOResultMsg();
             try
             {
+                string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                if (obj.SMSSetupID == 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
+                    return null;
                 BLSMSSetup oBLSMSSetup = new BLSMSSetup();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 oResMsg.MsgID = oBLSMSSetup.SaveData(obj);
@@ -163,6 +167,10 @@ namespace ObneLix.Pages.Master
             BLSMSSetup oBLSMSSetup = new BLSMSSetup();
             try
             {
+                string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                if (FormAuthority.CanDelete == false)
+                    return null;
                 oBLSMSSetup.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }

@@ -79,6 +79,12 @@ namespace ObneLix.Pages.Master
             Masters.BusinessObjects.BOResultMsg Msg = new Masters.BusinessObjects.BOResultMsg();
             try
             {
+                string path = HttpContext.Current.Request.UrlReferrer.Query;
+                int i = path.LastIndexOf("=");
+                string FormID = path.Substring(i + 1).ToString();
+                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (obj.SaltID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
+                    return null;
                 Masters.BusinessLogic.BLSaltMaster oBL = new Masters.BusinessLogic.BLSaltMaster();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 Msg.MsgID = oBL.SaveSalt(obj);
@@ -171,6 +177,12 @@ namespace ObneLix.Pages.Master
             Masters.BusinessLogic.BLSaltMaster oBL = new Masters.BusinessLogic.BLSaltMaster();
             try
             {
+                string path = HttpContext.Current.Request.UrlReferrer.Query;
+                int i = path.LastIndexOf("=");
+                string FormID = path.Substring(i + 1).ToString();
+                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (!FormAuth.CanDelete)
+                    return null;
                 oBL.Delete(SaltID, GlobalProperties.UserLogin.UserID);
                 return "Deleted Successfully";
             }

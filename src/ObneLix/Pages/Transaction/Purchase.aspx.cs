@@ -535,6 +535,10 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objResult = new BOResultMsg();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (bobj.purchaseID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                    return null;
                 BOPurchase objPurchase = new BOPurchase();
                 BOStockINList BOStockINList = (BOStockINList)HttpContext.Current.Session["BOPurchaseItemList"];
                 objPurchase = bobj;
@@ -634,6 +638,10 @@ namespace ObneLix.Pages.Transaction
             ParameterList objParameterList = new ParameterList();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanModify)
+                    return null;
                 sqlCmd = "[Pharmacy_CancelPurchase]";
                 objParameterList.Add(new SQLParameter("@PurchaseID", PurchaseID));
                 objParameterList.Add(new SQLParameter("@LoginID", GlobalProperties.UserLogin.UserID));

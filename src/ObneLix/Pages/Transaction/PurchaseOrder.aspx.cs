@@ -310,6 +310,10 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessObjects.BOResultMsg objResult = new Masters.BusinessObjects.BOResultMsg();
             try
             {
+                string FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (obj.POID <= 0 ? !objFormAuthority.CanAdd : !objFormAuthority.CanModify)
+                    return null;
                 Masters.BusinessObjects.BOPurchaseOrder objBOPOrder = new Masters.BusinessObjects.BOPurchaseOrder();
                 Masters.BusinessLogic.BLPurchaseOrder objBLPOrder = new Masters.BusinessLogic.BLPurchaseOrder();
                 List<Masters.BusinessObjects.BOItem> listoBOItem = (List<Masters.BusinessObjects.BOItem>)HttpContext.Current.Session["BOItemList"];
@@ -394,6 +398,10 @@ namespace ObneLix.Pages.Transaction
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) { return false; }
             try
             {
+                string FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (!objFormAuthority.CanDelete)
+                    return false;
                 Masters.BusinessLogic.BLPurchaseOrder objBLorder = new Masters.BusinessLogic.BLPurchaseOrder();
                 string ReturnValue = objBLorder.DeletePurchaseOrder(Convert.ToInt32(POID), Common.GlobalProperties.UserLogin.UserID);
                 if (ReturnValue == "Done")

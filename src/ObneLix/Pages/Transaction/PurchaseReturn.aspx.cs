@@ -351,6 +351,10 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objResult = new BOResultMsg();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (bobj.PRID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                    return null;
 
                 BOPurchaseReturn objNext = new BOPurchaseReturn();
 
@@ -445,6 +449,14 @@ namespace ObneLix.Pages.Transaction
             ParameterList objpl = new ParameterList();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanModify)
+                {
+                    objResult.Msg = "Purchase Return Cancel Not Done";
+                    objResult.MsgID = 0;
+                    return objResult;
+                }
                 Query = "[Pharmacy_CancelPurchaseReturn]";
                 objpl.Add(new SQLParameter("@PRID", PRID));
                 objpl.Add(new SQLParameter("@LoginID", GlobalProperties.UserLogin.UserID));

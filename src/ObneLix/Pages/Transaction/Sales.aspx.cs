@@ -790,6 +790,10 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objResult = new BOResultMsg();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (bobj.SalesID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                    return null;
                 BOSales objSales = new BOSales();
                 BOStockOutList objstockOuttList = (BOStockOutList)HttpContext.Current.Session["BOSalesItemList"];
 
@@ -898,6 +902,10 @@ namespace ObneLix.Pages.Transaction
             Database.Common.ParameterList objParamList = new Database.Common.ParameterList();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanModify)
+                    return null;
                 spName = "[Pharmacy_Sales_CancelSales]";
                 objParamList.Add(new Database.Common.SQLParameter("@SalesID", SalesID));
                 objParamList.Add(new Database.Common.SQLParameter("@LoginID", Common.GlobalProperties.UserLogin.UserID));

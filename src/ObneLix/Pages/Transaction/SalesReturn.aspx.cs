@@ -552,6 +552,10 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessObjects.BOResultMsg resultObj = new Masters.BusinessObjects.BOResultMsg();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (bobj.SRID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                    return null;
                 Masters.BusinessObjects.BOSalesReturn objBillingBO = new Masters.BusinessObjects.BOSalesReturn();
                 Masters.BusinessObjects.BOStockINList objBOSalesitemlist = (Masters.BusinessObjects.BOStockINList)HttpContext.Current.Session["BOSalesReturnItemList"];
              
@@ -634,6 +638,10 @@ namespace ObneLix.Pages.Transaction
             Database.Common.ParameterList lstParm = new Database.Common.ParameterList();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanModify)
+                    return null;
                 spName = "[Pharmacy_Sales_CancelSales]";
                 lstParm.Add(new Database.Common.SQLParameter("@SalesID", SalesID));
                 lstParm.Add(new Database.Common.SQLParameter("@LoginID", Common.GlobalProperties.UserLogin.UserID));
