@@ -422,10 +422,7 @@ namespace Masters.DataAccessLayer
                 // the order of execution.
                 Database.DatabaseHelper.ExecuteQuery.ExecuteNonQuery(transactionQueryList);
 
-                int PoId = Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SRID").ParameterValue);
-
-                int returnVal = PoId;
-                return returnVal;
+                return Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SRID").ParameterValue);
 
             }
             catch (Exception thrownException)
@@ -598,10 +595,7 @@ namespace Masters.DataAccessLayer
                 primaryKeyIndex = 1;
                 Database.DatabaseHelper.ExecuteQuery.ExecuteNonQuery(transactionQueryList);
 
-                int PoId = Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SRID").ParameterValue);
-
-                int returnVal = PoId;
-                return returnVal;
+                return Convert.ToInt32(transactionQueryList[0].SQLParameters.GetParameterByName("@SRID").ParameterValue);
 
             }
             catch (Exception thrownException)
