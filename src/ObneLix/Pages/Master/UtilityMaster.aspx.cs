@@ -72,7 +72,7 @@ namespace ObneLix.Pages.Master
             {
                 int id = 0;
                 string itemcode;
-                int loggerint = 0;
+                int vendorint = 0;
                 string filename = Path.GetFileName(file.FileName);
                 filename = filename.Replace(" ", "");
                 if (!IsSpreadsheetFile(filename))
@@ -118,12 +118,12 @@ namespace ObneLix.Pages.Master
                 OleDbDataReader drl = oda2.ExecuteReader();
                 while (drl.Read())
                 {
-                    String loggername = drl[2].ToString();
-                    if (loggername.Length > 0 && !itemexist(loggername, "tbvendor", "vendorid", "VendorName"))
+                    String vendorname = drl[2].ToString();
+                    if (vendorname.Length > 0 && !itemexist(vendorname, "tbvendor", "vendorid", "VendorName"))
                     {
-                        string loggercode = loggername.Substring(0, 1) + loggerint;
-                        SaveVendor(loggername, loggercode);
-                        loggerint = loggerint + 1;
+                        string vendorcode = vendorname.Substring(0, 1) + vendorint;
+                        SaveVendor(vendorname, vendorcode);
+                        vendorint = vendorint + 1;
                     }
                 }
                 excelCon2.Close();
