@@ -166,9 +166,9 @@ namespace ObneLix.Pages.Master
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
 
             List<BOHeadSetting> oList = new List<BOHeadSetting>();
-            BLHeadSetting oBLDepartment = new BLHeadSetting();
+            BLHeadSetting oBLHeadSetting = new BLHeadSetting();
 
-            oList = oBLDepartment.GetObjectList(0);
+            oList = oBLHeadSetting.GetObjectList(0);
 
             return oList;
         }
@@ -225,13 +225,13 @@ namespace ObneLix.Pages.Master
         public static string Delete(int HeadSettingID)
         {
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
-            BLHeadSetting oBLDepartment = new BLHeadSetting();
+            BLHeadSetting oBLHeadSetting = new BLHeadSetting();
             try
             {
                 string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
                 UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
                 if (!oFormAuthority.CanDelete) return null;
-                bool bo = oBLDepartment.Delete(HeadSettingID, GlobalProperties.UserLogin.UserID);
+                bool bo = oBLHeadSetting.Delete(HeadSettingID, GlobalProperties.UserLogin.UserID);
                 if (bo == false)
                 {
                     return "FALSE";

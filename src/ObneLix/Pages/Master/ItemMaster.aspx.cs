@@ -415,14 +415,14 @@ namespace ObneLix.Pages.Master
         public static string Delete(int Id)
         {
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
-            BLItem BLUOM = new BLItem();
+            BLItem oBLItem = new BLItem();
             try
             {
                 string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
                 UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
                 if (!oFormAuthority.CanDelete)
                     return "You do not have rights to delete";
-                BLUOM.Delete(Id, Common.GlobalProperties.UserLogin.UserID);
+                oBLItem.Delete(Id, Common.GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
             catch (Exception ex)
