@@ -167,8 +167,6 @@ namespace Masters.DataAccessLayer
             string ssql = "";
             DataTableReader dr;
             ParameterList oParameterList = new ParameterList();
-            // Never used; the method returns ob, not this object.
-            BORefund oBOPharmacyGRN = new BORefund();
             BORefund ob = null;
             
             try
