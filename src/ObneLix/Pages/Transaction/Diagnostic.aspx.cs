@@ -743,6 +743,14 @@ namespace ObneLix.Pages.Transaction
             bool IsMobVisible;
             try
             {
+                string FormID = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFrmAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (bobj.BookingID <= 0 ? !objFrmAuth.CanAdd : !objFrmAuth.CanModify)
+                {
+                    resObj.MsgID = 0;
+                    resObj.Msg = "You do not have rights to modify this form";
+                    return resObj;
+                }
                 var oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "DIAGNOSTIC PATIENT MOBILE MANDATORY");
                 IsMobVisible = oSetting != null && oSetting.Value;
                 if (IsMobVisible)
@@ -992,6 +1000,10 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessLogic.BLBooking _objbl = new Masters.BusinessLogic.BLBooking();
             try
             {
+                string FormID = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFrmAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (!objFrmAuth.CanModify)
+                    return null;
                 _objbl.CancelBooking(BookingID, Remark, GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";
             }

@@ -269,6 +269,12 @@ namespace ObneLix.Pages.Transaction
             List<string> IpdnoPrn = new List<string> { Common.GlobalMethods.GetMaxSNo("IPDNO", Date, Common.GlobalProperties.UserLogin.SessionID).ToString(), Common.GlobalMethods.GetMaxSNo("UHID", Date, Common.GlobalProperties.UserLogin.SessionID).ToString() };
             return IpdnoPrn;
         }
+        private static UserFormAuthority GetFormAuthority()
+        {
+            string Query = HttpContext.Current.Request.UrlReferrer.Query;
+            string FormCode = Query.Substring(Query.LastIndexOf("=") + 1).ToString();
+            return new UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormCode));
+        }
         #region Save
         [WebMethod]
         public static Masters.BusinessObjects.BOResultMsg SaveIPD(Masters.BusinessObjects.BOIPD Ipdobj, Masters.BusinessObjects.BOPatient pobj, Masters.BusinessObjects.BOReceipt robj)
@@ -280,6 +286,13 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objResultMsg = new BOResultMsg();
             try
             {
+                UserFormAuthority FormAuthority = GetFormAuthority();
+                if (Ipdobj.IPDID == 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
+                {
+                    objResultMsg.MsgID = 0;
+                    objResultMsg.Msg = "You do not have rights to modify this form";
+                    return objResultMsg;
+                }
                 #region Check Back Date Entry
                 int BillTypeID = Convert.ToInt32(Common.GlobalMethods.GetColumnValue("tbDepartment", "BillTypeID", "DeptCode='IPD'"));
                 string RtnMsg;
@@ -455,6 +468,8 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessLogic.BLIPD objBL = new Masters.BusinessLogic.BLIPD();
             try
             {
+                if (!GetFormAuthority().CanModify)
+                    return null;
                 objBL.CancelIPD(IPDID, Remark, Common.GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";
             }
@@ -473,6 +488,8 @@ namespace ObneLix.Pages.Transaction
             }
             try
             {
+                if (!GetFormAuthority().CanModify)
+                    return null;
                 Masters.BusinessLogic.BLIPD objBL = new Masters.BusinessLogic.BLIPD();
                 BOIPD objOP = new BOIPD();
                 objBL.UpdateTPA(Ipdobj);

@@ -313,6 +313,12 @@ namespace ObneLix.Pages.Transaction
             return rate;
         }
 
+        private static UserFormAuthority GetFormAuthority()
+        {
+            string formID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formID));
+        }
+
         [WebMethod]
         public static BOResultMsg SavePatientCharges(BOPatientCharges bobj)
         {
@@ -323,6 +329,13 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objresult = new BOResultMsg();
             try
             {
+                UserFormAuthority objAuthority = GetFormAuthority();
+                if (bobj.PCID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                {
+                    objresult.MsgID = 0;
+                    objresult.Msg = "You do not have rights to modify this form";
+                    return objresult;
+                }
                 if (bobj.PCID == 0)
                 {
                     bobj.IsAcc = false;
@@ -418,6 +431,8 @@ namespace ObneLix.Pages.Transaction
             BLPatientCharges bl = new BLPatientCharges();
             try
             {
+                if (!GetFormAuthority().CanDelete)
+                    return null;
                 bl.Delete(PCID, BillID, IPDID, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
@@ -504,6 +519,13 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objresult = new BOResultMsg();
             try
             {
+                UserFormAuthority objAuthority = GetFormAuthority();
+                if (bobj.BillID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                {
+                    objresult.MsgID = 0;
+                    objresult.Msg = "You do not have rights to modify this form";
+                    return objresult;
+                }
 
                 if (bobj.BillID == 0)
                 {
@@ -612,6 +634,8 @@ namespace ObneLix.Pages.Transaction
             BLIPDBill bl = new BLIPDBill();
             try
             {
+                if (!GetFormAuthority().CanModify)
+                    return null;
                 bl.CancelBill(BillID, Remark, GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";
             }
@@ -668,6 +692,8 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objresult = new BOResultMsg();
             try
             {
+                if (!GetFormAuthority().CanModify)
+                    return null;
                 bobj.LoginID = GlobalProperties.UserLogin.UserID;
                 BLPatientCharges bl = new BLPatientCharges();
                 objresult.MsgID = bl.UpdateRoomDetails(bobj);
@@ -700,6 +726,8 @@ namespace ObneLix.Pages.Transaction
             string msg = "";
             try
             {
+                if (!GetFormAuthority().CanModify)
+                    return null;
                 BLPatientCharges bl = new BLPatientCharges();
                 msg = bl.UndoRoomDetails(IPDID, HeadID, GlobalProperties.UserLogin.UserID);
                

@@ -646,6 +646,14 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objtResult = new BOResultMsg();
             try
             {
+                String FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority FrmAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (bobj.MedicineID <= 0 ? !FrmAuth.CanAdd : !FrmAuth.CanModify)
+                {
+                    objtResult.MsgID = 0;
+                    objtResult.Msg = "You do not have rights to modify this form";
+                    return objtResult;
+                }
                 if (bobj.MedicineID == 0)
                 {
                     string qry = GlobalMethods.BackDateCheck("MEDICINE", bobj.BillTypeID, DateTime.ParseExact(bobj.MedicineDate, "dd/MM/yyyy", CultureInfo.InvariantCulture), GlobalProperties.UserLogin.SessionID);
@@ -876,6 +884,10 @@ namespace ObneLix.Pages.Transaction
             string msg;
             try
             {
+                String FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority FrmAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (!FrmAuth.CanModify)
+                    return null;
                 objBLOPD.CancelMedicineBilling(OPDProcedureID, Remark, GlobalProperties.UserLogin.UserID);
                 msg = "Cancel Successfully";
                 return msg;

@@ -405,6 +405,11 @@ namespace ObneLix.Pages.Transaction
             }
         }
 
+        private static UserFormAuthority GetFormAuthority()
+        {
+            string qury = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qury));
+        }
         #region "SAVE FUNCTION"
         [WebMethod]
         public static BOResultMsg SaveOPD(BOOPD opdobj, BOPatient pobj, BOReceipt robj)
@@ -415,6 +420,13 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg Result = new BOResultMsg();
             try
             {
+                UserFormAuthority FormAuthority = GetFormAuthority();
+                if (opdobj.OPDID == 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
+                {
+                    Result.MsgID = 0;
+                    Result.Msg = "You do not have rights to modify this form";
+                    return Result;
+                }
                 int OPDBillType = Convert.ToInt32(GlobalMethods.GetColumnValue("tbDepartment", "BillTypeID", "DeptCode='OPD'"));
                 opdobj.BillTypeID = OPDBillType;
                 if (opdobj.OPDID == 0)
@@ -612,6 +624,8 @@ namespace ObneLix.Pages.Transaction
             BLOPD oBLOPD = new BLOPD();
             try
             {
+                if (!GetFormAuthority().CanDelete)
+                    return null;
                 oBLOPD.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
@@ -640,6 +654,8 @@ namespace ObneLix.Pages.Transaction
             BLOPD objBLOPD = new BLOPD();
             try
             {
+                if (!GetFormAuthority().CanModify)
+                    return null;
                 objBLOPD.CancelOPD(OPDID, Remark, GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";
             }

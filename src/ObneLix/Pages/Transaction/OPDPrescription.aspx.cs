@@ -172,6 +172,10 @@ namespace ObneLix.Pages.Transaction
             string output;
             try
             {
+                var FormID = HttpContext.Current.Request.UrlReferrer.Query
+                .Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objUserFormAuthorityCollection = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (obj.ID == 0 ? !objUserFormAuthorityCollection.CanAdd : !objUserFormAuthorityCollection.CanModify) { return null; }
                 BLOPDPrescription objBL = new BLOPDPrescription();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
                 var dt = GlobalMethods.GetDataTableByQuery("SELECT isnull(d.ValidityDays,0) as ValidityDays,o.ValidTill from tbOPD o inner join tbdoctor d on d.ID=o.DoctorID where OPDID=" + obj.OPDID);
@@ -482,6 +486,10 @@ namespace ObneLix.Pages.Transaction
             }
             try
             {
+                var FormID = HttpContext.Current.Request.UrlReferrer.Query
+                .Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority objUserFormAuthorityCollection = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                if (!objUserFormAuthorityCollection.CanDelete) { return 0; }
                 if (filepath == "")
                 {
                     return 0;

@@ -602,6 +602,14 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg oBOResultMsg = new BOResultMsg();
             try
             {
+                string pformid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority FormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(pformid));
+                if (bobj.OPDProcedureID <= 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
+                {
+                    oBOResultMsg.MsgID = 0;
+                    oBOResultMsg.Msg = "You do not have rights to modify this form";
+                    return oBOResultMsg;
+                }
                 if (bobj.OPDProcedureID == 0)
                 {
                     string sMsg = GlobalMethods.BackDateCheck("OPDPROCEDURE", bobj.BillTypeID, DateTime.ParseExact(bobj.OPDProcedureDate, "dd/MM/yyyy", CultureInfo.InvariantCulture), GlobalProperties.UserLogin.SessionID);
@@ -846,6 +854,10 @@ namespace ObneLix.Pages.Transaction
             BLOPDProcedure oBLOPDProcedure = new BLOPDProcedure();
             try
             {
+                string pformid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                UserFormAuthority FormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(pformid));
+                if (!FormAuthority.CanModify)
+                    return null;
                 oBLOPDProcedure.CancelOPDProcedure(OPDProcedureID, Remark, GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";
             }

@@ -206,6 +206,10 @@ namespace ObneLix.Pages.Transaction
 
             try
             {
+                var qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!oFAuth.CanDelete)
+                    return null;
                 oObj.Delete(Id, 1);
                 return "Delete Successfully";
             }
@@ -227,6 +231,10 @@ namespace ObneLix.Pages.Transaction
             #endregion
             try
             {
+                var qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (obj.PID == 0 ? !oFAuth.CanAdd : !oFAuth.CanModify)
+                    return null;
                 if (obj.PID == 0)
                 {
                     Masters.BusinessObjects.BOResultMsg Result = new Masters.BusinessObjects.BOResultMsg();

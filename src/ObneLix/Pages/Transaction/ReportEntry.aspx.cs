@@ -250,6 +250,14 @@ namespace ObneLix.Pages.Transaction
 
             try
             {
+                string qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (GlobalMethods.GetColumnValue("tbTestResult", "BookingID", " BookingID=" + BoUserItemList[0].BookingID) == "" ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                {
+                    BoResultMSG.MsgID = 0;
+                    BoResultMSG.Msg = "You do not have rights to modify this form";
+                    return BoResultMSG;
+                }
                 BoResultMSG = ValidateMaster(BoUserItemList[0].BookingID);
 
                 if (BoResultMSG.Msg == null)
@@ -381,6 +389,10 @@ namespace ObneLix.Pages.Transaction
             int uID = Common.GlobalProperties.UserLogin.UserID;
             try
             {
+                string qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanDelete)
+                    return null;
                 objDA.Delete(rID, tgID, uID);
                 System.Web.HttpContext.Current.Session["BOTestResultItemList"] = null;
                 BoUser.MsgID = 1;

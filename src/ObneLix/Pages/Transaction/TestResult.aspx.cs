@@ -857,6 +857,14 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg BOResultMsg = new BOResultMsg();
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (Common.GlobalMethods.GetColumnValue("tbTestResult", "BookingID", " BookingID=" + rDt[0].BookingID) == "" ? !objAuthority.CanAdd : !objAuthority.CanModify)
+                {
+                    BOResultMsg.MsgID = 0;
+                    BOResultMsg.Msg = "You do not have rights to modify this form";
+                    return BOResultMsg;
+                }
                 int rptDocID;
 
                 int.TryParse(rDocID, out rptDocID);
@@ -1009,6 +1017,10 @@ namespace ObneLix.Pages.Transaction
             int lgnID = Common.GlobalProperties.UserLogin.UserID;
             try
             {
+                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                if (!objAuthority.CanDelete)
+                    return null;
                 obl.Delete(bookId, testGroupId, lgnID);
                 HttpContext.Current.Session["BOTestResultItemList"] = null;
                 objrstMsg.MsgID = 1;
