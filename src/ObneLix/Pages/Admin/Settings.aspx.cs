@@ -42,8 +42,7 @@ namespace ObneLix.Pages.Admin
             if (Security.BusinessLogic.UserAccess.UserSession.CheckSession() == false) return null;
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanModify)
                     return null;
                 BLSettings BLObj = new BLSettings();

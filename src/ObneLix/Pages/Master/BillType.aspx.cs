@@ -124,8 +124,7 @@ namespace ObneLix.Pages.Master
             if (Security.BusinessLogic.UserAccess.UserSession.CheckSession() == false) return null;
             try
             {
-                string Cfrm = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(Cfrm));
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.BillTypeId == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
                     return null;
                 BLBillType BLObj = new BLBillType();
@@ -172,8 +171,7 @@ namespace ObneLix.Pages.Master
             BLBillType ObjBLRecpt = new BLBillType();
             try
             {
-                string Cfrm = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(Cfrm));
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!FormAuth.CanDelete)
                     return null;
                 ObjBLRecpt.Delete(ID, GlobalProperties.UserLogin.UserID);

@@ -133,8 +133,7 @@ namespace ObneLix.Pages.Master
             BOResultMsg oRetMsg = new BOResultMsg();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                UserFormAuthority FormAuth = UserFormAuthority.OfReferrer();
                 if (obj.CityID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
                     return null;
                 Cities objState = new Cities();
@@ -165,8 +164,7 @@ namespace ObneLix.Pages.Master
             Cities obj = new Cities();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                UserFormAuthority FormAuth = UserFormAuthority.OfReferrer();
                 if (!FormAuth.CanDelete)
                     return null;
                 obj.Delete(Id, GlobalProperties.UserLogin.UserID);

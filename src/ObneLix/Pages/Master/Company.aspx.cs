@@ -102,8 +102,7 @@ namespace ObneLix.Pages.Master
             }
             try
             {
-                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (companyobj.CompanyID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                 {
                     return null;
@@ -202,8 +201,7 @@ namespace ObneLix.Pages.Master
             BLCompanyMaster objBL = new BLCompanyMaster();
             try
             {
-                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanDelete)
                 {
                     return null;

@@ -139,8 +139,7 @@ namespace ObneLix.Pages.Master
             }
             try
             {
-                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (obj.ComplimentID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                 {
                     return "You do not have permission to save this record";
@@ -170,8 +169,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                string refUrl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(refUrl));
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanDelete)
                 {
                     return "You do not have permission to delete this record";

@@ -209,8 +209,7 @@ namespace ObneLix.Pages.Master
             try
             {
                 //get form authority
-                string fid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority formAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(fid));
+                Security.BusinessLogic.UserAccess.UserFormAuthority formAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (docobj.ID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify) return null;
                 Masters.BusinessLogic.BLDoctor oblObj = new Masters.BusinessLogic.BLDoctor();
                 docobj.LoginID = Common.GlobalProperties.UserLogin.UserID;
@@ -252,8 +251,7 @@ namespace ObneLix.Pages.Master
             try
             {
                 //get form authority
-                string fid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority formAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(fid));
+                Security.BusinessLogic.UserAccess.UserFormAuthority formAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!formAuthority.CanDelete) return null;
                 //Delete record
                 oblObj.Delete(Id, Common.GlobalProperties.UserLogin.UserID);

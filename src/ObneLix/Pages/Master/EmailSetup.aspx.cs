@@ -60,8 +60,7 @@ namespace ObneLix.Pages.Master
             
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.EmailSetupID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                     return null;
                 BLEmailSetup BLObj = new BLEmailSetup();
@@ -152,8 +151,7 @@ namespace ObneLix.Pages.Master
             BLEmailSetup bo = new BLEmailSetup();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanDelete)
                     return null;
                 bo.Delete(Id, GlobalProperties.UserLogin.UserID);

@@ -248,8 +248,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.EmpId == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                     return null;
                 BLEmployee BLObj = new BLEmployee();
@@ -280,8 +279,7 @@ namespace ObneLix.Pages.Master
             BLEmployee oBLEmployee = new BLEmployee();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (objAuthority.CanDelete == false)
                     return null;
                 oBLEmployee.Delete(EmployeeID, GlobalProperties.UserLogin.UserID);

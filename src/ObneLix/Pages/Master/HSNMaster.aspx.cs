@@ -79,8 +79,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority obj = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority obj = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (hsnobj.HSNID == 0 ? !obj.CanAdd : !obj.CanModify)
                     return null;
 
@@ -179,8 +178,7 @@ namespace ObneLix.Pages.Master
             BLHSNMaster objBLHSNMaster = new BLHSNMaster();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority obj = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority obj = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.CanDelete == false)
                     return "You do not have authority to delete";
                 objBLHSNMaster.Delete(Id, GlobalProperties.UserLogin.UserID);

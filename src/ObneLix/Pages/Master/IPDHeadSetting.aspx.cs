@@ -200,8 +200,7 @@ namespace ObneLix.Pages.Master
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (obj.HeadSettingID == 0 ? !oFormAuthority.CanAdd : !oFormAuthority.CanModify) return null;
                 BLHeadSetting oBL = new BLHeadSetting();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
@@ -228,8 +227,7 @@ namespace ObneLix.Pages.Master
             BLHeadSetting oBLHeadSetting = new BLHeadSetting();
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (!oFormAuthority.CanDelete) return null;
                 bool bo = oBLHeadSetting.Delete(HeadSettingID, GlobalProperties.UserLogin.UserID);
                 if (bo == false)

@@ -141,12 +141,6 @@ namespace ObneLix.Pages.Master
             }
         }
 
-        private static UserFormAuthority GetFormAuthority()
-        {
-            string FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
-        }
-
         [WebMethod]
         public static string SaveGroupTest(BOTestGroup obj)
         {
@@ -156,7 +150,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                UserFormAuthority obFormAuth = GetFormAuthority();
+                UserFormAuthority obFormAuth = UserFormAuthority.OfReferrer();
                 if (obj.GroupID == 0 ? !obFormAuth.CanAdd : !obFormAuth.CanModify)
                     return null;
                 BLTestGroup BL = new BLTestGroup();
@@ -185,7 +179,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                if (!GetFormAuthority().CanDelete)
+                if (!UserFormAuthority.OfReferrer().CanDelete)
                     return null;
                 bool Result = obj.Delete(GroupID, GlobalProperties.UserLogin.UserID);
                 if (!Result)
@@ -241,7 +235,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!UserFormAuthority.OfReferrer().CanModify)
                     return null;
                 obj.UpdateTestSNo(GroupID, GlobalProperties.UserLogin.UserID);
 

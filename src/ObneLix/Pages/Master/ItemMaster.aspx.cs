@@ -173,8 +173,7 @@ namespace ObneLix.Pages.Master
             BOResultMsg oBOResultMsg = new BOResultMsg();
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (obj.ID == 0 ? !oFormAuthority.CanAdd : !oFormAuthority.CanModify)
                     return null;
                 BLItemCompany BLBRand = new BLItemCompany();
@@ -217,8 +216,7 @@ namespace ObneLix.Pages.Master
             BLItemCompany oBL = new BLItemCompany();
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (!oFormAuthority.CanDelete)
                     return null;
                 oBL.Delete(CompanyID, GlobalProperties.UserLogin.UserID);
@@ -254,8 +252,7 @@ namespace ObneLix.Pages.Master
             BOResultMsg oBOResultMsg = new BOResultMsg();
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (obj.ID == 0 ? !oFormAuthority.CanAdd : !oFormAuthority.CanModify)
                     return null;
                 BLItemCompany BLBRand = new BLItemCompany();
@@ -297,8 +294,7 @@ namespace ObneLix.Pages.Master
             BLItemCompany oBL = new BLItemCompany();
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (!oFormAuthority.CanDelete)
                     return null;
                 oBL.DeleteType(TypeID, GlobalProperties.UserLogin.UserID);
@@ -393,8 +389,7 @@ namespace ObneLix.Pages.Master
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) return null;
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (Itemobj.ItemID != 0 && !oFormAuthority.CanModify)
                     return "2";
                 BLItem BLItem = new BLItem();
@@ -418,8 +413,7 @@ namespace ObneLix.Pages.Master
             BLItem oBLItem = new BLItem();
             try
             {
-                string strQueryString = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority oFormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(strQueryString));
+                UserFormAuthority oFormAuthority = UserFormAuthority.OfReferrer();
                 if (!oFormAuthority.CanDelete)
                     return "You do not have rights to delete";
                 oBLItem.Delete(Id, Common.GlobalProperties.UserLogin.UserID);

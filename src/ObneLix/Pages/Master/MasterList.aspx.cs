@@ -120,7 +120,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                UserFormAuthority FormAuth = GetReferrerAuthority();
+                UserFormAuthority FormAuth = UserFormAuthority.OfReferrer();
                 if (obj.MasterDetailID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
                 {
                     return 0;
@@ -151,7 +151,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                if (!GetReferrerAuthority().CanDelete)
+                if (!UserFormAuthority.OfReferrer().CanDelete)
                 {
                     return 0;
                 }
@@ -166,12 +166,6 @@ namespace ObneLix.Pages.Master
                 GlobalMethods.WriteError(ex.Message);
                 return 0;
             }
-        }
-
-        private static UserFormAuthority GetReferrerAuthority()
-        {
-            string urlquery = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-            return new UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(urlquery));
         }
         #endregion
         #region Properties

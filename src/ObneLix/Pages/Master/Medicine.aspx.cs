@@ -189,8 +189,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                UserFormAuthority formAuthority = UserFormAuthority.OfReferrer();
                 if (obj.MedID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify)
                     return null;
                 BLMedicine blmed = new BLMedicine();
@@ -244,8 +243,7 @@ namespace ObneLix.Pages.Master
             BLMedicine blmedicine = new BLMedicine();
             try
             {
-                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                UserFormAuthority formAuthority = UserFormAuthority.OfReferrer();
                 if (!formAuthority.CanDelete)
                     return null;
                 blmedicine.Delete(MedID, Common.GlobalProperties.UserLogin.UserID);
@@ -324,8 +322,7 @@ namespace ObneLix.Pages.Master
             BOResultMsg res = new BOResultMsg();
             try
             {
-                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                UserFormAuthority formAuthority = UserFormAuthority.OfReferrer();
                 if (obj.SaltID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify)
                     return null;
                 BLSalt blsalt = new BLSalt();
@@ -380,8 +377,7 @@ namespace ObneLix.Pages.Master
             BLSalt objSalt = new BLSalt();
             try
             {
-                string formid = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formid));
+                UserFormAuthority formAuthority = UserFormAuthority.OfReferrer();
                 if (!formAuthority.CanDelete)
                     return null;
                 objSalt.Delete(SaltID, Common.GlobalProperties.UserLogin.UserID);

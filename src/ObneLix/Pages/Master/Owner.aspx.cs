@@ -84,8 +84,7 @@ namespace ObneLix.Pages.Master
             {
 
 
-                string urlquery = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority F1 = new UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(urlquery));
+                UserFormAuthority F1 = UserFormAuthority.OfReferrer();
                 if (!F1.CanModify)
                 {
                     return null;

@@ -140,10 +140,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                string path = HttpContext.Current.Request.UrlReferrer.Query;
-                int i = path.LastIndexOf("=");
-                string FormID = path.Substring(i + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.PanelId == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
                 {
                     return null;
@@ -181,10 +178,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                string path = HttpContext.Current.Request.UrlReferrer.Query;
-                int i = path.LastIndexOf("=");
-                string FormID = path.Substring(i + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!FormAuth.CanDelete)
                 {
                     return null;

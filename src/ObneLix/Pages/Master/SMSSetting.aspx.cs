@@ -61,8 +61,7 @@ namespace ObneLix.Pages.Master
                 BLSMSSetting oBLSMSSetting = new BLSMSSetting();
                 if (obj.SMSSettingID != 0)
                 {
-                    string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
-                    Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                    Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                     if (FormAuthority.CanModify == false)
                     {
                         oResMsg.MsgID = 0;
@@ -144,8 +143,7 @@ namespace ObneLix.Pages.Master
             BLSMSSetting oBLSMSSetting = new BLSMSSetting();
             try
             {
-                string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (FormAuthority.CanDelete == false)
                     return null;
                 oBLSMSSetting.Delete(Id, GlobalProperties.UserLogin.UserID);

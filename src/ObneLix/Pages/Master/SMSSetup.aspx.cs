@@ -90,8 +90,7 @@ namespace ObneLix.Pages.Master
             BOResultMsg oResMsg = new BOResultMsg();
             try
             {
-                string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.SMSSetupID == 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
                     return null;
                 BLSMSSetup oBLSMSSetup = new BLSMSSetup();
@@ -167,8 +166,7 @@ namespace ObneLix.Pages.Master
             BLSMSSetup oBLSMSSetup = new BLSMSSetup();
             try
             {
-                string fromurl = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1);
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(fromurl));
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (FormAuthority.CanDelete == false)
                     return null;
                 oBLSMSSetup.Delete(Id, GlobalProperties.UserLogin.UserID);

@@ -79,10 +79,7 @@ namespace ObneLix.Pages.Master
             Masters.BusinessObjects.BOResultMsg Msg = new Masters.BusinessObjects.BOResultMsg();
             try
             {
-                string path = HttpContext.Current.Request.UrlReferrer.Query;
-                int i = path.LastIndexOf("=");
-                string FormID = path.Substring(i + 1).ToString();
-                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                UserFormAuthority FormAuth = UserFormAuthority.OfReferrer();
                 if (obj.SaltID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
                     return null;
                 Masters.BusinessLogic.BLSaltMaster oBL = new Masters.BusinessLogic.BLSaltMaster();
@@ -177,10 +174,7 @@ namespace ObneLix.Pages.Master
             Masters.BusinessLogic.BLSaltMaster oBL = new Masters.BusinessLogic.BLSaltMaster();
             try
             {
-                string path = HttpContext.Current.Request.UrlReferrer.Query;
-                int i = path.LastIndexOf("=");
-                string FormID = path.Substring(i + 1).ToString();
-                UserFormAuthority FormAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                UserFormAuthority FormAuth = UserFormAuthority.OfReferrer();
                 if (!FormAuth.CanDelete)
                     return null;
                 oBL.Delete(SaltID, GlobalProperties.UserLogin.UserID);

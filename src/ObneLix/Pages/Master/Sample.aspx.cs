@@ -128,12 +128,6 @@ namespace ObneLix.Pages.Master
             }
         }
 
-        private static UserFormAuthority GetFormAuthority()
-        {
-            string path = HttpContext.Current.Request.UrlReferrer.Query;
-            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(path.Substring(path.LastIndexOf("=") + 1)));
-        }
-
         [System.Web.Services.WebMethod]
         public static string SaveSample(Masters.BusinessObjects.BOSample obj)
         {
@@ -145,7 +139,7 @@ namespace ObneLix.Pages.Master
             try
             {
                 Masters.BusinessLogic.BLSample oBL = new Masters.BusinessLogic.BLSample();
-                UserFormAuthority FormAuth = GetFormAuthority();
+                UserFormAuthority FormAuth = UserFormAuthority.OfReferrer();
                 if (obj.SampleId == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
                     return null;
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
@@ -180,7 +174,7 @@ namespace ObneLix.Pages.Master
 
             try
             {
-                if (!GetFormAuthority().CanDelete)
+                if (!UserFormAuthority.OfReferrer().CanDelete)
                     return null;
                 bool result = oBL.Delete(SampleID, GlobalProperties.UserLogin.UserID);
                 if (result == false)

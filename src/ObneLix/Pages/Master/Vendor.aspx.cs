@@ -254,10 +254,7 @@ namespace ObneLix.Pages.Master
             {
                 BLVendor _BLVendor = new BLVendor();
 
-                string url = HttpContext.Current.Request.UrlReferrer.Query;
-                string Id = url.Substring(url.LastIndexOf("=") + 1).ToString();
-
-                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(Id));
+                UserFormAuthority formAuthority = UserFormAuthority.OfReferrer();
                 if (venobj.VendorID == 0 ? !formAuthority.CanAdd : !formAuthority.CanModify)
                 {
                     return null;
@@ -291,10 +288,7 @@ namespace ObneLix.Pages.Master
             BLVendor _BLVendor = new BLVendor();
             try
             {
-                string url = HttpContext.Current.Request.UrlReferrer.Query;
-                string formId = url.Substring(url.LastIndexOf("=") + 1).ToString();
-
-                UserFormAuthority formAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formId));
+                UserFormAuthority formAuthority = UserFormAuthority.OfReferrer();
                 if (!formAuthority.CanDelete)
                 {
                     return null;

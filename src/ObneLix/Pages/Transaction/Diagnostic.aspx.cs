@@ -743,8 +743,7 @@ namespace ObneLix.Pages.Transaction
             bool IsMobVisible;
             try
             {
-                string FormID = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objFrmAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFrmAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (bobj.BookingID <= 0 ? !objFrmAuth.CanAdd : !objFrmAuth.CanModify)
                 {
                     resObj.MsgID = 0;
@@ -1000,8 +999,7 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessLogic.BLBooking _objbl = new Masters.BusinessLogic.BLBooking();
             try
             {
-                string FormID = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objFrmAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFrmAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objFrmAuth.CanModify)
                     return null;
                 _objbl.CancelBooking(BookingID, Remark, GlobalProperties.UserLogin.UserID);

@@ -269,12 +269,6 @@ namespace ObneLix.Pages.Transaction
             List<string> IpdnoPrn = new List<string> { Common.GlobalMethods.GetMaxSNo("IPDNO", Date, Common.GlobalProperties.UserLogin.SessionID).ToString(), Common.GlobalMethods.GetMaxSNo("UHID", Date, Common.GlobalProperties.UserLogin.SessionID).ToString() };
             return IpdnoPrn;
         }
-        private static UserFormAuthority GetFormAuthority()
-        {
-            string Query = HttpContext.Current.Request.UrlReferrer.Query;
-            string FormCode = Query.Substring(Query.LastIndexOf("=") + 1).ToString();
-            return new UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormCode));
-        }
         #region Save
         [WebMethod]
         public static Masters.BusinessObjects.BOResultMsg SaveIPD(Masters.BusinessObjects.BOIPD Ipdobj, Masters.BusinessObjects.BOPatient pobj, Masters.BusinessObjects.BOReceipt robj)
@@ -286,7 +280,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objResultMsg = new BOResultMsg();
             try
             {
-                UserFormAuthority FormAuthority = GetFormAuthority();
+                UserFormAuthority FormAuthority = UserFormAuthority.OfReferrer();
                 if (Ipdobj.IPDID == 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
                 {
                     objResultMsg.MsgID = 0;
@@ -468,7 +462,7 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessLogic.BLIPD objBL = new Masters.BusinessLogic.BLIPD();
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!UserFormAuthority.OfReferrer().CanModify)
                     return null;
                 objBL.CancelIPD(IPDID, Remark, Common.GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";
@@ -488,7 +482,7 @@ namespace ObneLix.Pages.Transaction
             }
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!UserFormAuthority.OfReferrer().CanModify)
                     return null;
                 Masters.BusinessLogic.BLIPD objBL = new Masters.BusinessLogic.BLIPD();
                 BOIPD objOP = new BOIPD();

@@ -313,12 +313,6 @@ namespace ObneLix.Pages.Transaction
             return rate;
         }
 
-        private static UserFormAuthority GetFormAuthority()
-        {
-            string formID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(formID));
-        }
-
         [WebMethod]
         public static BOResultMsg SavePatientCharges(BOPatientCharges bobj)
         {
@@ -329,7 +323,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objresult = new BOResultMsg();
             try
             {
-                UserFormAuthority objAuthority = GetFormAuthority();
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (bobj.PCID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                 {
                     objresult.MsgID = 0;
@@ -431,7 +425,7 @@ namespace ObneLix.Pages.Transaction
             BLPatientCharges bl = new BLPatientCharges();
             try
             {
-                if (!GetFormAuthority().CanDelete)
+                if (!UserFormAuthority.OfReferrer().CanDelete)
                     return null;
                 bl.Delete(PCID, BillID, IPDID, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
@@ -519,7 +513,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objresult = new BOResultMsg();
             try
             {
-                UserFormAuthority objAuthority = GetFormAuthority();
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (bobj.BillID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                 {
                     objresult.MsgID = 0;
@@ -634,7 +628,7 @@ namespace ObneLix.Pages.Transaction
             BLIPDBill bl = new BLIPDBill();
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!UserFormAuthority.OfReferrer().CanModify)
                     return null;
                 bl.CancelBill(BillID, Remark, GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";
@@ -692,7 +686,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objresult = new BOResultMsg();
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!UserFormAuthority.OfReferrer().CanModify)
                     return null;
                 bobj.LoginID = GlobalProperties.UserLogin.UserID;
                 BLPatientCharges bl = new BLPatientCharges();
@@ -726,7 +720,7 @@ namespace ObneLix.Pages.Transaction
             string msg = "";
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!UserFormAuthority.OfReferrer().CanModify)
                     return null;
                 BLPatientCharges bl = new BLPatientCharges();
                 msg = bl.UndoRoomDetails(IPDID, HeadID, GlobalProperties.UserLogin.UserID);

@@ -646,8 +646,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objtResult = new BOResultMsg();
             try
             {
-                String FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority FrmAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                UserFormAuthority FrmAuth = UserFormAuthority.OfReferrer();
                 if (bobj.MedicineID <= 0 ? !FrmAuth.CanAdd : !FrmAuth.CanModify)
                 {
                     objtResult.MsgID = 0;
@@ -884,8 +883,7 @@ namespace ObneLix.Pages.Transaction
             string msg;
             try
             {
-                String FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority FrmAuth = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                UserFormAuthority FrmAuth = UserFormAuthority.OfReferrer();
                 if (!FrmAuth.CanModify)
                     return null;
                 objBLOPD.CancelMedicineBilling(OPDProcedureID, Remark, GlobalProperties.UserLogin.UserID);

@@ -404,12 +404,6 @@ namespace ObneLix.Pages.Transaction
                 return ex.Message;
             }
         }
-
-        private static UserFormAuthority GetFormAuthority()
-        {
-            string qury = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-            return new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qury));
-        }
         #region "SAVE FUNCTION"
         [WebMethod]
         public static BOResultMsg SaveOPD(BOOPD opdobj, BOPatient pobj, BOReceipt robj)
@@ -420,7 +414,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg Result = new BOResultMsg();
             try
             {
-                UserFormAuthority FormAuthority = GetFormAuthority();
+                UserFormAuthority FormAuthority = UserFormAuthority.OfReferrer();
                 if (opdobj.OPDID == 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
                 {
                     Result.MsgID = 0;
@@ -624,7 +618,7 @@ namespace ObneLix.Pages.Transaction
             BLOPD oBLOPD = new BLOPD();
             try
             {
-                if (!GetFormAuthority().CanDelete)
+                if (!UserFormAuthority.OfReferrer().CanDelete)
                     return null;
                 oBLOPD.Delete(Id, GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
@@ -654,7 +648,7 @@ namespace ObneLix.Pages.Transaction
             BLOPD objBLOPD = new BLOPD();
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!UserFormAuthority.OfReferrer().CanModify)
                     return null;
                 objBLOPD.CancelOPD(OPDID, Remark, GlobalProperties.UserLogin.UserID);
                 return "Cancel Successfully";

@@ -172,9 +172,7 @@ namespace ObneLix.Pages.Transaction
             string output;
             try
             {
-                var FormID = HttpContext.Current.Request.UrlReferrer.Query
-                .Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objUserFormAuthorityCollection = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                UserFormAuthority objUserFormAuthorityCollection = UserFormAuthority.OfReferrer();
                 if (obj.ID == 0 ? !objUserFormAuthorityCollection.CanAdd : !objUserFormAuthorityCollection.CanModify) { return null; }
                 BLOPDPrescription objBL = new BLOPDPrescription();
                 obj.LoginID = GlobalProperties.UserLogin.UserID;
@@ -427,9 +425,7 @@ namespace ObneLix.Pages.Transaction
             BLOPDPrescription objBL = new BLOPDPrescription();
             try
             {
-                var FormID = HttpContext.Current.Request.UrlReferrer.Query
-                .Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objUserFormAuthorityCollection = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                UserFormAuthority objUserFormAuthorityCollection = UserFormAuthority.OfReferrer();
                 if (!objUserFormAuthorityCollection.CanDelete) { return "FALSE"; }
                 bool output = objBL.Delete(ID, GlobalProperties.UserLogin.UserID);
                 if (output == false) { return "FALSE"; }
@@ -486,9 +482,7 @@ namespace ObneLix.Pages.Transaction
             }
             try
             {
-                var FormID = HttpContext.Current.Request.UrlReferrer.Query
-                .Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objUserFormAuthorityCollection = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                UserFormAuthority objUserFormAuthorityCollection = UserFormAuthority.OfReferrer();
                 if (!objUserFormAuthorityCollection.CanDelete) { return 0; }
                 if (filepath == "")
                 {

@@ -602,8 +602,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg oBOResultMsg = new BOResultMsg();
             try
             {
-                string pformid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority FormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(pformid));
+                UserFormAuthority FormAuthority = UserFormAuthority.OfReferrer();
                 if (bobj.OPDProcedureID <= 0 ? !FormAuthority.CanAdd : !FormAuthority.CanModify)
                 {
                     oBOResultMsg.MsgID = 0;
@@ -854,8 +853,7 @@ namespace ObneLix.Pages.Transaction
             BLOPDProcedure oBLOPDProcedure = new BLOPDProcedure();
             try
             {
-                string pformid = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority FormAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(pformid));
+                UserFormAuthority FormAuthority = UserFormAuthority.OfReferrer();
                 if (!FormAuthority.CanModify)
                     return null;
                 oBLOPDProcedure.CancelOPDProcedure(OPDProcedureID, Remark, GlobalProperties.UserLogin.UserID);

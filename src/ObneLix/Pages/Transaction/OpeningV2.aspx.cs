@@ -219,8 +219,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg oBOResultMsg = new BOResultMsg();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.OpeningID <= 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                     return null;
                 List<BOItem> Item = (List<BOItem>)HttpContext.Current.Session["BOItemList"];

@@ -206,8 +206,7 @@ namespace ObneLix.Pages.Transaction
 
             try
             {
-                var qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!oFAuth.CanDelete)
                     return null;
                 oObj.Delete(Id, 1);
@@ -231,8 +230,7 @@ namespace ObneLix.Pages.Transaction
             #endregion
             try
             {
-                var qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.PID == 0 ? !oFAuth.CanAdd : !oFAuth.CanModify)
                     return null;
                 if (obj.PID == 0)

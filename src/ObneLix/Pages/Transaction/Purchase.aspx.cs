@@ -535,8 +535,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objResult = new BOResultMsg();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (bobj.purchaseID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                     return null;
                 BOPurchase objPurchase = new BOPurchase();
@@ -638,8 +637,7 @@ namespace ObneLix.Pages.Transaction
             ParameterList objParameterList = new ParameterList();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanModify)
                     return null;
                 sqlCmd = "[Pharmacy_CancelPurchase]";

@@ -310,8 +310,7 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessObjects.BOResultMsg objResult = new Masters.BusinessObjects.BOResultMsg();
             try
             {
-                string FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objFormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFormAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.POID <= 0 ? !objFormAuthority.CanAdd : !objFormAuthority.CanModify)
                     return null;
                 Masters.BusinessObjects.BOPurchaseOrder objBOPOrder = new Masters.BusinessObjects.BOPurchaseOrder();
@@ -398,8 +397,7 @@ namespace ObneLix.Pages.Transaction
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession()) { return false; }
             try
             {
-                string FormID = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objFormAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(FormID));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objFormAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objFormAuthority.CanDelete)
                     return false;
                 Masters.BusinessLogic.BLPurchaseOrder objBLorder = new Masters.BusinessLogic.BLPurchaseOrder();

@@ -351,8 +351,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg objResult = new BOResultMsg();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (bobj.PRID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                     return null;
 
@@ -449,8 +448,7 @@ namespace ObneLix.Pages.Transaction
             ParameterList objpl = new ParameterList();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                UserFormAuthority objAuthority = new UserFormAuthority(GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                UserFormAuthority objAuthority = UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanModify)
                 {
                     objResult.Msg = "Purchase Return Cancel Not Done";

@@ -77,13 +77,6 @@ namespace ObneLix.Pages.Transaction
             ddlReceiptType.DataValueField = "SortID";
             ddlReceiptType.DataBind();
         }
-
-        private static Security.BusinessLogic.UserAccess.UserFormAuthority GetFormAuthority()
-        {
-            var MenuID = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-            Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(MenuID));
-            return oFAuth;
-        }
         #endregion
 
         #region [ WebMethod ]
@@ -305,7 +298,7 @@ namespace ObneLix.Pages.Transaction
 
             try
             {
-                if (!GetFormAuthority().CanModify)
+                if (!Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer().CanModify)
                 {
                     return "You do not have rights to modify this form";
                 }
@@ -331,7 +324,7 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessObjects.BOResultMsg oResultMsg = new Masters.BusinessObjects.BOResultMsg();
             try
             {
-                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = GetFormAuthority();
+                Security.BusinessLogic.UserAccess.UserFormAuthority FormAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (obj.ReceiptID == 0 ? !FormAuth.CanAdd : !FormAuth.CanModify)
                 {
                     oResultMsg.MsgID = 0;

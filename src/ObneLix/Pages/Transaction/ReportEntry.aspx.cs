@@ -250,8 +250,7 @@ namespace ObneLix.Pages.Transaction
 
             try
             {
-                string qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (GlobalMethods.GetColumnValue("tbTestResult", "BookingID", " BookingID=" + BoUserItemList[0].BookingID) == "" ? !objAuthority.CanAdd : !objAuthority.CanModify)
                 {
                     BoResultMSG.MsgID = 0;
@@ -389,8 +388,7 @@ namespace ObneLix.Pages.Transaction
             int uID = Common.GlobalProperties.UserLogin.UserID;
             try
             {
-                string qryStr = System.Web.HttpContext.Current.Request.UrlReferrer.Query.Substring(System.Web.HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanDelete)
                     return null;
                 objDA.Delete(rID, tgID, uID);

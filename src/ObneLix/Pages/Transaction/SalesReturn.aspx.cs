@@ -552,8 +552,7 @@ namespace ObneLix.Pages.Transaction
             Masters.BusinessObjects.BOResultMsg resultObj = new Masters.BusinessObjects.BOResultMsg();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (bobj.SRID == 0 ? !objAuthority.CanAdd : !objAuthority.CanModify)
                     return null;
                 Masters.BusinessObjects.BOSalesReturn objBillingBO = new Masters.BusinessObjects.BOSalesReturn();
@@ -638,8 +637,7 @@ namespace ObneLix.Pages.Transaction
             Database.Common.ParameterList lstParm = new Database.Common.ParameterList();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanModify)
                     return null;
                 spName = "[Pharmacy_Sales_CancelSales]";

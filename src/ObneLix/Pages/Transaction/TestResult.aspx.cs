@@ -857,8 +857,7 @@ namespace ObneLix.Pages.Transaction
             BOResultMsg BOResultMsg = new BOResultMsg();
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (Common.GlobalMethods.GetColumnValue("tbTestResult", "BookingID", " BookingID=" + rDt[0].BookingID) == "" ? !objAuthority.CanAdd : !objAuthority.CanModify)
                 {
                     BOResultMsg.MsgID = 0;
@@ -1017,8 +1016,7 @@ namespace ObneLix.Pages.Transaction
             int lgnID = Common.GlobalProperties.UserLogin.UserID;
             try
             {
-                string qryStr = HttpContext.Current.Request.UrlReferrer.Query.Substring(HttpContext.Current.Request.UrlReferrer.Query.LastIndexOf("=") + 1).ToString();
-                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = new Security.BusinessLogic.UserAccess.UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(qryStr));
+                Security.BusinessLogic.UserAccess.UserFormAuthority objAuthority = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!objAuthority.CanDelete)
                     return null;
                 obl.Delete(bookId, testGroupId, lgnID);

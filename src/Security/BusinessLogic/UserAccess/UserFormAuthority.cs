@@ -50,5 +50,15 @@ namespace Security.BusinessLogic.UserAccess
 
             }
         }
+
+        /// <summary>
+        /// The logged-in user's rights on the form whose page calls a page method: the form ID is the
+        /// last "=" value of the referring page's query string (its ?ID=).
+        /// </summary>
+        public static UserFormAuthority OfReferrer()
+        {
+            string query = HttpContext.Current.Request.UrlReferrer.Query;
+            return new UserFormAuthority(Common.GlobalProperties.UserLogin.UserID, Convert.ToInt16(query.Substring(query.LastIndexOf("=") + 1)));
+        }
     }
 }
