@@ -245,13 +245,18 @@ BEGIN
      ORDER BY f.FormRank, f.FormID;
 END $$
 
+-- The user's rights on a form. Given the location of the page that asks, no more than the rights on that
+-- page's own form: the form ID comes from the client, and a page may act for another form (Workload for Test Result).
 DROP PROCEDURE IF EXISTS usp_SECURITY_GetFormAuthorities $$
-CREATE PROCEDURE usp_SECURITY_GetFormAuthorities(IN UserID INT, IN FormID SMALLINT)
+CREATE PROCEDURE usp_SECURITY_GetFormAuthorities(IN UserID INT, IN FormID SMALLINT, IN FormLocation VARCHAR(200))
 BEGIN
-    SELECT a.CanAdd, a.CanDelete, a.CanModify, a.CanPrint, a.CanBrowse
+    SELECT a.CanAdd AND p.CanAdd AS CanAdd, a.CanDelete AND p.CanDelete AS CanDelete, a.CanModify AND p.CanModify AS CanModify,
+           a.CanPrint AND p.CanPrint AS CanPrint, a.CanBrowse AND p.CanBrowse AS CanBrowse
       FROM mRoleAuthority a
       JOIN mLogin l ON l.RoleID = a.RoleID
-     WHERE l.UserID = UserID AND a.FormID = FormID;
+      JOIN mRoleAuthority p ON p.RoleID = a.RoleID
+     WHERE l.UserID = UserID AND a.FormID = FormID
+       AND p.FormID = IF(FormLocation IS NULL, FormID, (SELECT f.FormID FROM mForms f WHERE f.FormLocation = FormLocation LIMIT 1));
 END $$
 
 -- ---------------------------------------------------------------- settings read at login

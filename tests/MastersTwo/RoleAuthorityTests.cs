@@ -39,7 +39,7 @@ namespace ObneLix.Tests.MastersTwo
             // what the role's user gets: the menu and the form authority
             var menu = Site.Sql("CALL usp_SECURITY_GetMainMenuList(" + user + ")").Rows.Cast<System.Data.DataRow>().Select(r => r["FormName"].ToString()).ToList();
             CollectionAssert.AreEqual(new[] { "Masters" }, menu);
-            var right = Site.Sql("CALL usp_SECURITY_GetFormAuthorities(" + user + ", 118)").Rows[0];
+            var right = Site.Sql("CALL usp_SECURITY_GetFormAuthorities(" + user + ", 118, NULL)").Rows[0];
             Assert.IsTrue(Convert.ToBoolean(right["CanAdd"]));
             Assert.IsFalse(Convert.ToBoolean(right["CanDelete"]));
             // the role's user adds a doctor, but the page methods refuse to change or delete one
@@ -51,6 +51,10 @@ namespace ObneLix.Tests.MastersTwo
             Assert.IsNull((string)member.Call(Doctor, "SaveDoctor", new { docobj = DoctorTests.Doctor(doctor, code, "Changed", "9000000003") }));
             Assert.IsNull((string)member.Call(Doctor, "Delete", new { Id = doctor }));
             Assert.AreEqual("Dr " + code, (string)site.Call(Doctor, "GetDoctorByCode", new { Code = code })["DoctorName"]);
+            // the Doctor form's ID, sent from another page, brings no more than that page's own rights
+            member.Get("Pages/Master/InvestigationHelp1_2.aspx?ID=118");
+            StringAssert.EndsWith("/Default.aspx", member.LastUri.AbsolutePath);
+            Assert.IsNull((string)member.Call("Pages/Master/Panel.aspx", "SavePanel", new { obj = new { PanelId = 0, PanelCode = code, PanelName = "Panel " + code, TarrifRateID = "0" } }, "118"));
 
             Assert.AreEqual("Deleted", (string)site.Call(Page, "Delete", new { RoleID = role }));
             Assert.AreEqual(0, Site.Sql("CALL usp_SECURITY_GetSubMenuList(" + user + ")").Rows.Count);

@@ -72,12 +72,12 @@ namespace ObneLix.Tests
             return html;
         }
 
-        /// <summary>Calls a page method, from the screen as the menu opens it, and returns its result (the JSON's d).</summary>
-        public JToken Call(string page, string method, object args = null)
+        /// <summary>Calls a page method, from the screen as the menu opens it (or with another form's ID), and returns its result (the JSON's d).</summary>
+        public JToken Call(string page, string method, object args = null, string formID = null)
         {
             HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, page + "/" + method);
             request.Content = new StringContent(JsonConvert.SerializeObject(args ?? new { }), Encoding.UTF8, "application/json");
-            request.Headers.Referrer = new Uri(new Uri(BaseUrl), WithFormID(page));
+            request.Headers.Referrer = new Uri(new Uri(BaseUrl), formID == null ? WithFormID(page) : page + "?ID=" + formID);
             string body = Send(request);
             Assert.AreEqual(HttpStatusCode.OK, LastStatus, page + "/" + method + ":\n" + Shorten(body));
             return JObject.Parse(body)["d"];

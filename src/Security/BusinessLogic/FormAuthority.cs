@@ -18,12 +18,12 @@ namespace Security.BusinessLogic
 
         #region Methods
 
-        public Security.BusinessObjects.FormAuthority GetFormAuthority(int userID, Int16 formID)
+        public Security.BusinessObjects.FormAuthority GetFormAuthority(int userID, Int16 formID, string formLocation = null)
         {
             try
             {
 
-                return oDLFormAuthority.GetFormAuthority(userID, formID);
+                return oDLFormAuthority.GetFormAuthority(userID, formID, formLocation);
 
             }
             catch (Exception Ex)

@@ -18,7 +18,9 @@ namespace Security.BusinessLogic.UserAccess
             Security.BusinessObjects.FormAuthority oBOFormAuthority = null;
             try
             {
-                oBOFormAuthority = oBLFormAuthority.GetFormAuthority(userID, formID);
+                // no more than the rights on the form of the page asked for: the form ID comes from the
+                // query string or the referrer, which the client chooses
+                oBOFormAuthority = oBLFormAuthority.GetFormAuthority(userID, formID, HttpContext.Current.Request.AppRelativeCurrentExecutionFilePath.Substring(2));
 
                 if (oBOFormAuthority != null)
                 {

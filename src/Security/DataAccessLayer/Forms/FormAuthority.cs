@@ -24,7 +24,7 @@ namespace Security.DataAccessLayer.Forms
 
         #region Methods
 
-        public Security.BusinessObjects.FormAuthority GetFormAuthority(int userID, Int16 formID)
+        public Security.BusinessObjects.FormAuthority GetFormAuthority(int userID, Int16 formID, string formLocation = null)
         {
             string SPName = "";
             ParameterList SQLParam = new ParameterList();
@@ -41,6 +41,7 @@ namespace Security.DataAccessLayer.Forms
 
                     SQLParam.Add(new SQLParameter("@UserID", userID));
                     SQLParam.Add(new SQLParameter("@FormID", formID));
+                    SQLParam.Add(new SQLParameter("@FormLocation", formLocation));
 
                     dr = DatabaseHelper.ExecuteQuery.ExecuteReader(SPName, SQLParam);
 
