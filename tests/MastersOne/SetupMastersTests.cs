@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using NUnit.Framework;
@@ -95,6 +96,7 @@ namespace ObneLix.Tests.MastersOne
             Assert.IsTrue((bool)got["IsLock"]);
             Assert.IsTrue((bool)got["CanModify"], "the form's rights come with the record");
             Assert.AreEqual(1, (int)Call(Page, "Delete", new { MasterDetailId = idB }));
+            Assert.AreEqual(1, Convert.ToInt32(Site.Sql("SELECT LoginID FROM tbMasterDetail WHERE MasterDetailID = " + idB).Rows[0][0]), "who deleted it");
             Assert.IsFalse(Call(Page, "GetMasterDetailList", new { MasterListingId = religion }).Any(d => (int)d["MasterDetailID"] == idB));
             // The open values of a field are what the other screens' lists offer (usp_MASTERS_GetMasterDetailListByField).
             Assert.AreEqual(0, Site.Sql("CALL usp_MASTERS_GetMasterDetailListByField('Religion')").Select("FieldValue LIKE '" + a + "%'").Length, "a locked value is not offered");

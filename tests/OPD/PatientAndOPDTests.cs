@@ -40,7 +40,11 @@ namespace ObneLix.Tests.OPD
             Assert.AreEqual("Update Successfully", (string)site.Call(Reg, "SaveDetails", new { obj = Patient((int)pa["PID"], a + "X", "9000000009") }));
             Assert.AreEqual("9000000009", (string)site.Call(Reg, "GetPatientById", new { id = (int)pa["PID"] })["Mobile1"]);
 
-            Assert.AreEqual("Delete Successfully", (string)site.Call(Reg, "Delete", new { Id = pidB }));
+            // deleted by another user of the administrators' role, who is recorded
+            string clerk = Site.Unique("cl");
+            Site.Sql("INSERT INTO mLogin (LoginName, Password, Username, RoleID) VALUES ('" + clerk + "', 'pw', '" + clerk + "', 1)");
+            Assert.AreEqual("Delete Successfully", (string)new Site(true, clerk, "pw").Call(Reg, "Delete", new { Id = pidB }));
+            Assert.AreEqual(Site.Sql("SELECT UserID FROM mLogin WHERE LoginName = '" + clerk + "'").Rows[0][0].ToString(), Site.Sql("SELECT ModifiedBy FROM tbPatient WHERE PID = " + pidB).Rows[0][0].ToString());
             list = (JArray)site.Call(Reg, "GetPatientList", new { FDate = Today, TDate = Today });
             Assert.IsFalse(list.Any(p => (int)p["PID"] == pidB));
             // a date of birth not in dd/MM/yyyy is refused and nothing is saved

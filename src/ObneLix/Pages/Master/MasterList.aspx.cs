@@ -158,7 +158,7 @@ namespace ObneLix.Pages.Master
 
                 BLMasterList blmaster = new BLMasterList();
 
-                blmaster.Delete(MasterDetailId, 0);
+                blmaster.Delete(MasterDetailId, GlobalProperties.UserLogin.UserID);
                 return 1;
             }
             catch (Exception ex)

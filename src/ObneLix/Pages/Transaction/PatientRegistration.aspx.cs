@@ -209,7 +209,7 @@ namespace ObneLix.Pages.Transaction
                 Security.BusinessLogic.UserAccess.UserFormAuthority oFAuth = Security.BusinessLogic.UserAccess.UserFormAuthority.OfReferrer();
                 if (!oFAuth.CanDelete)
                     return null;
-                oObj.Delete(Id, 1);
+                oObj.Delete(Id, Common.GlobalProperties.UserLogin.UserID);
                 return "Delete Successfully";
             }
             catch (Exception err)
