@@ -291,6 +291,8 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual(4, (int)site.Call(SR, "GetSalesByID", new { SalesID = sale })["SalesItemList"][0]["Qty"]);
             Assert.AreEqual(4, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "9", RowIndex = 0 })[0]["Qty"], "held to the sale");
             Assert.AreEqual(3, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "3", RowIndex = 0 })[0]["NetQty"]);
+            site.Call(SR, "GetGSTDetail", new { RowIndex = 0 });
+            Assert.AreEqual(3.24m, (decimal)site.Call(SR, "GetGSTDetail", new { RowIndex = 0 })[0]["Total"], "a row sent again is counted once");
             object ret = new { SRID = 0, SalesID = sale, SRDate = Today, InvoiceDate = Today, VoucherNo = "SR-1", LedgerID = 0, CompanyID = 1, SubTotal = 27m, NetAmount = 27m };
             JToken saved = site.Call(SR, "SaveSales", new { bobj = ret });
             Assert.AreEqual(Convert.ToInt32(Site.Sql("SELECT MAX(SRID) FROM tbSalesReturn WHERE SalesID = " + sale).Rows[0][0]), (int)saved["MsgID"], "the new return's key");

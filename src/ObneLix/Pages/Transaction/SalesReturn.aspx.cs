@@ -501,7 +501,8 @@ namespace ObneLix.Pages.Transaction
             if (!Security.BusinessLogic.UserAccess.UserSession.CheckSession())
             { return null; }
             Masters.BusinessObjects.BOStockINList objBOSalesitemlist = (Masters.BusinessObjects.BOStockINList)HttpContext.Current.Session["BOSalesReturnItemList"];
-            Masters.BusinessObjects.BOStockINList objBOHSNlist = (Masters.BusinessObjects.BOStockINList)HttpContext.Current.Session["BOHSNList"];
+            // the summary is made again from every row, so a row edited and sent again is not counted twice
+            Masters.BusinessObjects.BOStockINList objBOHSNlist = null;
             Masters.BusinessObjects.BOStockIN hsnlist = new Masters.BusinessObjects.BOStockIN();
             if (objBOHSNlist == null)
             {
@@ -510,6 +511,9 @@ namespace ObneLix.Pages.Transaction
                 objBOHSNlist.Insert(0, objHSHbasetax);
                 HttpContext.Current.Session["BOHSNList"] = objBOHSNlist;
             }
+            for (RowIndex = 0; RowIndex < objBOSalesitemlist.Count; RowIndex++)
+            {
+            check = 0;
             int cnt = objBOHSNlist.Count;
             for (int i = 0; i < cnt; i++)
             {
@@ -537,6 +541,7 @@ namespace ObneLix.Pages.Transaction
                 hsnlist.IGSTAmt = objBOSalesitemlist[RowIndex].IGSTAmt;
                 hsnlist.Total = objBOSalesitemlist[RowIndex].Total;
                 objBOHSNlist.Insert(cnt - 1, hsnlist);
+            }
             }
             HttpContext.Current.Session["BOHSNList"] = objBOHSNlist;
 
