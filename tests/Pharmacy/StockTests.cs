@@ -299,7 +299,7 @@ namespace ObneLix.Tests.Pharmacy
             Assert.AreEqual("Save Successfully", (string)saved["Msg"], "a new return");
             Assert.AreEqual(9, Left(site, item.name, "TB1"));
 
-            site.Call(SR, "GetSalesByID", new { SalesID = sale });
+            Assert.AreEqual(1, (int)site.Call(SR, "GetSalesByID", new { SalesID = sale })["SalesItemList"][0]["Qty"], "the sale offered again: what is not yet returned");
             Assert.AreEqual(1, (int)site.Call(SR, "ModifySalesItemDetails", new { ColName = "Qty", ColValue = "2", RowIndex = 0 })[0]["Qty"], "what is not yet returned");
             site.Call(SR, "SaveSales", new { bobj = ret });
             Assert.AreEqual(10, Left(site, item.name, "TB1"));

@@ -629,6 +629,10 @@ namespace ObneLix.Pages.Transaction
             objSales = objBO.GetObjectSalesByID(SalesID);
             HttpContext.Current.Session["BOSalesReturn"] = objSales;
             HttpContext.Current.Session["BOSalesReturnItemList"] = objSales.SalesItemList;
+            // what was returned before is not offered again: a line is held to what is not yet returned
+            for (int i = 0; i < objSales.SalesItemList.Count; i++)
+                if (Convert.ToInt32(SRExist(objSales.SRID, objSales.SalesItemList[i].ItemID, objSales.SalesItemList[i].Batch, "")) < objSales.SalesItemList[i].NetQty)
+                    ModifySalesItemDetails("Qty", objSales.SalesItemList[i].Qty.ToString(), i);
             return objSales;
         }
 
