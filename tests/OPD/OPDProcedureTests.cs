@@ -84,6 +84,23 @@ namespace ObneLix.Tests.OPD
             Assert.IsFalse(list.Any(x => (int)x["OPDProcedureID"] == id2));
             StringAssert.Contains("procName=usp_REPORT_OPDProcedureReceipt", (string)site.Call(Page, "PrintOPDProcedureReceipt", new { ID = id1 }));
             StringAssert.Contains("procName=usp_REPORT_OPDProcedureDeptSlip", (string)site.Call(Page, "PrintOPDProcedureDeptSlip", new { ID = id1 }));
+
+            // with the mobile mandatory (a setting read at login), a bill without one is refused, not taken for bill 1
+            Site.Sql("UPDATE tbSettings SET Value = 1 WHERE SettingName = 'OPDPROCEDURE PATIENT MOBILE MANDATORY'");
+            try
+            {
+                var strict = new Site();
+                strict.Open(Page);
+                Add(strict, t1, 0);
+                JObject noMobile = JObject.FromObject(Bill(0, 0, Site.Unique("QC"), 150, 0, 0));
+                noMobile["pobj"]["Mobile1"] = "";
+                JToken refused = strict.Call(Page, "SaveOPDProcedure", noMobile);
+                Assert.AreEqual(new object[] { "Mobile Mandatory", 0 }, new object[] { (string)refused["Msg"], (int)refused["MsgID"] });
+            }
+            finally
+            {
+                Site.Sql("UPDATE tbSettings SET Value = 0 WHERE SettingName = 'OPDPROCEDURE PATIENT MOBILE MANDATORY'");
+            }
         }
     }
 }

@@ -757,7 +757,7 @@ namespace ObneLix.Pages.Transaction
                     if (string.IsNullOrWhiteSpace(pobj.Mobile1))
                     {
                         resObj.Msg = "Mobile Mandatory";
-                        resObj.MsgID = 1;
+                        resObj.MsgID = 0;
                         return resObj;
                     }
                 }
@@ -768,7 +768,7 @@ namespace ObneLix.Pages.Transaction
                     if (string.IsNullOrWhiteSpace(pobj.EmailID))
                     {
                         resObj.Msg = "Email Mandatory";
-                        resObj.MsgID = 1;
+                        resObj.MsgID = 0;
                         return resObj;
                     }
                 }

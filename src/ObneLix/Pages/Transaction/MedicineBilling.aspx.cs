@@ -668,7 +668,7 @@ namespace ObneLix.Pages.Transaction
                 if (t == true && string.IsNullOrWhiteSpace(pobj.Mobile1))
                 {
                     objtResult.Msg = "Mobile Mandatory";
-                    objtResult.MsgID = 1;
+                    objtResult.MsgID = 0;
                     return objtResult;
                 }
                 oSetting = GlobalProperties.Settings.Find(c => c.SettingName == "OPDPROCEDURE PATIENT EMAIL MANDATORY");
@@ -676,7 +676,7 @@ namespace ObneLix.Pages.Transaction
                 if (t == true && string.IsNullOrWhiteSpace(pobj.EmailID))
                 {
                     objtResult.Msg = "Email Mandatory";
-                    objtResult.MsgID = 1;
+                    objtResult.MsgID = 0;
                     return objtResult;
                 }
 

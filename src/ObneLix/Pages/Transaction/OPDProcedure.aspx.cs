@@ -626,7 +626,7 @@ namespace ObneLix.Pages.Transaction
                 if (IsMandatory == true && string.IsNullOrWhiteSpace(pobj.Mobile1))
                 {
                     oBOResultMsg.Msg = "Mobile Mandatory";
-                    oBOResultMsg.MsgID = 1;
+                    oBOResultMsg.MsgID = 0;
                     return oBOResultMsg;
                 }
 
@@ -635,7 +635,7 @@ namespace ObneLix.Pages.Transaction
                 if (IsMandatory == true && string.IsNullOrWhiteSpace(pobj.EmailID))
                 {
                     oBOResultMsg.Msg = "Email Mandatory";
-                    oBOResultMsg.MsgID = 1;
+                    oBOResultMsg.MsgID = 0;
                     return oBOResultMsg;
                 }
 
