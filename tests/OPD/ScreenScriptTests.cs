@@ -51,6 +51,36 @@ namespace ObneLix.Tests.OPD
                     Assert.AreEqual(new[] { bill.age, bill.sex, bill.mobile, bill.disc, bill.net, bill.paid },
                         new[] { "txtYear", "ddlSex", "txtMobile", "txtDisAmt", "txtNet", "txtPaid" }.Select(browser.Value).ToArray(), bill.name);
                 }
+
+                // the loaded bill saved, nothing is left to cancel, and the next bill is a new patient's: b's record stays
+                browser.Button("Save");
+                browser.Until(() => browser.Value("txtAmount") == "0", "saved, the grid emptied");
+                browser.Button("Cancel bill");
+                System.Threading.Thread.Sleep(1500);
+                Assert.IsFalse(browser.Text.Contains("Cancel Successfully"), "no bill is cancelled");
+                browser.Type("txtTestCode", t1);
+                browser.Button("Add test");
+                browser.Until(() => browser.Rows("tblItems").Any(r => r.StartsWith(t1)), "the test in the grid");
+                browser.Type("txtPatientName", Site.Unique("BC"));
+                browser.Button("Save");
+                browser.Until(() => browser.Value("txtAmount") == "0", "saved, the grid emptied");
+                Assert.AreEqual(1, Site.Sql("SELECT PID FROM tbPatient WHERE PatientName = '" + b + "'").Rows.Count, "b's patient record");
+            }
+        }
+
+        [Test]
+        public void CancelButtonsCancelOnlyARecordThatIsLoaded()
+        {
+            using (Browser browser = new Browser())
+            {
+                foreach (var screen in new[] { new[] { "Pages/Transaction/Refund.aspx", "Cancel refund" }, new[] { "Pages/Transaction/Diagnostic.aspx", "Cancel booking" },
+                                               new[] { "Pages/Transaction/MedicineBilling.aspx", "Cancel bill" } })
+                {
+                    browser.Open(screen[0]);
+                    browser.Button(screen[1]);
+                    System.Threading.Thread.Sleep(1500);
+                    Assert.IsFalse(browser.Text.Contains("Cancel Successfully"), screen[0]);
+                }
             }
         }
 

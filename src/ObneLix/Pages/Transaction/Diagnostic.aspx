@@ -91,7 +91,7 @@
                 function (item, tr) { tr.onclick = function () { load(item.BookingID); }; });
         });
     }
-    function btnCancelBooking_click() { ObneLix.call('CancelBooking', { BookingID: int('hdfBookingID'), Remark: el('txtCancelRemark').value }, alertify.log); }
+    function btnCancelBooking_click() { if (int('hdfBookingID') > 0) ObneLix.call('CancelBooking', { BookingID: int('hdfBookingID'), Remark: el('txtCancelRemark').value }, alertify.log); }
     function btnDelete_click() { btnCancelBooking_click(); }
     function btnPrint_click() { ObneLix.call(el('chkDeptSlip').checked ? 'PrintBookingDeptSlip' : 'PrintBookingReceipt', { ID: int('hdfBookingID') }, ObneLix.print); }
     function Button1_click() { ObneLix.call('EmptyRecord', {}, function () { location.reload(); }); }

@@ -87,7 +87,7 @@
                 function (item, tr) { tr.onclick = function () { load(item.MedicineID); }; });
         });
     }
-    function btnCancelOPDProcedure_click() { ObneLix.call('CancelOPDProcedure', { OPDProcedureID: int('hdfOPDProcedureID'), Remark: el('txtCancelRemark').value }, alertify.log); }
+    function btnCancelOPDProcedure_click() { if (int('hdfOPDProcedureID') > 0) ObneLix.call('CancelOPDProcedure', { OPDProcedureID: int('hdfOPDProcedureID'), Remark: el('txtCancelRemark').value }, alertify.log); }
     function btnDelete_click() { btnCancelOPDProcedure_click(); }
     function btnPrint_click() { ObneLix.call(el('chkDeptSlip').checked ? 'PrintOPDProcedureDeptSlip' : 'PrintOPDProcedureReceipt', { ID: int('hdfOPDProcedureID') }, ObneLix.print); }
     function Button1_click() { ObneLix.call('EmptyRecord', {}, function () { location.reload(); }); }

@@ -37,7 +37,7 @@
         var r = { ReceiptID: int('hdfReceiptID'), Payable: num('txtNet'), Paid: num('txtPaid'), Balance: num('txtBalance'), PayMode: el('ddlPayMode').value,
             RefNo: el('txtRefNo').value, RefDate: el('txtRefDate').value, RefAmount: num('txtRefAmount'), BankId: int('ddlBank'), Branch: el('txtBranch').value };
         ObneLix.call('SaveOPDProcedure', { bobj: b, pobj: p, robj: r }, function (m) {
-            if (m.MsgID > 0) { alertify.success(m.Msg); if (el('chkReceipt').checked) ObneLix.call('PrintOPDProcedureReceipt', { ID: m.MsgID }, ObneLix.print); if (el('chkDeptSlip').checked) ObneLix.call('PrintOPDProcedureDeptSlip', { ID: m.MsgID }, ObneLix.print); el('hdfOPDProcedureID').value = 0; ObneLix.call('EmptyRecord', {}, function () { grid([]); }); }
+            if (m.MsgID > 0) { alertify.success(m.Msg); if (el('chkReceipt').checked) ObneLix.call('PrintOPDProcedureReceipt', { ID: m.MsgID }, ObneLix.print); if (el('chkDeptSlip').checked) ObneLix.call('PrintOPDProcedureDeptSlip', { ID: m.MsgID }, ObneLix.print); el('hdfOPDProcedureID').value = el('hdfPID').value = el('hdfReceiptID').value = 0; ObneLix.call('EmptyRecord', {}, function () { grid([]); }); }
             else alertify.error(m.Msg);
         });
     }
@@ -68,7 +68,7 @@
             ObneLix.table('tblList', d, ['RegNo', 'Barcode', 'Patient', 'Doctor', 'OPDProcedureAmount'], function (item, tr) { tr.onclick = function () { load(item.OPDProcedureID); }; });
         });
     }
-    function btnCancelOPDProcedure_click() { ObneLix.call('CancelOPDProcedure', { OPDProcedureID: int('hdfOPDProcedureID'), Remark: el('txtCancelRemark').value }, alertify.log); }
+    function btnCancelOPDProcedure_click() { if (int('hdfOPDProcedureID') > 0) ObneLix.call('CancelOPDProcedure', { OPDProcedureID: int('hdfOPDProcedureID'), Remark: el('txtCancelRemark').value }, alertify.log); }
     function btnDelete_click() { btnCancelOPDProcedure_click(); }
     function btnPrint_click() { ObneLix.call(el('chkDeptSlip').checked ? 'PrintOPDProcedureDeptSlip' : 'PrintOPDProcedureReceipt', { ID: int('hdfOPDProcedureID') }, ObneLix.print); }
     window.addEventListener('load', function () {

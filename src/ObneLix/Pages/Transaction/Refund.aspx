@@ -7,7 +7,7 @@
     function showPatients() {
         ObneLix.call('GetPatientList', { EntryMode: mode(), FDate: el('txtFDate').value, TDate: el('txtTDate').value }, function (d) {
             ObneLix.table('tblList', d, ['RegNo', 'PRN', 'PatientName', 'AgeSex', 'NetRefundableAmt'], function (item, tr) {
-                tr.onclick = function () { ObneLix.call('GetPatientById', { EntryMode: mode(), RegID: item.RegID }, showPatient); };
+                tr.onclick = function () { el('hdfRefundID').value = 0; ObneLix.call('GetPatientById', { EntryMode: mode(), RegID: item.RegID }, showPatient); };
             });
         });
     }
@@ -34,7 +34,7 @@
             });
         });
     }
-    function btnCancelRefund_click() { ObneLix.call('CancelRefund', { RefundID: parseInt(el('hdfRefundID').value || '0', 10), Remark: el('txtCancelRemark').value }, alertify.log); }
+    function btnCancelRefund_click() { var id = parseInt(el('hdfRefundID').value || '0', 10); if (id > 0) ObneLix.call('CancelRefund', { RefundID: id, Remark: el('txtCancelRemark').value }, alertify.log); }
     function btnDelete_click() { btnCancelRefund_click(); }
     function btnPrint_click() { ObneLix.call('PrintRefund', { ID: parseInt(el('hdfRefundID').value || '0', 10), EntryMode: parseInt(mode(), 10) }, ObneLix.print); }
     // the departments of the entry mode (OPD for visits, IPD for admissions)
