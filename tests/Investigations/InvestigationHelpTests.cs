@@ -88,6 +88,15 @@ namespace ObneLix.Tests.Investigations
             f.Set("txtTestHelp", "Amber").Click("btnSave");
             f.Select("ddlTestItem", "2").PostBack("ddlTestItem");
             CollectionAssert.AreEqual(new[] { "Raised", "Decreased", "Amber" }, Helps(f.Html), "a help typed after an edit is a new one");
+            // an edit left for another test: the help typed there is that test's own
+            f.Command("gvTestHelpList", "Select$0");
+            string test = f.Value("hdfTestId");
+            f.Set("hdfTestId", InvestigationMasterTests.NewTest(site, Site.Unique("H"))).Click("btnCLose");
+            f.Select("ddlTestItem", "2").PostBack("ddlTestItem");
+            f.Set("txtTestHelp", "Other").Click("btnSave");
+            f.Set("hdfTestId", test).Click("btnCLose");
+            f.Select("ddlTestItem", "2").PostBack("ddlTestItem");
+            CollectionAssert.AreEqual(new[] { "Raised", "Decreased", "Amber" }, Helps(f.Html));
             f.Click("btnDeleteHelpType");
             f.Select("ddlTestItem", "2").PostBack("ddlTestItem");
             Assert.AreEqual(0, Helps(f.Html).Length);

@@ -133,6 +133,7 @@ namespace ObneLix.Pages.Master
             if (hdfTestId.Value != "" && hdfTestId.Value != "0")
             {
                 txtHelp.Text = "";
+                ID = 0;
                 TestID = Convert.ToInt32(hdfTestId.Value.ToString());
 
                 Masters.BusinessLogic.BLTest objTestBL = new Masters.BusinessLogic.BLTest();
@@ -155,6 +156,7 @@ namespace ObneLix.Pages.Master
 
         private void BindValues()
         {
+            ID = 0;
             if (ddlHelpType.SelectedValue == "Help")
             {
                 btnSave.Text = "Save";
